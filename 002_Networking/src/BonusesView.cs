@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members of its own beyond MonoBehaviour.
+/// </summary>
+public class BonusesView : MonoBehaviour {
+
+}

@@ -1,0 +1,16 @@
+namespace renbeMex.iPet.Common.DataContracts {
+    using ProtoBuf;
+    using System;
+
+    [ProtoContract(ImplicitFields = ImplicitFields.AllPublic, ImplicitFirstTag = 1)]
+    [Serializable]
+    public class LoginRequestDTO {
+        public string Email { get; set; }
+
+        public string Password { get; set; }
+
+        public string FacebookAccessToken { get; set; }
+
+        public LoginMode LoginMode { get; set; }
+    }
+}
