@@ -714,7 +714,7 @@ namespace renbeMex.iPet.Common
         /// the key's cast throws InvalidCastException. A key outside 0 to 0x2c matches no case and
         /// writes nothing.
         /// </summary>
-        protected internal override void Serialize(int key, object value, ProtoWriter dest)
+        protected override void Serialize(int key, object value, ProtoWriter dest)
         {
             switch (key)
             {

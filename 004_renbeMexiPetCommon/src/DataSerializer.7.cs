@@ -10,7 +10,7 @@ namespace renbeMex.iPet.Common {
 		/// must match; reordering, inserting or removing a type shifts every later key and breaks
 		/// reading data written with the old order.
 		/// </summary>
-		protected internal override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
+		protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source) {
 			switch (key) {
 				case 0: return Read((ChestItemDTO)value, source);
 				case 1: return Read((RecipeItemDTO)value, source);
