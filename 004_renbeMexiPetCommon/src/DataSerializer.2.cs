@@ -236,7 +236,7 @@ namespace renbeMex.iPet.Common
             // as a varint.
             if(tmp1 != default(int))
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(tmp1, dest);
             } else {}
         }
@@ -285,7 +285,7 @@ namespace renbeMex.iPet.Common
             short tmp1 = obj.Value;
             if(tmp1 != default(short))
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 // Written as a varint, so a negative short such as -1 takes ten bytes, as for any
                 // negative int in this format.
                 ProtoWriter.WriteInt16(tmp1, dest);
@@ -331,7 +331,7 @@ namespace renbeMex.iPet.Common
             long tmp1 = obj.Value;
             if(tmp1 != default(long))
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(tmp1, dest);
             } else {}
         }
@@ -429,7 +429,7 @@ namespace renbeMex.iPet.Common
             // A false flag is left out, so an empty message reads back as false.
             if(tmp1 != default(bool))
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteBoolean(tmp1, dest);
             } else {}
         }
@@ -545,7 +545,7 @@ namespace renbeMex.iPet.Common
             byte tmp1 = obj.X;
             if(tmp1 != default(byte))
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 // A byte of 128 or above takes two varint bytes; for example 200 is written as
                 // 0xC8 0x01.
                 ProtoWriter.WriteByte(tmp1, dest);
@@ -554,7 +554,7 @@ namespace renbeMex.iPet.Common
             byte tmp2 = obj.Y;
             if(tmp2 != default(byte))
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteByte(tmp2, dest);
             } else {}
         }
@@ -605,7 +605,7 @@ namespace renbeMex.iPet.Common
             byte tmp1 = obj.Value;
             if(tmp1 != default(byte))
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteByte(tmp1, dest);
             } else {}
         }

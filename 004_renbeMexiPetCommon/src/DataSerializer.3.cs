@@ -52,8 +52,8 @@ namespace renbeMex.iPet.Common
                     ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
                     switch (val)
                     {
-                        case RegistrationMode.EmailMode: ProtoBuf.ProtoWriter.WriteInt32((int)RegistrationMode.EmailMode, dest); break;
-                        case RegistrationMode.FacebookMode: ProtoBuf.ProtoWriter.WriteInt32((int)RegistrationMode.FacebookMode, dest); break;
+                        case RegistrationMode.Application: ProtoBuf.ProtoWriter.WriteInt32((int)RegistrationMode.Application, dest); break;
+                        case RegistrationMode.Facebook: ProtoBuf.ProtoWriter.WriteInt32((int)RegistrationMode.Facebook, dest); break;
                         default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); break;
                     }
                 }
@@ -96,8 +96,8 @@ namespace renbeMex.iPet.Common
                 case 4:
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { RegistrationMode tmp = default(RegistrationMode); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)RegistrationMode.EmailMode: tmp = (RegistrationMode)RegistrationMode.EmailMode; break;
-                        case (int)RegistrationMode.FacebookMode: tmp = (RegistrationMode)RegistrationMode.FacebookMode; break;
+                        case (int)RegistrationMode.Application: tmp = (RegistrationMode)RegistrationMode.Application; break;
+                        case (int)RegistrationMode.Facebook: tmp = (RegistrationMode)RegistrationMode.Facebook; break;
                         default: source.ThrowEnumException(typeof(RegistrationMode), fieldNumber); break; } 
                         (obj).RegistrationMode = tmp;
                     }
@@ -148,8 +148,8 @@ namespace renbeMex.iPet.Common
                     ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
                     switch (val)
                     {
-                        case LoginMode.EmailMode: ProtoBuf.ProtoWriter.WriteInt32((int)LoginMode.EmailMode, dest); break;
-                        case LoginMode.FacebookMode: ProtoBuf.ProtoWriter.WriteInt32((int)LoginMode.FacebookMode, dest); break;
+                        case LoginMode.Application: ProtoBuf.ProtoWriter.WriteInt32((int)LoginMode.Application, dest); break;
+                        case LoginMode.Facebook: ProtoBuf.ProtoWriter.WriteInt32((int)LoginMode.Facebook, dest); break;
                         default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); break;
                     }
                 }
@@ -179,8 +179,8 @@ namespace renbeMex.iPet.Common
                 case 3:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { LoginMode tmp = default(LoginMode); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)LoginMode.EmailMode: tmp = (LoginMode)LoginMode.EmailMode; break;
-                        case (int)LoginMode.FacebookMode: tmp = (LoginMode)LoginMode.FacebookMode; break;
+                        case (int)LoginMode.Application: tmp = (LoginMode)LoginMode.Application; break;
+                        case (int)LoginMode.Facebook: tmp = (LoginMode)LoginMode.Facebook; break;
                         default: source.ThrowEnumException(typeof(LoginMode), fieldNumber); break; } 
                         (obj).LoginMode = tmp;
                     }
@@ -210,9 +210,9 @@ namespace renbeMex.iPet.Common
                     switch (val)
                     {
                         case UpdateActionType.Add: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.Add, dest); break;
-                        case UpdateActionType.Multiply: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.Multiply, dest); break;
-                        case UpdateActionType.Subtract: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.Subtract, dest); break;
-                        case UpdateActionType.Random: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.Random, dest); break;
+                        case UpdateActionType.Move: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.Move, dest); break;
+                        case UpdateActionType.Delete: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.Delete, dest); break;
+                        case UpdateActionType.MoveFrom: ProtoBuf.ProtoWriter.WriteInt32((int)UpdateActionType.MoveFrom, dest); break;
                         default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); break;
                     }
                 }
@@ -249,10 +249,10 @@ namespace renbeMex.iPet.Common
                     ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
                     switch (val)
                     {
-                        case InventoryItemSource.DonationItems: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.DonationItems, dest); break;
-                        case InventoryItemSource.HiddenItems: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.HiddenItems, dest); break;
-                        case InventoryItemSource.Pickables: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.Pickables, dest); break;
-                        case InventoryItemSource.ProfileInventory: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.ProfileInventory, dest); break;
+                        case InventoryItemSource.Rigging: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.Rigging, dest); break;
+                        case InventoryItemSource.Chest: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.Chest, dest); break;
+                        case InventoryItemSource.Room: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.Room, dest); break;
+                        case InventoryItemSource.Bag: ProtoBuf.ProtoWriter.WriteInt32((int)InventoryItemSource.Bag, dest); break;
                         default: ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); break;
                     }
                 }
@@ -271,9 +271,9 @@ namespace renbeMex.iPet.Common
                     if(obj==null) {obj=new InventoryUpdateActionDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { UpdateActionType tmp = default(UpdateActionType); switch (fieldNumber = source.ReadInt32()) {
                         case (int)UpdateActionType.Add: tmp = (UpdateActionType)UpdateActionType.Add; break;
-                        case (int)UpdateActionType.Multiply: tmp = (UpdateActionType)UpdateActionType.Multiply; break;
-                        case (int)UpdateActionType.Subtract: tmp = (UpdateActionType)UpdateActionType.Subtract; break;
-                        case (int)UpdateActionType.Random: tmp = (UpdateActionType)UpdateActionType.Random; break;
+                        case (int)UpdateActionType.Move: tmp = (UpdateActionType)UpdateActionType.Move; break;
+                        case (int)UpdateActionType.Delete: tmp = (UpdateActionType)UpdateActionType.Delete; break;
+                        case (int)UpdateActionType.MoveFrom: tmp = (UpdateActionType)UpdateActionType.MoveFrom; break;
                         default: source.ThrowEnumException(typeof(UpdateActionType), fieldNumber); break; } 
                         (obj).ActionType = tmp;
                     }
@@ -302,10 +302,10 @@ namespace renbeMex.iPet.Common
                 case 4:
                     if(obj==null) {obj=new InventoryUpdateActionDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { InventoryItemSource tmp = default(InventoryItemSource); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)InventoryItemSource.DonationItems: tmp = (InventoryItemSource)InventoryItemSource.DonationItems; break;
-                        case (int)InventoryItemSource.HiddenItems: tmp = (InventoryItemSource)InventoryItemSource.HiddenItems; break;
-                        case (int)InventoryItemSource.Pickables: tmp = (InventoryItemSource)InventoryItemSource.Pickables; break;
-                        case (int)InventoryItemSource.ProfileInventory: tmp = (InventoryItemSource)InventoryItemSource.ProfileInventory; break;
+                        case (int)InventoryItemSource.Rigging: tmp = (InventoryItemSource)InventoryItemSource.Rigging; break;
+                        case (int)InventoryItemSource.Chest: tmp = (InventoryItemSource)InventoryItemSource.Chest; break;
+                        case (int)InventoryItemSource.Room: tmp = (InventoryItemSource)InventoryItemSource.Room; break;
+                        case (int)InventoryItemSource.Bag: tmp = (InventoryItemSource)InventoryItemSource.Bag; break;
                         default: source.ThrowEnumException(typeof(InventoryItemSource), fieldNumber); break; } 
                         (obj).Source = tmp;
                     }

@@ -158,17 +158,17 @@ namespace renbeMex.iPet.Common
           // empty packed block.
           switch (tmp)
           {
-            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Bottle:
-              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.Bottle, dest);
+            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.RedStone:
+              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.RedStone, dest);
               break;
-            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Pancake:
-              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.Pancake, dest);
+            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.GreenStone:
+              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.GreenStone, dest);
               break;
-            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Egg:
-              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.Egg, dest);
+            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.BlueStone:
+              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.BlueStone, dest);
               break;
-            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Candy:
-              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.Candy, dest);
+            case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Skull:
+              ProtoWriter.WriteInt32((int)renbeMex.iPet.Common.DataContracts.BattleObjectKind.Skull, dest);
               break;
             default:
               ProtoWriter.ThrowEnumException(dest, tmp);
@@ -284,10 +284,10 @@ namespace renbeMex.iPet.Common
       int value = reader.ReadInt32();
       switch ((renbeMex.iPet.Common.DataContracts.BattleObjectKind)value)
       {
-        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Bottle:
-        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Pancake:
-        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Egg:
-        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Candy:
+        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.RedStone:
+        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.GreenStone:
+        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.BlueStone:
+        case renbeMex.iPet.Common.DataContracts.BattleObjectKind.Skull:
           break;
         default:
           reader.ThrowEnumException(typeof(renbeMex.iPet.Common.DataContracts.BattleObjectKind), value);

@@ -43,18 +43,18 @@ namespace renbeMex.iPet.Common
             // Consumable is treated as the default and never written. The reader keeps the enum's
             // default when field 4 is absent, so Consumable must stay the default value of
             // ProductType for this to round-trip.
-            if (productType != ProductType.Consumable)
+            if (productType != ProductType.RealMoney)
             {
                 ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                 // The enum is mapped by name to a fixed wire number rather than cast. Reordering
                 // the enum members in code therefore does not change the stored numbers.
                 switch (productType)
                 {
-                    case ProductType.Consumable:
+                    case ProductType.RealMoney:
                         ProtoWriter.WriteInt32(0, dest);
                         break;
 
-                    case ProductType.NonConsumable:
+                    case ProductType.VirtualMoney:
                         ProtoWriter.WriteInt32(1, dest);
                         break;
 
@@ -148,11 +148,11 @@ namespace renbeMex.iPet.Common
                         switch (value)
                         {
                             case 0:
-                                type = ProductType.Consumable;
+                                type = ProductType.RealMoney;
                                 break;
 
                             case 1:
-                                type = ProductType.NonConsumable;
+                                type = ProductType.VirtualMoney;
                                 break;
 
                             default:
@@ -212,11 +212,11 @@ namespace renbeMex.iPet.Common
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (instance)
             {
-                case ProductType.Consumable:
+                case ProductType.RealMoney:
                     ProtoWriter.WriteInt32(0, dest);
                     return;
 
-                case ProductType.NonConsumable:
+                case ProductType.VirtualMoney:
                     ProtoWriter.WriteInt32(1, dest);
                     return;
             }
@@ -240,11 +240,11 @@ namespace renbeMex.iPet.Common
                         switch (value)
                         {
                             case 0:
-                                type = ProductType.Consumable;
+                                type = ProductType.RealMoney;
                                 break;
 
                             case 1:
-                                type = ProductType.NonConsumable;
+                                type = ProductType.VirtualMoney;
                                 break;
 
                             default:
@@ -270,11 +270,11 @@ namespace renbeMex.iPet.Common
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (instance)
             {
-                case RegistrationMode.Email:
+                case RegistrationMode.Application:
                     ProtoWriter.WriteInt32(0, dest);
                     return;
 
-                case RegistrationMode.Social:
+                case RegistrationMode.Facebook:
                     ProtoWriter.WriteInt32(1, dest);
                     return;
             }
@@ -294,11 +294,11 @@ namespace renbeMex.iPet.Common
                         switch (value)
                         {
                             case 0:
-                                mode = RegistrationMode.Email;
+                                mode = RegistrationMode.Application;
                                 break;
 
                             case 1:
-                                mode = RegistrationMode.Social;
+                                mode = RegistrationMode.Facebook;
                                 break;
 
                             default:
@@ -325,11 +325,11 @@ namespace renbeMex.iPet.Common
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (instance)
             {
-                case LoginMode.Email:
+                case LoginMode.Application:
                     ProtoWriter.WriteInt32(0, dest);
                     return;
 
-                case LoginMode.Social:
+                case LoginMode.Facebook:
                     ProtoWriter.WriteInt32(1, dest);
                     return;
             }
@@ -349,11 +349,11 @@ namespace renbeMex.iPet.Common
                         switch (value)
                         {
                             case 0:
-                                mode = LoginMode.Email;
+                                mode = LoginMode.Application;
                                 break;
 
                             case 1:
-                                mode = LoginMode.Social;
+                                mode = LoginMode.Facebook;
                                 break;
 
                             default:
@@ -384,11 +384,11 @@ namespace renbeMex.iPet.Common
                     ProtoWriter.WriteInt32(0, dest);
                     return;
 
-                case UpdateActionType.Remove:
+                case UpdateActionType.Delete:
                     ProtoWriter.WriteInt32(1, dest);
                     return;
 
-                case UpdateActionType.Update:
+                case UpdateActionType.MoveFrom:
                     ProtoWriter.WriteInt32(2, dest);
                     return;
 
@@ -416,11 +416,11 @@ namespace renbeMex.iPet.Common
                                 break;
 
                             case 1:
-                                type = UpdateActionType.Remove;
+                                type = UpdateActionType.Delete;
                                 break;
 
                             case 2:
-                                type = UpdateActionType.Update;
+                                type = UpdateActionType.MoveFrom;
                                 break;
 
                             case 3:
@@ -455,15 +455,15 @@ namespace renbeMex.iPet.Common
                     ProtoWriter.WriteInt32(0, dest);
                     return;
 
-                case InventoryItemSource.Recipe:
+                case InventoryItemSource.Bag:
                     ProtoWriter.WriteInt32(1, dest);
                     return;
 
-                case InventoryItemSource.House:
+                case InventoryItemSource.Room:
                     ProtoWriter.WriteInt32(2, dest);
                     return;
 
-                case InventoryItemSource.Rig:
+                case InventoryItemSource.Rigging:
                     ProtoWriter.WriteInt32(3, dest);
                     return;
             }
@@ -487,15 +487,15 @@ namespace renbeMex.iPet.Common
                                 break;
 
                             case 1:
-                                itemSource = InventoryItemSource.Recipe;
+                                itemSource = InventoryItemSource.Bag;
                                 break;
 
                             case 2:
-                                itemSource = InventoryItemSource.House;
+                                itemSource = InventoryItemSource.Room;
                                 break;
 
                             case 3:
-                                itemSource = InventoryItemSource.Rig;
+                                itemSource = InventoryItemSource.Rigging;
                                 break;
 
                             default:
@@ -522,19 +522,19 @@ namespace renbeMex.iPet.Common
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch (instance)
             {
-                case BattleObjectKind.Attack:
+                case BattleObjectKind.RedStone:
                     ProtoWriter.WriteInt32(1, dest);
                     return;
 
-                case BattleObjectKind.Defense:
+                case BattleObjectKind.GreenStone:
                     ProtoWriter.WriteInt32(2, dest);
                     return;
 
-                case BattleObjectKind.Heal:
+                case BattleObjectKind.BlueStone:
                     ProtoWriter.WriteInt32(3, dest);
                     return;
 
-                case BattleObjectKind.Energy:
+                case BattleObjectKind.Skull:
                     ProtoWriter.WriteInt32(4, dest);
                     return;
             }
@@ -558,19 +558,19 @@ namespace renbeMex.iPet.Common
                         switch (value)
                         {
                             case 1:
-                                kind = BattleObjectKind.Attack;
+                                kind = BattleObjectKind.RedStone;
                                 break;
 
                             case 2:
-                                kind = BattleObjectKind.Defense;
+                                kind = BattleObjectKind.GreenStone;
                                 break;
 
                             case 3:
-                                kind = BattleObjectKind.Heal;
+                                kind = BattleObjectKind.BlueStone;
                                 break;
 
                             case 4:
-                                kind = BattleObjectKind.Energy;
+                                kind = BattleObjectKind.Skull;
                                 break;
 
                             default:
