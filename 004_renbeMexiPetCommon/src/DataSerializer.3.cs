@@ -44,8 +44,8 @@ namespace renbeMex.iPet.Common
             }
             {
                 RegistrationMode val = obj.RegistrationMode;
-                // The zero-valued RegistrationMode is never written. Only EmailMode and
-                // FacebookMode are listed, and any other nonzero value throws rather than sending
+                // The zero-valued RegistrationMode is never written. Only Application and
+                // Facebook are listed, and any other nonzero value throws rather than sending
                 // an undefined number.
                 if (val != default(RegistrationMode))
                 {
@@ -202,7 +202,7 @@ namespace renbeMex.iPet.Common
             if ((((object)obj).GetType() != typeof(InventoryUpdateActionDTO))){ThrowUnexpectedSubtype(typeof(InventoryUpdateActionDTO), ((object)obj).GetType());}
             {
                 UpdateActionType val = obj.ActionType;
-                // Only the nonzero members Add, Multiply, Subtract and Random are written. The
+                // Only the nonzero members Add, Move, Delete and MoveFrom are written. The
                 // zero value is left out and reads back as the default.
                 if (val != default(UpdateActionType))
                 {

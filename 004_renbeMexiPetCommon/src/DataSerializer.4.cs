@@ -153,8 +153,8 @@ namespace renbeMex.iPet.Common
         {
           var tmp = arr[i];
           ProtoWriter.WriteFieldHeader(102, WireType.Variant, dest);
-          // Each tile kind is checked before it is written. Any value other than Bottle, Pancake,
-          // Egg or Candy throws, so no unknown kind is ever sent. An empty array still writes an
+          // Each tile kind is checked before it is written. Any value other than RedStone, GreenStone,
+          // BlueStone or Skull throws, so no unknown kind is ever sent. An empty array still writes an
           // empty packed block.
           switch (tmp)
           {

@@ -40,8 +40,8 @@ namespace renbeMex.iPet.Common
                 ProtoWriter.WriteString(productId, dest);
             }
             ProductType productType = instance.ProductType;
-            // Consumable is treated as the default and never written. The reader keeps the enum's
-            // default when field 4 is absent, so Consumable must stay the default value of
+            // RealMoney is treated as the default and never written. The reader keeps the enum's
+            // default when field 4 is absent, so RealMoney must stay the default value of
             // ProductType for this to round-trip.
             if (productType != ProductType.RealMoney)
             {
@@ -263,7 +263,7 @@ namespace renbeMex.iPet.Common
         }
 
         /// <summary>
-        /// Email is written as 0 and Social as 1. The reader below must keep the same numbers.
+        /// Application is written as 0 and Facebook as 1. The reader below must keep the same numbers.
         /// </summary>
         private static void Write(RegistrationMode instance, ProtoWriter dest)
         {
@@ -372,7 +372,7 @@ namespace renbeMex.iPet.Common
         }
 
         /// <summary>
-        /// The wire numbers run from 0 to 3 in the order Add, Remove, Update, Move. Adding a member
+        /// The wire numbers run from 0 to 3 in the order Add, Delete, MoveFrom, Move. Adding a member
         /// needs a new number here and in the reader.
         /// </summary>
         private static void Write(UpdateActionType instance, ProtoWriter dest)
@@ -443,7 +443,7 @@ namespace renbeMex.iPet.Common
         }
 
         /// <summary>
-        /// Chest is 0, Recipe 1, House 2 and Rig 3. The stored numbers depend on this table, not on
+        /// Chest is 0, Bag 1, Room 2 and Rigging 3. The stored numbers depend on this table, not on
         /// the enum's declared values.
         /// </summary>
         private static void Write(InventoryItemSource instance, ProtoWriter dest)
