@@ -47,7 +47,7 @@ public class BonusController: UIScrollList, IPowerController
 
         foreach (IUseCamera child in GetComponentsInChildren(typeof(IUseCamera), true))
         {
-            child.RenderCamera = UIManager.instance.uiCameras[0].camera;
+            child.RenderCamera = UIManager.instance.camera;
         }
 
         foreach (var bonusView in location.SelectedBonuses)

@@ -23,7 +23,7 @@ public class CraftItemStrategy : IDroppable
     {
         // A craft happens only when an item is dropped onto another item view and both are on the
         // craft table.
-        if (param.evt == EZDragDropEvent.Dropped && item.DropTarget != null)
+        if (param.evt == EZDragDropEvent.DRAG_DROP && item.DropTarget != null)
         {
             ItemView otherItem = item.DropTarget.GetComponent<ItemView>();
             if (otherItem != null && craftTable.IsInTable(item) && craftTable.IsInTable(otherItem))

@@ -171,7 +171,7 @@ public class InventoryView : MonoBehaviour
                     itemView.IsDraggable = true;
                     itemView.IncludeTextInAutoCollider = false;
                     itemView.DropStrategy = dropStrategy;
-                    itemView.dragOffset = 0;
+                    itemView.DragOffset = 0;
 
                     uiScrollList.AddItem(slotContainer);
                 }

@@ -23,7 +23,7 @@ public class ItemView : UIListItem
             this.DropStrategy.OnEZDragDrop(param, this);
         }
 
-        if (param.evt == EZDragDropEvent.Begin)
+        if (param.evt == EZDragDropEvent.DRAG_START)
         {
             // Clipping is turned off so the dragged icon stays visible outside the scroll area.
             this.Clipped = false;

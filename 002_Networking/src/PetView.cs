@@ -25,7 +25,7 @@ public class PetView : MonoBehaviour
   {
   
     var itemView = param.dragObj.gameObject.GetComponent<ItemView>();
-    if (itemView != null && itemView.Item != null  && param.evt == EZDragDropEvent.OnDrop )
+    if (itemView != null && itemView.Item != null  && param.evt == EZDragDropEvent.DRAG_DROP )
     {
       // Assumes the view belongs to a PlayerPet. Any other Pet makes this cast throw.
       var playerPet = (PlayerPet)this.Pet;

@@ -24,7 +24,7 @@ public class RecyclebinView : UIButton
         {
             controlIsEnabled = true;
         }
-        if (parms.evt == EZDragDropEvent.Dropped)
+        if (parms.evt == EZDragDropEvent.DRAG_DROP)
         {
             DropHandled = true;
             parms.dragObj.DropHandled = true;

@@ -15,7 +15,7 @@ public class RigSlotView : SlotView
 
     public void OnEZDragDrop(EZDragDropParams param)
     {
-        if (param.evt == EZDragDropEvent.Dropped)
+        if (param.evt == EZDragDropEvent.DRAG_DROP)
         {
             var srcItemView = (ItemView)param.dragObj;
             RigItem item = (RigItem)srcItemView.Item;

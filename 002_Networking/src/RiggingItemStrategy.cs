@@ -35,7 +35,7 @@ public class RiggingItemStrategy : IDroppable
 
         switch (param.evt)
         {
-            case EZDragDropEvent.Begin:
+            case EZDragDropEvent.DRAG_START:
                 // The item under the drag is its own view here, so destination and source are the
                 // same item at Begin.
                 lastSlot = destinationItem.Slot;
@@ -71,7 +71,7 @@ public class RiggingItemStrategy : IDroppable
                     }
                 }
                 break;
-            case EZDragDropEvent.Dropped:
+            case EZDragDropEvent.DRAG_DROP:
                 riggingView.recyclebin.SetActiveRecursively(false);
                 // Dropping an item on itself is ignored so a tap-drag does not swap or re-dress
                 // anything.
@@ -98,7 +98,7 @@ public class RiggingItemStrategy : IDroppable
                     }
                 }
                 break;
-            case EZDragDropEvent.Cancelled:
+            case EZDragDropEvent.DRAG_CANCEL:
                 // Cancel puts the item back into the slot saved at Begin; if no slot is saved,
                 // nothing is restored and slots stay locked.
                 if (lastSlot != null)

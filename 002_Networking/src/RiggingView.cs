@@ -314,7 +314,7 @@ public class RiggingView : BaseItemController
         
         var rigItemView = item.GetComponent<ItemView>();
         rigItemView.DragOffset = 250;
-        rigItemView.isDraggable = true;        
+        rigItemView.IsDraggable = true;        
         
         rigItemView.Item = rigItemToCreate;
         

@@ -33,7 +33,7 @@ public class TopTenItemView : UIListItem
     {
         nickname.Text = petName;
         score.Text = string.Format("Результат: {0}", petScore);
-        level.text = petLevel.ToString();
+        level.Text = petLevel.ToString();
 
         number.Text = petPosition.ToString();
         // Resets to the default size each call, because list items can be reused.

@@ -78,7 +78,7 @@ public class UILabMiniGameController : UIRiggingViewController
 
             // Every IUseCamera under the new grid, inactive ones included, is pointed at the first
             // UI camera so the grid renders in UI space.
-            Camera uiCamera = UIManager.instance.uiCameras[0].camera;
+            Camera uiCamera = UIManager.instance.camera;
             gridViewInstance = (GameObject)Instantiate(gridViewPrefab);
 
             // Input starts unlocked; each move locks it again until its turn animation finishes.
