@@ -122,7 +122,7 @@ public class PhotonServer : BaseGenericSingleton<PhotonServer>, IPhotonPeerListe
         }
     }
 	
-	void OnApplicationExit(){
+	void OnApplicationQuit(){
 		Disconnect();
 	}
 
@@ -335,7 +335,7 @@ public class PhotonServer : BaseGenericSingleton<PhotonServer>, IPhotonPeerListe
         RegisterCustomType<InventoryUpdateActionDTO>(DataContractsCodes.InventoryUpdateActionDTO);
         RegisterCustomType<BattleStateDTO>(DataContractsCodes.BattleStateDTO);
         RegisterCustomType<CollectBattleObjectsDTO>(DataContractsCodes.CollectBattleObjectsDTO);
-        RegisterCustomType<BattleObjectsSwapDTO>(DataContractsCodes.BattleObjectsSwapDTO);
+        RegisterCustomType<BattleObjectsSwapDTO>(DataContractsCodes.BattleObjectsSwap);
         RegisterCustomType<SkillDTO>(DataContractsCodes.SkillDTO);
         RegisterCustomType<UseBattleSkillDTO>(DataContractsCodes.UseBattleSkillDTO);
         RegisterCustomType<GeoLocationDTO>(DataContractsCodes.GeoLocationDTO);

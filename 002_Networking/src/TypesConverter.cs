@@ -394,13 +394,13 @@ public static class TypesConverter
     {
         switch (kind)
         {
-            case BattleObjectKind.Damager:
+            case BattleObjectKind.BlueStone:
                 return Match3ItemType.Blue;
-            case BattleObjectKind.Victim:
+            case BattleObjectKind.GreenStone:
                 return Match3ItemType.Green;
-            case BattleObjectKind.Unraid:
+            case BattleObjectKind.RedStone:
                 return Match3ItemType.Red;
-            case BattleObjectKind.Unsafe:
+            case BattleObjectKind.Skull:
                 return Match3ItemType.Skull;
             default:
                 // Unknown kinds become empty cells instead of failing.
