@@ -1,0 +1,20 @@
+using System;
+
+namespace renbeMex.iPet.Client.Networking
+{
+    /// <summary>
+    /// Battle won, with its reward.
+    /// </summary>
+    public class PlayerWinBattleEventArgs : EventArgs
+    {
+        public PlayerWinBattleEventArgs(string enemyPetId, DateTime serverTimestamp)
+        {
+        }
+
+        public short Experience { get; set; }
+
+        public Money Money { get; set; }
+
+        public Item Item { get; set; }
+    }
+}

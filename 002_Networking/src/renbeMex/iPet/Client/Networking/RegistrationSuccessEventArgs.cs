@@ -1,0 +1,11 @@
+using System;
+
+namespace renbeMex.iPet.Client.Networking
+{
+    /// <summary>
+    /// Successful registration.
+    /// </summary>
+    public class RegistrationSuccessEventArgs : EventArgs
+    {
+    }
+}
