@@ -772,8 +772,8 @@ public class BattleStrategy : AuthorisedStrategy
     {
         // A modal message is shown before subscribers run, so it appears even when no one listens
         // to EnemyPetInBattle.
-        MessageBoxInfo msgBoxInfo = new MessageBoxInfo("Извините, пользователь уже в битве", false);
-        MessageBox.Show(msgBoxInfo);
+        MessageBoxInfo msgBoxInfo = new MessageBoxInfo("Извините, пользователь уже в битве", false, null);
+        MessageBox.Show(msgBoxInfo, false);
         if (EnemyPetInBattle != null)
         {
             EnemyPetInBattle(this, args);
@@ -784,8 +784,8 @@ public class BattleStrategy : AuthorisedStrategy
     {
         // The message box is shown regardless of subscribers; EventArgs.Empty is passed instead of
         // the received args.
-        MessageBoxInfo msgBoxInfo = new MessageBoxInfo("Извините, пользователь временно недоступен", false);
-        MessageBox.Show(msgBoxInfo);
+        MessageBoxInfo msgBoxInfo = new MessageBoxInfo("Извините, пользователь временно недоступен", false, null);
+        MessageBox.Show(msgBoxInfo, false);
         if (EnemyPetNotAvailable != null)
         {
             EnemyPetNotAvailable(this, EventArgs.Empty);

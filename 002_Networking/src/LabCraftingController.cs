@@ -125,8 +125,8 @@ public class LabCraftingController : BaseItemController
             }
             else
             {
-                var messageBoxInfo = new MessageBoxInfo(string.Format("Недостаточно энергии. Необходимо более {0}", rule.Energy), false);
-                MessageBox.Show(messageBoxInfo);
+                var messageBoxInfo = new MessageBoxInfo(string.Format("Недостаточно энергии. Необходимо более {0}", rule.Energy), false, null);
+                MessageBox.Show(messageBoxInfo, false);
             }   
         }
 
@@ -156,7 +156,7 @@ public class LabCraftingController : BaseItemController
             Table.RemoveItem(craftingItem2);
 
             var messageBox = new MessageBoxShare("Поздравляем, вы создали", string.Empty, e.Item, 0, 0, false);
-            MessageBox.Show(messageBox);
+            MessageBox.Show(messageBox, true);
         }
         
         ClearCraftingData();

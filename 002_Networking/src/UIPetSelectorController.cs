@@ -24,7 +24,7 @@ public class UIPetSelectorController : UIBaseController {
     public void SelectPet()
     {
         PreviewPet pet = petSelector.GetSelectedPet();
-        Core.Domain.iPetLogger.Log(Core.Domain.iPetLogger.LogTypes.Domain, "Sending pet creation request");
+        iPetLogger.Log(iPetLogger.LogTypes.Domain, "Sending pet creation request");
         // The screen stays locked from here; this class never unlocks it, even after the pet is
         // created.
         ScreenLocker.Lock("Вход в игру...");

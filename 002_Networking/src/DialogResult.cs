@@ -1,0 +1,12 @@
+/// <summary>
+/// How a dialog was closed; None while it is still open.
+/// </summary>
+public enum DialogResult
+{
+    None,
+    Ok,
+    Yes,
+    No,
+    Cancel,
+    ForceClosed
+}
