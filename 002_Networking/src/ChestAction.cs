@@ -1,0 +1,5 @@
+public enum ChestAction
+{
+    Add,
+    Remove
+}

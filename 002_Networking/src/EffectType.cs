@@ -1,0 +1,16 @@
+/// <summary>
+/// Selects the effect EffectFactory builds from an EffectConfig.
+/// </summary>
+public enum EffectType
+{
+    None,
+    Empty,
+    ChangeHitPointsEffect,
+    ChangeAttackEffect,
+    AddTime,
+    CleanField,
+    DeleteCross,
+    DeleteSquare,
+    DeleteByType,
+    SwapGreenToRed
+}

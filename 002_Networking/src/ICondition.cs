@@ -1,0 +1,4 @@
+public interface ICondition
+{
+    bool Check(ContextData context);
+}

@@ -1,0 +1,4 @@
+public interface ILocationFactory
+{
+    Location CreateGameLocation(LocationNames name);
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A location's music; the location config gives an object or null.
+/// </summary>
+public class Music
+{
+}

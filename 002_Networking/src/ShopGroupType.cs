@@ -1,0 +1,9 @@
+public enum ShopGroupType
+{
+    RigItems,
+    FoodItems,
+    ResoursesItems,
+    ElixirItems,
+    RecepiesItems,
+    MountItems
+}
