@@ -4,4 +4,7 @@
 /// </summary>
 public enum HouseSlotType
 {
+    None,
+    Floor,
+    Wall
 }

@@ -5,6 +5,8 @@ namespace renbeMex.iPet.Common.Configuration
     /// </summary>
     public enum MedalType
     {
-        PvE
+        PvE,
+        PvP,
+        Lab
     }
 }

@@ -3,4 +3,8 @@
 /// </summary>
 public enum RigType
 {
+    Hat,
+    Glasses,
+    Clothes,
+    Shoes
 }
