@@ -10,6 +10,7 @@ public class ServerEventListener : BaseGenericSingleton<ServerEventListener> {
   CommonAuthorisedStrategy.AwardBattleFighter += CommonAuthorisedStrategy_AwardBattleFighter;
   CommonAuthorisedStrategy.MedalEarned += CommonAuthorisedStrategy_MedalEarned;
   CommonAuthorisedStrategy.ExitGame += CommonAuthorisedStrategy_ExitGame;
+  BattleStrategy.BattleConfirmed += BattleStrategy_BattleConfirmed;
  }
 
  /// <summary>
@@ -20,6 +21,7 @@ public class ServerEventListener : BaseGenericSingleton<ServerEventListener> {
   CommonAuthorisedStrategy.AwardBattleFighter -= CommonAuthorisedStrategy_AwardBattleFighter;
   CommonAuthorisedStrategy.MedalEarned -= CommonAuthorisedStrategy_MedalEarned;
   CommonAuthorisedStrategy.ExitGame -= CommonAuthorisedStrategy_ExitGame;
+  BattleStrategy.BattleConfirmed -= BattleStrategy_BattleConfirmed;
  }
 
  private void CommonAuthorisedStrategy_AwardLabGamePlayer(object sender, LabAwardReceivedEventArgs e) {
@@ -107,6 +109,10 @@ public class ServerEventListener : BaseGenericSingleton<ServerEventListener> {
 
  private void CommonAuthorisedStrategy_ExitGame(object sender, EventArgs e) {
   LocationManager.ExitToStartMenu();
+ }
+
+ private void BattleStrategy_BattleConfirmed(object sender, BattleConfirmedEventArgs e) {
+  LocationManager.ChangeLocation(LocationNames.Battle, false, e.BattleInfo, e.IsClientTurn);
  }
 }
 

@@ -112,7 +112,7 @@ public class LabMatch3Controller : IDisposable, IMatch3Operations
                                                             null,
                                                             e.Item,
                                                             e.Money.Virtual,
-                                                            e.Experience);
+                                                            e.Experience, false);
         location.Match3Controller.EndGame(new Match3GameEndedEventArgs{ ViewData = viewData, IsImpotrant = true });
     }
 
@@ -135,7 +135,7 @@ public class LabMatch3Controller : IDisposable, IMatch3Operations
     /// </summary>
     void LabStrategy_EmptyResultReceived(object sender, EventArgs e)
     {
-        MessageBoxViewData viewData = new MessageBoxInfo("Вы завершили миниигру c нулевым результатом! Попробуйте еще раз.");
+        MessageBoxViewData viewData = new MessageBoxInfo("Вы завершили миниигру c нулевым результатом! Попробуйте еще раз.", false, null);
         location.Match3Controller.EndGame(new Match3GameEndedEventArgs { ViewData = viewData, IsImpotrant = true });
     }
 }

@@ -183,6 +183,14 @@ public class LabMiniGameLocation : Match3Location
     {
         LabMatch3GridGenerator generator = new LabMatch3GridGenerator();
         Grid = generator.GenerateGrid(Match3GridWidth, Match3GridHeight);
-        Match3Controller = new Match3Controller(new LabMatch3Controller(), Grid, true);
+        Match3Controller = new Match3Controller(new LabMatch3Controller(), Grid, true, false);
+
+        SelectedBonuses.Clear();
+        foreach (Bonus bonus in BonusFactory.GetAvailableBonuses(Game.MyPet))
+        {
+            PowerView view = new UnityEngine.GameObject("Bonus_" + bonus.Id).AddComponent<PowerView>();
+            view.Power = bonus;
+            SelectedBonuses.Add(view);
+        }
     }
 }

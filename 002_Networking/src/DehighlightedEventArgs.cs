@@ -1,0 +1,8 @@
+using System;
+
+public class DehighlightedEventArgs : EventArgs
+{
+    public DehighlightedEventArgs(Point item)
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+public class ItemsReplacedEventArgs : EventArgs
+{
+    public ItemsReplacedEventArgs(Match3ItemType type, List<Point> items)
+    {
+    }
+}

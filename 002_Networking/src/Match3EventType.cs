@@ -1,0 +1,14 @@
+public enum Match3EventType
+{
+    CombinationFound,
+    Dehighlight,
+    EmptyColumnsFound,
+    EmptyRowsFound,
+    GameEnded,
+    ItemsReplaced,
+    NoMoreMoves,
+    StonesAdded,
+    SwapFailed,
+    SwapSucceed,
+    TurnCompleted
+}
