@@ -8,9 +8,15 @@ public class BattleOperationEventArgs : EventArgs
 {
     public BattleOperationEventArgs(bool isClientTurn)
     {
+        IsClientTurn = isClientTurn;
         ClientMana = new Dictionary<BattleManaTypes, int>();
         EnemyMana = new Dictionary<BattleManaTypes, int>();
     }
+
+    /// <summary>
+    /// Whether it is the client's turn after the operation.
+    /// </summary>
+    public bool IsClientTurn { get; private set; }
 
     public int ClientHealth { get; set; }
 

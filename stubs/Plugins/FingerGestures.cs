@@ -11,6 +11,8 @@ public abstract class FingerGestures : MonoBehaviour
     {
         Right,
         Left,
+        Up,
+        Down,
         None
     }
 

@@ -9,6 +9,12 @@ namespace renbeMex.iPet.Client.Networking
     {
         public BattleConfirmedEventArgs(BattleInfo battleInfo, bool isClientTurn)
         {
+            BattleInfo = battleInfo;
+            IsClientTurn = isClientTurn;
         }
+
+        public BattleInfo BattleInfo { get; private set; }
+
+        public bool IsClientTurn { get; private set; }
     }
 }

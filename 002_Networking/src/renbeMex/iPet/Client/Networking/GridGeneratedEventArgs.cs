@@ -9,6 +9,9 @@ namespace renbeMex.iPet.Client.Networking
     {
         public GridGeneratedEventArgs(Match3Item[][] grid)
         {
+            Grid = grid;
         }
+
+        public Match3Item[][] Grid { get; private set; }
     }
 }

@@ -9,7 +9,16 @@ namespace renbeMex.iPet.Client.Networking
     {
         public PlayerWinBattleEventArgs(string enemyPetId, DateTime serverTimestamp)
         {
+            EnemyPetId = enemyPetId;
+            ServerTimestamp = serverTimestamp;
         }
+
+        /// <summary>
+        /// The beaten pet.
+        /// </summary>
+        public string EnemyPetId { get; private set; }
+
+        public DateTime ServerTimestamp { get; private set; }
 
         public short Experience { get; set; }
 
