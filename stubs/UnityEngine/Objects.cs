@@ -1,6 +1,5 @@
 // Stands in for the Unity engine: Object, GameObject, Component, Behaviour and Transform.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -251,7 +250,7 @@ namespace UnityEngine
     /// Position, rotation and scale in a parent/child hierarchy. World position is the parent's
     /// position plus the local one; rotation is kept as given.
     /// </summary>
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -285,7 +284,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
+        internal Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 
         public int childCount { get { return children.Count; } }
 
@@ -304,16 +303,16 @@ namespace UnityEngine
 
         public Transform FindChild(string name) { return Find(name); }
 
-        public void Translate(float x, float y, float z) { Translate(x, y, z, Space.Self); }
+        public void Translate(Vector3 translation) { position += rotation * translation; }
+
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         public void Translate(float x, float y, float z, Space relativeTo)
         {
-            var v = new Vector3(x, y, z);
-            position += relativeTo == Space.World ? v : rotation * v;
+            if (relativeTo == Space.World) position += new Vector3(x, y, z);
+            else Translate(new Vector3(x, y, z));
         }
 
         public void RotateAroundLocal(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AxisAngle(axis, angle); }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 }

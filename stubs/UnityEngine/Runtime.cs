@@ -104,11 +104,13 @@ namespace UnityEngine
 
         public static void DeleteAll() { Values.Clear(); }
 
-        public static string GetString(string key) { return Values.TryGetValue(key, out var value) ? value : ""; }
+        public static string GetString(string key) { return GetString(key, ""); }
+
+        public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var value) ? value : defaultValue; }
 
         public static void SetString(string key, string value) { Values[key] = value; }
 
-        public static int GetInt(string key) { return Values.TryGetValue(key, out var value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0; }
+        public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out var value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : defaultValue; }
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 
