@@ -260,8 +260,8 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
-            var co = new Coroutine { owner = owner, name = name };
-            if (routine == null) return co;
+            var co = new Coroutine { owner = owner, name = name, done = routine == null };
+            if (co.done) return co;
             co.stack.Push(routine);
             coroutines.Add(co);
             co.Step();
