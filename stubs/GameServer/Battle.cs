@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using renbeMex.iPet.Client.Networking;
+using renbeMex.iPet.Common;
 using renbeMex.iPet.Common.DataCodes;
 using renbeMex.iPet.Common.DataContracts;
 using renbeMex.iPet.Common.EventCodes;
@@ -12,20 +13,22 @@ using renbeMex.iPet.Common.EventCodes;
 namespace GameServer
 {
     /// <summary>
-    /// A 6x6 grid (cell x * 6 + y, as the client reads it) and both fighters' stats. A swap
-    /// collects the runs of three or more it makes: a stone gives its colour's mana, a skull takes
-    /// 10 health from the other side; collected cells stay empty, and a grid without moves is
-    /// replaced (BattleGridGenerated). A collect or a skill passes the turn, an elixir does not;
-    /// IsClientTurn in every event is whose turn it is afterwards. The client's turn lasts
-    /// Server.TurnTimeout; the enemy moves after Server.EnemyMoveDelay with the first swap that
-    /// collects. Health at 0 ends the battle: PlayerWinBattle carries the winner's pet id and, for
-    /// a client win, the awards.
+    /// A 6x6 grid (cell x * 6 + y, as the client reads it) and both fighters' stats. The grid
+    /// follows the client's battle board: a swap stays only when it makes a run of three or more,
+    /// runs are destroyed and stones shift right along their rows until no run is left, nothing
+    /// is added; a grid without moves is replaced (BattleGridGenerated). A destroyed stone gives
+    /// its colour's mana, a skull takes 10 health (plus attack skills) from the other side. A
+    /// collect or a skill passes the turn, an elixir does not; IsClientTurn in every event is
+    /// whose turn it is afterwards. The client's turn lasts Server.TurnTimeout; the enemy moves
+    /// after Server.EnemyMoveDelay with the first swap that collects. Health at 0 ends the battle:
+    /// PlayerWinBattle carries the beaten pet's id and, for a client win, the awards.
     /// </summary>
     public class Battle
     {
         private const int Size = 6;
         private const int SkullDamage = 10;
-        private static readonly string[] effectTypes = { "None", "Empty", "ChangeHitPointsEffect", "ChangeAttackEffect" };
+        private static readonly string[] effectTypes = { "None", "Empty", "ChangeHitPointsEffect", "ChangeAttackEffect", "AddTime",
+            "CleanField", "DeleteCross", "DeleteSquare", "DeleteByType", "SwapGreenToRed" };
 
         private readonly Session session;
         private readonly Server server;
@@ -38,6 +41,7 @@ namespace GameServer
         private readonly byte[] grid = new byte[Size * Size];
         private Timer timer;
         private int turn;
+        private int attackBonus;
 
         /// <summary>
         /// enemyAccount is null for a tower mob.
@@ -100,7 +104,8 @@ namespace GameServer
 
         /// <summary>
         /// A learned active skill for its level's ManaCost; ChangeHitPointsEffect heals the client
-        /// and ChangeAttackEffect hurts the enemy by the level's ChangeConfig value.
+        /// and ChangeAttackEffect adds to its skull damage by the level's ChangeConfig value; the
+        /// board effects are played on the grid as the client plays them.
         /// </summary>
         public void UseSkill(string id, ContextDataDTO context)
         {
@@ -141,7 +146,11 @@ namespace GameServer
             }
             else if (typeName == "ChangeAttackEffect")
             {
-                Hurt(enemy, value);
+                attackBonus += value;
+            }
+            else
+            {
+                PlayEffect(typeName, Configs.Get(effect, "Parameters"), context == null ? null : context[ContextDataKeys.Point] as PointDTO);
             }
             session.Reply(op, ErrorCodes.OK, null);
             ClientTurn = false;
@@ -155,6 +164,7 @@ namespace GameServer
                     Skill = new SkillDTO { Id = id, Level = skill.Level },
                     ContextData = context ?? new ContextDataDTO()
                 }));
+            RenewGrid();
             EndTurn();
         }
 
@@ -185,29 +195,100 @@ namespace GameServer
 
         private void Apply(BattleObjectsSwapDTO swap, bool byClient)
         {
-            Swap(swap.X1 * Size + swap.Y1, swap.X2 * Size + swap.Y2);
-            var gainer = byClient ? client : enemy;
-            foreach (int i in Runs())
+            int a = swap.X1 * Size + swap.Y1, b = swap.X2 * Size + swap.Y2;
+            Swap(a, b);
+            if (Runs().Count == 0)
             {
-                switch ((BattleObjectKind)grid[i])
-                {
-                    case BattleObjectKind.RedStone: gainer.RedStones++; break;
-                    case BattleObjectKind.GreenStone: gainer.GreenStones++; break;
-                    case BattleObjectKind.BlueStone: gainer.BlueStones++; break;
-                    default: Hurt(byClient ? enemy : client, SkullDamage); break;
-                }
-                grid[i] = 0;
+                Swap(a, b);
             }
+            Cleanup(byClient);
             ClientTurn = !byClient;
             session.Event(CustomEventCodes.BattleObjectsCollected, Server.P(
                 ParameterCodes.IsClientTurn, ClientTurn,
                 ParameterCodes.BattleObjectsCollectedData, new CollectBattleObjectsDTO { ClientStats = client, EnemyStats = enemy, BattleObjectsSwap = swap }));
+            RenewGrid();
+            EndTurn();
+        }
+
+        /// <summary>
+        /// The board effects of skills (Match3Controller's destruction patterns).
+        /// </summary>
+        private void PlayEffect(string typeName, JToken parameters, PointDTO point)
+        {
+            var cells = new List<int>();
+            for (int x = 0; x < Size; x++)
+            {
+                for (int y = 0; y < Size; y++)
+                {
+                    int i = x * Size + y;
+                    bool inCross = point != null && (x == point.X || y == point.Y);
+                    bool inSquare = point != null && Math.Abs(x - point.X) <= 1 && Math.Abs(y - point.Y) <= 1 && (x != point.X || y != point.Y);
+                    if ((typeName == "DeleteCross" && inCross) || (typeName == "DeleteSquare" && inSquare) || typeName == "CleanField"
+                        || (typeName == "DeleteByType" && grid[i] == Configs.Int(parameters, "itemType")))
+                    {
+                        cells.Add(i);
+                    }
+                    else if (typeName == "SwapGreenToRed" && grid[i] == (byte)BattleObjectKind.GreenStone)
+                    {
+                        grid[i] = (byte)BattleObjectKind.RedStone;
+                    }
+                }
+            }
+            Destroy(cells, true, typeName != "CleanField");
+            Cleanup(true);
+        }
+
+        /// <summary>
+        /// Empties the cells, counting what they held for the side that destroyed them, then
+        /// shifts the stones right along their rows.
+        /// </summary>
+        private void Destroy(List<int> cells, bool byClient, bool addPoints)
+        {
+            var gainer = byClient ? client : enemy;
+            foreach (int i in cells)
+            {
+                if (addPoints)
+                {
+                    switch ((BattleObjectKind)grid[i])
+                    {
+                        case BattleObjectKind.RedStone: gainer.RedStones++; break;
+                        case BattleObjectKind.GreenStone: gainer.GreenStones++; break;
+                        case BattleObjectKind.BlueStone: gainer.BlueStones++; break;
+                        case BattleObjectKind.Skull: Hurt(byClient ? enemy : client, SkullDamage + (byClient ? attackBonus : 0)); break;
+                    }
+                }
+                grid[i] = 0;
+            }
+            for (int y = 0; y < Size; y++)
+            {
+                int free = Size - 1;
+                for (int x = Size - 1; x >= 0; x--)
+                {
+                    byte kind = grid[x * Size + y];
+                    if (kind != 0)
+                    {
+                        grid[x * Size + y] = 0;
+                        grid[free-- * Size + y] = kind;
+                    }
+                }
+            }
+        }
+
+        private void Cleanup(bool byClient)
+        {
+            for (var runs = Runs(); runs.Count > 0; runs = Runs())
+            {
+                Destroy(runs, byClient, true);
+            }
+        }
+
+        private void RenewGrid()
+        {
             if (FindMove() == null)
             {
                 NewGrid();
                 session.Event(CustomEventCodes.BattleGridGenerated, Server.P(ParameterCodes.BattleGrid, Kinds()));
             }
-            EndTurn();
         }
 
         private void EndTurn()
@@ -284,7 +365,7 @@ namespace GameServer
                 action = itemId == null ? null : account.AddItem(itemId, "ChestItems");
             }
             session.Event(CustomEventCodes.PlayerWinBattle, Server.P(
-                ParameterCodes.PetId, won ? pet.Id : enemyPet.Id,
+                ParameterCodes.PetId, won ? enemyPet.Id : pet.Id,
                 ParameterCodes.OperationTimestamp, new DateTimeDTO(won ? account.Touch() : account.Timestamp),
                 ParameterCodes.Experience, experience,
                 ParameterCodes.MoneyAmount, money,
