@@ -87,15 +87,16 @@ public static class InventoryUtility
                 continue;
             }
 
+            // ItemInSlot's == compares ids, so null checks go through ReferenceEquals.
             ItemInSlot from = FindUnprocessed(sameOld, item.ID);
-            if (from != null)
+            if (!ReferenceEquals(from, null))
             {
                 MoveActions.Add(new MoveAction { ItemID = item.ID, Source = same, OldIndex = from.Index, NewIndex = item.Index });
             }
             else
             {
                 from = FindUnprocessed(otherOld, item.ID);
-                if (from == null)
+                if (ReferenceEquals(from, null))
                 {
                     continue;
                 }
