@@ -4,13 +4,15 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
+using System.Reflection;
 
 namespace JsonFx.Json
 {
     public class JsonReader
     {
         private static readonly JsonSerializer serializer =
-            JsonSerializer.Create(new JsonSerializerSettings { Converters = { new PlainValueConverter() } });
+            JsonSerializer.Create(new JsonSerializerSettings { Converters = { new PlainValueConverter() }, ContractResolver = new PrivateSetterResolver() });
 
         private readonly Stream input;
 
@@ -39,6 +41,23 @@ namespace JsonFx.Json
             using (var reader = new JsonTextReader(text))
             {
                 return serializer.Deserialize(reader, type);
+            }
+        }
+
+        /// <summary>
+        /// Properties with a non-public setter (such as Money's) are filled too.
+        /// </summary>
+        private class PrivateSetterResolver : DefaultContractResolver
+        {
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var property = base.CreateProperty(member, memberSerialization);
+                var info = member as PropertyInfo;
+                if (!property.Writable && info != null && info.GetSetMethod(true) != null)
+                {
+                    property.Writable = true;
+                }
+                return property;
             }
         }
 
