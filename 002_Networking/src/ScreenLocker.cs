@@ -12,6 +12,10 @@ public static class ScreenLocker
 
     public static void Lock(string text)
     {
+        if (Text == text)
+        {
+            return;
+        }
         Text = text;
         Debug.Log("[lock] " + text);
     }

@@ -52,13 +52,13 @@ namespace Player
             Frames(1);
         }
 
-        /// <summary>Runs count frames, leaving the network a little real time after each.</summary>
+        /// <summary>Runs count frames at real-time pace, as the network's waits and retries expect.</summary>
         public static void Frames(int count)
         {
             for (int i = 0; i < count; i++)
             {
                 Host.Frame(FrameTime);
-                Thread.Sleep(10);
+                Thread.Sleep((int)(FrameTime * 1000));
             }
         }
 
