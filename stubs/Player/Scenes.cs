@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using renbeMex.iPet.Common.Configuration;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -28,12 +29,12 @@ namespace Player
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
             { "LabMiniGame", () => Location<UILabMiniGameController>() },
-            { "Shop", () => Location<UIShopController>() },
-            { "Training", () => Location<UITrainingController>() },
+            { "Shop", Shop },
+            { "Training", Training },
             { "Arena", () => Location<UIArenaController>() },
             { "Tower", () => Location<UITowerController>() },
             { "Battle", () => Location<UIBattleController>() },
-            { "Bank", () => Location<UIBankController>() },
+            { "Bank", () => { Location<UIBankController>(); Stats(); } },
             { "FriendsHouse", () => Add<UIEmptyScene>() }
         };
 
@@ -91,8 +92,43 @@ namespace Player
 
         private static void LabCraft()
         {
-            Location<UILabCraftController>();
+            var craft = Location<UILabCraftController>().labCraftingController;
+            craft.Table.gameObject.AddComponent<BoxCollider>();
+            craft.CraftRecipesController.listItemPrefab = RecipePrefab();
             Inventory();
+            Stats();
+        }
+
+        /// <summary>The shop: its six group tabs, a slot pattern of one item, the buy button and the stat icons.</summary>
+        private static void Shop()
+        {
+            Location<UIShopController>();
+            var shop = Add<ShopController>(null, null, s => Set(s, "itemPrefab", Prefab<UIListItemContainer>("ShopSlot", slot => Add<ShopItemView>("ShopItem", slot.transform))));
+            shop.buttons = Array.ConvertAll((ShopGroupType[])Enum.GetValues(typeof(ShopGroupType)), type =>
+                Add<ShopGroupButton>(type.ToString(), shop.transform, b => { b.type = type; new GameObject("Selected").transform.parent = b.transform; }));
+            Button(shop, "buyButton", "BuyItem");
+            Icons(shop, 3, "leftIconPositions", "rightIconPositions");
+            Stats();
+        }
+
+        /// <summary>Training: a power view per skill of SkillsConfig under skillsParent, the learn button and the mana icons.</summary>
+        private static void Training()
+        {
+            var training = Location<UITrainingController>();
+            foreach (var id in new[] { "skill_cross", "skill_square", "skill_power", "skill_health" })
+            {
+                Add<TrainingPowerView>(id, training.skillsParent, v => { v.skillId = id; v.label.name = id + "Level"; });
+            }
+            Button(training, "learnButton", "Learn");
+            Icons(training, 3, "leftIconPositions", "rightIconPositions");
+            Stats();
+        }
+
+        /// <summary>The stats bar (level, balance) and its bank panel, hidden until AddMoney, listing products with their buy buttons.</summary>
+        private static void Stats()
+        {
+            Add<PurchasePanel>(null, null, p => p.listItemPrefab = Prefab<PurchaseItem>("Product", i => i.buyButton.name = "BuyProductButton"));
+            Add<UIPetStats>();
         }
 
         /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
@@ -125,7 +161,50 @@ namespace Player
                 }
             }));
             var recipes = Add<CraftRecipesController>("recipes");
-            recipes.listItemPrefab = Prefab<RecipeListItem>();
+            recipes.listItemPrefab = RecipePrefab();
+            Medals(controller.medals);
+        }
+
+        /// <summary>The medals panel's category tabs, its buy button and the effect icons.</summary>
+        private static void Medals(MedalsController medals)
+        {
+            foreach (MedalType type in Enum.GetValues(typeof(MedalType)))
+            {
+                Add<MedalsGroupButton>("Medals" + type, medals.transform, b => b.type = type);
+            }
+            Button(medals, "buyButton", "BuyMedal");
+            Icons(medals, 4, "iconPositions");
+        }
+
+        /// <summary>A recipes panel's list item: the ingredients' and result's places and its "Highlight".</summary>
+        private static GameObject RecipePrefab()
+        {
+            return Prefab<RecipeListItem>("Recipe", r => r.highlight.name = "Highlight");
+        }
+
+        /// <summary>Points the panel's button at its handler, renamed after it (e.g. BuyItemButton).</summary>
+        private static void Button(Component panel, string field, string method)
+        {
+            var button = panel.transform.Find(field).GetComponent<UIButton>();
+            button.scriptWithMethodToInvoke = (MonoBehaviour)panel;
+            button.methodToInvoke = method;
+            button.name = method + "Button";
+        }
+
+        /// <summary>An info panel's stat icons (*Info) with their value label, and count icon places in each slots array.</summary>
+        private static void Icons(Component panel, int count, params string[] slots)
+        {
+            foreach (var field in panel.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (field.Name.EndsWith("Info"))
+                {
+                    new GameObject(field.Name + "Value").AddComponent<SpriteText>().transform.parent = (Transform)field.GetValue(panel);
+                }
+                else if (Array.IndexOf(slots, field.Name) >= 0)
+                {
+                    field.SetValue(panel, Array.ConvertAll(new int[count], i => new GameObject(field.Name).transform));
+                }
+            }
         }
 
         /// <summary>The UI camera's UIManager and the panel manager, tagged "PanelManager".</summary>
