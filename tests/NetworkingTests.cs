@@ -1,3 +1,4 @@
+extern alias Stand;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +25,7 @@ public class NetworkingTests : IDisposable
     private readonly EventHandler<LoginSuccessEventArgs> readyForPetCreation;
     private readonly EventHandler<LoginFaildEventArgs> loginFaild;
     private readonly string prefsPath = Host.PrefsPath;
-    private GameServer.Server gameServer;
+    private Stand::GameServer.Server gameServer;
 
     public NetworkingTests()
     {
@@ -79,7 +80,7 @@ public class NetworkingTests : IDisposable
 
     private void StartGameServer(int port)
     {
-        gameServer = new GameServer.Server();
+        gameServer = new Stand::GameServer.Server();
         gameServer.Start(port);
         photon.ServerAddress = "127.0.0.1:" + gameServer.Port;
     }
