@@ -11,10 +11,36 @@ using Object = UnityEngine.Object;
 /// J11-J14, J16 and J18 through the player's commands against the stand-in server, and the rules
 /// they rest on: the buy buttons, the energy crafting needs and spends, learning against levelling up.
 /// </summary>
-public class ShopTests
+public class ShopTests : IDisposable
 {
     private static readonly Stand::GameServer.Server server = Serve();
     private static string user;
+
+    /// <summary>Quits the game and unhooks the player, so another test class starts afresh on its own server.</summary>
+    public void Dispose()
+    {
+        Quit();
+        Player.Program.Frames(1);
+        Host.LoadScene = null;
+        Game.LastLocationName = LocationNames.Unknown;
+    }
+
+    /// <summary>The player quits: singletons, location, pet and dialogs go.</summary>
+    private static void Quit()
+    {
+        Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
+        {
+            Object.Destroy(singleton.gameObject);
+        }
+        if (Game.CurrentLocation != null)
+        {
+            Game.CurrentLocation.Dispose();
+        }
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
+        Array.ForEach(MessageBox.GetQueue(), box => box.Close());
+    }
 
     private static Stand::GameServer.Server Serve()
     {
@@ -29,21 +55,12 @@ public class ShopTests
         Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
         Host.LoadScene = Player.Scenes.Load;
         Host.LoadAsset = Player.Assets.Load;
-        Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
-        {
-            Object.Destroy(singleton.gameObject);
-        }
-        if (Game.CurrentLocation != null)
-        {
-            Game.CurrentLocation.Dispose();
-        }
-        Game.CurrentLocation = null;
-        Game.MyPet = null;
+        Quit();
         Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-shop-" + Guid.NewGuid() + ".json");
         Application.LoadLevel("FirstScene");
+        Player.Program.Frames(1);
         Until(() => Application.loadedLevelName == "Start");
-        Until(() => ScreenLocker.Text == null);
+        Until(() => PhotonServer.Instance.CurrentState.StateType == renbeMex.iPet.Client.Networking.StateType.Connected);
         user = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Run("type regUserName " + user, "type regEmail " + user + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
         Until(() => Application.loadedLevelName == "PetSelection");
@@ -205,7 +222,7 @@ public class ShopTests
         Run("tap BuyProductButton", "wait 10");
         Console.SetOut(output);
         Assert.Contains("[billing] unpaid: com.dranera.onecrystal", log.ToString());
-        Assert.False(bank.okScreen.active);
+        Assert.True(string.IsNullOrEmpty(bank.messageLabel.Text));
         Assert.Equal(10, Game.MyPet.Balance.Real);
     }
 
@@ -253,7 +270,7 @@ public class ShopTests
         Run("tap skill_cross");
         Assert.Equal("КРЕСТ", Label("nameLabel", training));
         Assert.Equal("Цена: 50   Уровень пета: 1", Label("costLevelLabel", training));
-        Assert.Equal("x 6", Label("redInfoValue"));
+        Assert.Equal("x 6", Label("redInfoValue", training.redInfo));
         Run("tap LearnButton");
         Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_cross") != null);
         Assert.Equal("1", Label("skill_crossLevel"));
