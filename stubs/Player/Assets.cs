@@ -19,9 +19,10 @@ namespace Player
             Row("Items/", name => Scenes.Add<ItemView>(name)),
             Row("Elixir/", name => Scenes.Add<ElixirView>(name)),
             Row("UI/MessageBoxInfo", name => Buttons(Scenes.Add<MessageBoxInfoView>(name))),
-            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name))),
+            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name, null, v => Rows(v, "moneyInfo", "expInfo")))),
             Row("UI/MessageBoxConfirm", name => Buttons(Scenes.Add<MessageBoxConfirmView>(name))),
-            Row("UI/Hints/", name => Scenes.Add<TextHint>(name))
+            Row("UI/Hints/", name => Scenes.Add<TextHint>(name, null, h => h.message.gameObject.AddComponent<MeshRenderer>())),
+            Row("Tutorial/", name => Scenes.Add<UIButton>(name))
         };
 
         public static Object Load(string path, Type type)
@@ -44,6 +45,17 @@ namespace Player
         private static KeyValuePair<string, Func<string, Component>> Row(string prefix, Func<string, Component> build)
         {
             return new KeyValuePair<string, Func<string, Component>>(prefix, build);
+        }
+
+        /// <summary>Puts each named label of the view in a row of its own, which the view hides when empty.</summary>
+        private static void Rows(Component view, params string[] labels)
+        {
+            foreach (var label in labels)
+            {
+                var row = new GameObject(label + "Row").transform;
+                row.parent = view.transform;
+                view.transform.Find(label).parent = row;
+            }
         }
 
         /// <summary>The dialog's button objects (children named *Button) get their UIButton.</summary>

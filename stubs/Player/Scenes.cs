@@ -52,6 +52,7 @@ namespace Player
         {
             UI();
             Add<UIStartController>();
+            Add<UIBtnChangePanel>("Back", null, b => { b.tag = "BackButton"; b.panel = "00-Lobby"; b.gameObject.AddComponent<MeshRenderer>(); });
             Add<SingletonManager>().singletons = Host.Asset(() => new BaseSingleton[]
             {
                 Add<PhotonServer>(null, null, p => { p.ServerAddress = ServerAddress; p.ApplicationName = "iPet"; }),
@@ -71,9 +72,11 @@ namespace Player
             Add<UIPetSelectorController>();
         }
 
+        /// <summary>The map: its buttons' controller and the energy diamonds (tapped by "Diamond(Clone)").</summary>
         private static void Map()
         {
             Location<UIMainMenuController>();
+            Add<MapEnergyBonusController>(null, null, c => c.DiamondPrefab = Prefab<MapEnergyDiamond>("Diamond", d => d.methodToInvoke = "Click"));
         }
 
         private static void House()
@@ -105,7 +108,36 @@ namespace Player
             {
                 Rigging(rigging);
             }
+            if (Array.IndexOf(tutorials, Application.loadedLevelName) >= 0)
+            {
+                Tutorial();
+            }
             return controller;
+        }
+
+        /// <summary>The scenes with help pages.</summary>
+        private static readonly string[] tutorials = { "Map", "House_Room00", "Lab", "LabMiniGame", "LabCraft", "Shop", "Training", "Arena", "Tower" };
+
+        /// <summary>The help: its reopen button, a background and the window with text, title and page buttons.</summary>
+        private static void Tutorial()
+        {
+            var tutorial = new GameObject("TutorialController").AddComponent<TutorialController>();
+            tutorial.TutorialBtn = Prefab<UIButton>("tutorial_btn");
+            tutorial.Background = Host.Asset(() => new GameObject("TutorialBackground"));
+            tutorial.TutorialPrefab = Prefab<PackedSprite>("Tutorial", window =>
+            {
+                foreach (var part in new[] { "TutorialTextPosBottom", "TutorialTextPosTop" })
+                {
+                    new GameObject(part).transform.parent = window.transform;
+                }
+                Add<SpriteText>("TutorialText", window.transform);
+                Add<SpriteText>("TutorialTitle", window.transform);
+                foreach (var button in new[] { "TutorialBtnClose", "TutorialBtnLeft", "TutorialBtnRight" })
+                {
+                    Add<UIButton>(button, window.transform);
+                }
+            });
+            Fill(tutorial);
         }
 
         /// <summary>The rigging panel's rig slots and bag slot, the medals panel's page of twelve slots, the recipes panel.</summary>
@@ -131,7 +163,8 @@ namespace Player
         /// <summary>The UI camera's UIManager and the panel manager, tagged "PanelManager".</summary>
         private static void UI()
         {
-            new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            var ui = new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            ui.rayCamera = ui.camera;
             Add<UIPanelManager>("PanelManager").tag = "PanelManager";
         }
 
