@@ -94,16 +94,21 @@ namespace Player
         }
 
         /// <summary>
-        /// Taps the control on the named object, else invokes the named button handler on the
-        /// first scene script that has it.
+        /// Taps the control on the named object, or a finger tap on the named object, else invokes
+        /// the named button handler on the first scene script that has it.
         /// </summary>
         public static void Tap(string name)
         {
             var go = GameObject.Find(name);
-            var control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
-            if (control != null)
+            if (go != null && go.GetComponent<AutoSpriteControlBase>() != null)
             {
-                control.Tap();
+                go.GetComponent<AutoSpriteControlBase>().Tap();
+                return;
+            }
+            if (go != null)
+            {
+                Host.PointerTarget = go.transform;
+                FingerGestures.RaiseTap(Vector2.zero, 1);
                 return;
             }
             foreach (MonoBehaviour script in Object.FindObjectsOfType(typeof(MonoBehaviour)))

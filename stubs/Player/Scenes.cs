@@ -23,16 +23,16 @@ namespace Player
             { "Start", Start },
             { "PetSelection", PetSelection },
             { "Map", Map },
-            { "House_Room00", House },
-            { "House_Room01", House },
+            { "House_Room00", () => House(LocationNames.House_Room01) },
+            { "House_Room01", () => House(LocationNames.House_Room00) },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
-            { "LabMiniGame", () => Location<UILabMiniGameController>() },
-            { "Shop", () => Location<UIShopController>() },
-            { "Training", () => Location<UITrainingController>() },
-            { "Arena", () => Location<UIArenaController>() },
+            { "LabMiniGame", LabMiniGame },
+            { "Shop", Shop },
+            { "Training", Training },
+            { "Arena", Arena },
             { "Tower", () => Location<UITowerController>() },
-            { "Battle", () => Location<UIBattleController>() },
+            { "Battle", Battle },
             { "Bank", () => Location<UIBankController>() },
             { "FriendsHouse", () => Add<UIEmptyScene>() }
         };
@@ -74,9 +74,11 @@ namespace Player
         private static void Map()
         {
             Location<UIMainMenuController>();
+            Add<MapEnergyBonusController>(null, null, c => c.DiamondPrefab = Prefab<MapEnergyDiamond>());
         }
 
-        private static void House()
+        /// <summary>A house room: the chest, the room's three slots, the pet, the camera and the door to the other room.</summary>
+        private static void House(LocationNames otherRoom)
         {
             Location<UIHouseController>();
             Inventory();
@@ -87,12 +89,68 @@ namespace Player
                 Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
+            Add<HouseCameraController>();
+            Add<Door>("Door", null, d => d.roomName = otherRoom).gameObject.AddComponent<BoxCollider>();
         }
 
         private static void LabCraft()
         {
             Location<UILabCraftController>();
             Inventory();
+        }
+
+        private static void LabMiniGame()
+        {
+            var controller = Location<UILabMiniGameController>();
+            controller.gridViewPrefab = Prefab<GridView>();
+            controller.bonusControllerPrefab = Prefab<BonusController>();
+            TopTen(controller.topTenView);
+        }
+
+        /// <summary>The shop's group tabs, its page of two item views and the effect icons.</summary>
+        private static void Shop()
+        {
+            Location<UIShopController>();
+            Add<ShopController>(null, null, c =>
+            {
+                var groups = (ShopGroupType[])Enum.GetValues(typeof(ShopGroupType));
+                c.buttons = Array.ConvertAll(groups, g => Add<ShopGroupButton>(g.ToString(), c.transform, b =>
+                {
+                    b.type = g;
+                    new GameObject("Selected").transform.parent = b.transform;
+                }));
+                Set(c, "itemPrefab", Prefab<UIListItemContainer>("ShopPage", page =>
+                {
+                    Add<ShopItemView>("ShopItem0", page.transform);
+                    Add<ShopItemView>("ShopItem1", page.transform);
+                }));
+                Icons(c);
+            });
+        }
+
+        /// <summary>One skill view per skill in SkillsConfig, and the effect icons.</summary>
+        private static void Training()
+        {
+            var controller = Location<UITrainingController>();
+            foreach (var id in ConfigReader.LoadSkillsConfig().Keys)
+            {
+                Add<TrainingPowerView>(id, controller.skillsParent, v => v.skillId = id);
+            }
+            Icons(controller);
+        }
+
+        private static void Arena()
+        {
+            TopTen(Location<UIArenaController>().topTenList);
+        }
+
+        private static void Battle()
+        {
+            Location<UIBattleController>();
+            Add<GridView>();
+            Add<BattleItemsController>();
+            Add<PlayerPetController>();
+            Add<EnemyPetController>();
         }
 
         /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
@@ -124,6 +182,7 @@ namespace Player
                     Add<MedalItemView>("Medal" + i, page.transform);
                 }
             }));
+            Icons(controller.medals);
             var recipes = Add<CraftRecipesController>("recipes");
             recipes.listItemPrefab = Prefab<RecipeListItem>();
         }
@@ -131,7 +190,8 @@ namespace Player
         /// <summary>The UI camera's UIManager and the panel manager, tagged "PanelManager".</summary>
         private static void UI()
         {
-            new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            var ui = new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            ui.rayCamera = ui.camera;
             Add<UIPanelManager>("PanelManager").tag = "PanelManager";
         }
 
@@ -150,6 +210,34 @@ namespace Player
                 new GameObject("HideButton").transform.parent = v.transform;
                 v.chestSlotPatern = Prefab<ChestSlotView>();
             });
+        }
+
+        /// <summary>A top-ten list's row prefabs.</summary>
+        private static void TopTen(TopTenView list)
+        {
+            Set(list, "listItemPrefab", Prefab<TopTenItemView>());
+            Set(list, "myListItemPrefab", Prefab<TopTenItemView>());
+        }
+
+        /// <summary>Effect icons: each *Info transform gets its label, each *Positions array four slots.</summary>
+        private static void Icons(Component script)
+        {
+            foreach (var field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (field.FieldType == typeof(Transform) && field.Name.EndsWith("Info"))
+                {
+                    Add<SpriteText>(field.Name, (Transform)field.GetValue(script));
+                }
+                else if (field.FieldType == typeof(Transform[]) && field.Name.EndsWith("Positions"))
+                {
+                    field.SetValue(script, Array.ConvertAll(new int[4], i =>
+                    {
+                        var slot = new GameObject(field.Name + i).transform;
+                        slot.parent = script.transform;
+                        return slot;
+                    }));
+                }
+            }
         }
 
         /// <summary>A prefab (outside the scene) made like Add makes scene objects.</summary>
