@@ -1,6 +1,5 @@
 // Stands in for the Unity scenes: which objects each scene's code needs, built when it loads.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
