@@ -19,32 +19,32 @@ using StateChangeOperations = renbeMex.iPet.Common.OperationCodes.CommonGameOper
 public class MapTests : IDisposable
 {
     private static Server server = Serve(0);
+    private static readonly string prefs = Path.Combine(Path.GetTempPath(), "ipet-maptests.json");
+    private readonly string prefsPath = Host.PrefsPath;
     private readonly StringWriter screen = new StringWriter();
     private readonly TextWriter console = Console.Out;
 
-    public MapTests()
-    {
-        Console.SetOut(screen);
-    }
+    public MapTests() => Console.SetOut(screen);
 
+    /// <summary>The player quits and its scene goes, for the tests that follow.</summary>
     public void Dispose()
     {
+        Quit();
+        Object.Destroy(GameObject.Find("MessageBoxManager"));
+        Host.LoadScene = null;
+        Host.LoadAsset = null;
+        Application.LoadLevel("");
+        Player.Program.Frames(1);
+        Host.PrefsPath = prefsPath;
+        File.Delete(prefs);
         Console.SetOut(console);
     }
 
-    private static Server Serve(int port)
-    {
-        var started = new Server();
-        started.Start(port);
-        return started;
-    }
+    private static Server Serve(int port) { var started = new Server(); started.Start(port); return started; }
 
-    /// <summary>A fresh start of the player with new saves, connected and on the Start screen.</summary>
-    private static void Restart()
+    /// <summary>The player quits: its singletons, dialogs, location and pet go.</summary>
+    private static void Quit()
     {
-        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
         Host.Quit();
         foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
         {
@@ -57,7 +57,18 @@ public class MapTests : IDisposable
         Game.CurrentLocation?.Dispose();
         Game.CurrentLocation = null;
         Game.MyPet = null;
-        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-test-" + Guid.NewGuid() + ".json");
+        Game.LastLocationName = LocationNames.Unknown;
+    }
+
+    /// <summary>A fresh start of the player with empty saves, connected and on the Start screen.</summary>
+    private static void Restart()
+    {
+        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
+        Host.LoadScene = Player.Scenes.Load;
+        Host.LoadAsset = Player.Assets.Load;
+        Quit();
+        File.Delete(prefs);
+        Host.PrefsPath = prefs;
         Application.LoadLevel("FirstScene");
         Player.Program.Frames(1);
         Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null && PhotonServer.Instance.CurrentState.StateType == StateType.Connected);
@@ -105,33 +116,22 @@ public class MapTests : IDisposable
 
     private static string DiamondsKey() => "MapDiamondsLastDrop_" + Game.PlayerInfo.ID;
 
-    private string Printed()
-    {
-        var text = screen.ToString();
-        screen.GetStringBuilder().Clear();
-        return text;
-    }
+    /// <summary>What the player printed since the last call.</summary>
+    private string Printed() { var text = screen.ToString(); screen.GetStringBuilder().Clear(); return text; }
 
     [Fact]
     public void J7_MapEntersEachLocationThroughTheServerParkSaysComingSoonExitLogsOut()
     {
         var session = EnterMap();
         Assert.Equal((byte)StateChangeOperations.EnterToMap, session.Location);
-        var destinations = new[]
+        foreach (var (button, scene, operation) in new[] { ("Arena", "Arena", StateChangeOperations.EnterToArenaLobby),
+            ("Tower", "Tower", StateChangeOperations.EnterToTower), ("Training", "Training", StateChangeOperations.EnterToTrainingCamp),
+            ("Shop", "Shop", StateChangeOperations.EnterToShop), ("House", "House_Room00", StateChangeOperations.EnterToHouse),
+            ("Lab", "Lab", StateChangeOperations.EnterToLab), ("Bank", "Bank", StateChangeOperations.EnterToBank) })
         {
-            Tuple.Create("Arena", "Arena", StateChangeOperations.EnterToArenaLobby),
-            Tuple.Create("Tower", "Tower", StateChangeOperations.EnterToTower),
-            Tuple.Create("Training", "Training", StateChangeOperations.EnterToTrainingCamp),
-            Tuple.Create("Shop", "Shop", StateChangeOperations.EnterToShop),
-            Tuple.Create("House", "House_Room00", StateChangeOperations.EnterToHouse),
-            Tuple.Create("Lab", "Lab", StateChangeOperations.EnterToLab),
-            Tuple.Create("Bank", "Bank", StateChangeOperations.EnterToBank)
-        };
-        foreach (var destination in destinations)
-        {
-            GoTo(destination.Item1, destination.Item2);
-            Assert.Equal((byte)destination.Item3, session.Location);
-            Assert.Equal(destination.Item2, Game.CurrentLocation.Name.ToString());
+            GoTo(button, scene);
+            Assert.Equal((byte)operation, session.Location);
+            Assert.Equal(scene, Game.CurrentLocation.Name.ToString());
             GoTo("BackToMainMenu", "Map");
         }
 
@@ -216,7 +216,7 @@ public class MapTests : IDisposable
         Assert.Contains("[label textMessage] Поздравляем, Вы получили медаль", Printed());
         Run("tap okButton", "wait 10");
 
-        // Daily lab and battle awards: dialogs in turn, the items added to the chest and saved.
+        // Daily lab and battle awards: dialogs in turn, the items added to the chest.
         int chest = Game.MyPet.Chest.Slots.Sum(s => s.ItemsCount);
         lock (server.Sync)
         {

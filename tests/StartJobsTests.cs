@@ -1,3 +1,4 @@
+extern alias Stand;
 using System;
 using System.IO;
 using System.Net;
@@ -6,6 +7,7 @@ using renbeMex.iPet.Client.Networking;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using GameServer = Stand::GameServer;
 
 /// <summary>
 /// J1-J6 and J23 through the Start and pet-selection screens, driven with the player's commands
