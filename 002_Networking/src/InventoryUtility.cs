@@ -88,14 +88,14 @@ public static class InventoryUtility
             }
 
             ItemInSlot from = FindUnprocessed(sameOld, item.ID);
-            if (from != null)
+            if ((object)from != null)
             {
                 MoveActions.Add(new MoveAction { ItemID = item.ID, Source = same, OldIndex = from.Index, NewIndex = item.Index });
             }
             else
             {
                 from = FindUnprocessed(otherOld, item.ID);
-                if (from == null)
+                if ((object)from == null)
                 {
                     continue;
                 }

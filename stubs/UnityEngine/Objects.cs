@@ -276,6 +276,7 @@ namespace UnityEngine
             get { return parentTransform; }
             set
             {
+                for (var t = value; t != null; t = t.parentTransform) if (t == this) return;
                 var world = position;
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
