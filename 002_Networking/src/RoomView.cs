@@ -13,6 +13,7 @@ using renbeMex.iPet.Common;
 /// </summary>
 public class RoomView : MonoBehaviour
 {
+    [SerializeField]
     private int roomIndex;
     public RoomSlotView[] roomSlotViews;
     private static RoomView instance;
@@ -87,7 +88,7 @@ public class RoomView : MonoBehaviour
     {
         if (Game.MyPet.House != null)
         {
-            // roomIndex is never assigned here, so it stays at its default of 0.
+            // roomIndex is the scene's room (0 unless the scene sets it).
             Room room = Game.MyPet.House.GetRoomByIndex(roomIndex);
 
             foreach (HouseSlot houseSlot in room.HouseSlots)

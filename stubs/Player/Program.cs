@@ -78,7 +78,8 @@ namespace Player
                     case "tap": Tap(words[1]); break;
                     case "call": GameObject.Find(words[1]).SendMessage(words[2]); break;
                     case "type": Type(words[1], words.Length > 2 ? words[2] : string.Empty); break;
-                    case "drag": GameObject.Find(words[1]).GetComponent<AutoSpriteControlBase>().DragDropOnto(GameObject.Find(words[2])); break;
+                    case "drag": GameObject.Find(words[1]).GetComponent<AutoSpriteControlBase>().DragDropOnto(Target(words[2])); break;
+                    case "hold": Hold(GameObject.Find(words[1]), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
                     case "swipe": FingerGestures.RaiseSwipe(Vector2.zero, words[1] == "left" ? FingerGestures.SwipeDirection.Left : FingerGestures.SwipeDirection.Right, 1f); break;
                     case "escape": Host.PressKey(KeyCode.Escape); break;
                     case "wait": Frames(int.Parse(words[1])); break;
@@ -94,8 +95,9 @@ namespace Player
         }
 
         /// <summary>
-        /// Taps the control on the named object, else invokes the named button handler on the
-        /// first scene script that has it.
+        /// Taps the control on the named object, else the named object with a collider (a finger
+        /// tap that hits it), else invokes the named button handler on the first scene script that
+        /// has it.
         /// </summary>
         public static void Tap(string name)
         {
@@ -104,6 +106,12 @@ namespace Player
             if (control != null)
             {
                 control.Tap();
+                return;
+            }
+            if (go != null && go.GetComponent<Collider>() != null)
+            {
+                Host.PointerTarget = go.transform;
+                FingerGestures.RaiseTap(Vector2.zero, 1);
                 return;
             }
             foreach (MonoBehaviour script in Object.FindObjectsOfType(typeof(MonoBehaviour)))
@@ -118,6 +126,34 @@ namespace Player
                 }
             }
             Console.WriteLine("[player] nothing to tap: " + name);
+        }
+
+        /// <summary>
+        /// The drop target: "pet" is the player's pet, else the named object, or one still hidden
+        /// that the drag shows.
+        /// </summary>
+        public static GameObject Target(string name)
+        {
+            var go = name == "pet" ? Game.MyPet.PetView.gameObject : GameObject.Find(name);
+            foreach (Transform active in go == null ? Object.FindObjectsOfType(typeof(Transform)) : new Object[0])
+            {
+                foreach (Transform t in active.GetComponentsInChildren(typeof(Transform), true))
+                {
+                    if (t.name == name)
+                    {
+                        return t.gameObject;
+                    }
+                }
+            }
+            return go;
+        }
+
+        /// <summary>Presses the object, holds it the given seconds and lets go.</summary>
+        public static void Hold(GameObject go, float seconds)
+        {
+            go.SendMessage("OnInput", new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS });
+            Frames((int)Math.Ceiling(seconds / FrameTime));
+            go.SendMessage("OnInput", new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP });
         }
 
         /// <summary>Types text into the named text field, or into the open keyboard.</summary>

@@ -23,8 +23,8 @@ namespace Player
             { "Start", Start },
             { "PetSelection", PetSelection },
             { "Map", Map },
-            { "House_Room00", House },
-            { "House_Room01", House },
+            { "House_Room00", () => House(0) },
+            { "House_Room01", () => House(1) },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
             { "LabMiniGame", () => Location<UILabMiniGameController>() },
@@ -76,17 +76,20 @@ namespace Player
             Location<UIMainMenuController>();
         }
 
-        private static void House()
+        /// <summary>A room: its three slots (House.json), the pet, the camera and the door to the other room.</summary>
+        private static void House(int room)
         {
             Location<UIHouseController>();
             Inventory();
-            Add<RoomView>();
+            Set(Add<RoomView>(), "roomIndex", room);
             for (int i = 0; i < 3; i++)
             {
                 int index = i;
-                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
+                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.roomIndex = room; s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
+            Add<HouseCameraController>();
+            Add<Door>(null, null, d => { d.roomName = room == 0 ? LocationNames.House_Room01 : LocationNames.House_Room00; d.gameObject.AddComponent<BoxCollider>(); });
         }
 
         private static void LabCraft()
@@ -114,9 +117,15 @@ namespace Player
             var view = controller.riggingView;
             for (int i = 0; i < 4; i++)
             {
-                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions);
+                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions, s => s.gameObject.AddComponent<MeshRenderer>());
             }
             view.bagSlotPattern = Prefab<BagSlotView>();
+            var bin = view.recyclebin.AddComponent<RecyclebinView>();
+            bin.riggingView = view;
+            bin.messageBox = new GameObject("RecyclebinMessage");
+            bin.messageBox.transform.parent = view.transform;
+            Add<UIButton>("RecycleYesButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "YesResult"; });
+            Add<UIButton>("RecycleNoButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "NoResult"; });
             Set(controller.medals, "listItemPrefab", Prefab<UIListItemContainer>("MedalsPage", page =>
             {
                 for (int i = 0; i < 12; i++)
