@@ -1,13 +1,185 @@
+extern alias Stand;
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using renbeMex.iPet.Common.DataContracts;
+using Stand::GameServer;
+using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The rigging panel's state comparison (InventoryUtility -> Move/MoveFrom/Delete actions), and J9
 /// (house) and J10 (rigging) through the player against the stand-in server in-process.
 /// </summary>
-public class HouseTests
+public class HouseTests : IDisposable
 {
+    private static readonly Server server = Serve();
+    private readonly string address = Player.Scenes.ServerAddress;
+    private readonly Action<string> loadScene = Host.LoadScene;
+    private readonly Func<string, Type, Object> loadAsset = Host.LoadAsset;
+
+    private static Server Serve()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var started = new Server();
+        started.Start(port);
+        return started;
+    }
+
+    public void Dispose()
+    {
+        Player.Scenes.ServerAddress = address;
+        Host.LoadScene = loadScene;
+        Host.LoadAsset = loadAsset;
+    }
+
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Player.Program.Frames(1);
+        }
+        Assert.True(done());
+    }
+
+    private static void Run(params string[] lines)
+    {
+        foreach (var line in lines)
+        {
+            Player.Program.Run(line);
+            Player.Program.Frames(1);
+        }
+    }
+
+    /// <summary>A fresh client with new saves at the Start screen, connected.</summary>
+    private static void Restart()
+    {
+        Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
+        {
+            Object.Destroy(singleton.gameObject);
+        }
+        if (Game.CurrentLocation != null)
+        {
+            Game.CurrentLocation.Dispose();
+        }
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
+        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
+        Host.LoadScene = Player.Scenes.Load;
+        Host.LoadAsset = Player.Assets.Load;
+        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-house-" + Guid.NewGuid() + ".json");
+        Application.LoadLevel("FirstScene");
+        Player.Program.Frames(1);
+        Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null);
+    }
+
+    /// <summary>
+    /// A new user whose pet has the items (rig items in the bag) logs in and is in the house.
+    /// </summary>
+    private static Account Enter(params string[] items)
+    {
+        Restart();
+        var name = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
+        Until(() => Application.loadedLevelName == "PetSelection");
+        Run("wait 2", "tap SelectPet");
+        Until(() => Application.loadedLevelName == "House_Room00");
+        var account = server.Accounts.First(a => a.Username == name);
+        lock (server.Sync)
+        {
+            foreach (var id in items)
+            {
+                account.AddItem(id, id.StartsWith("rig_") ? "RigItems" : "ChestItems");
+            }
+            account.Touch();
+        }
+        Restart();
+        Run("type loginEmail " + name + "@mail.ru", "type loginPass 123", "tap ServerLogin");
+        Until(() => Application.loadedLevelName == "House_Room00" && Game.MyPet != null && Game.MyPet.Chest.Slots.Count + Game.MyPet.Bag.Items.Count > 0);
+        Run("wait 2");
+        return account;
+    }
+
+    private static string Ids(IEnumerable<RigItemDTO> items)
+    {
+        return string.Join(",", items.OrderBy(r => r.SlotIndex).Select(r => r.Id + "@" + r.SlotIndex));
+    }
+
+    [Fact]
+    public void J9_HouseTabsFeedingMountingAndDoor()
+    {
+        var account = Enter("food_apple", "food_apple", "mount_lamp", "res_wood");
+        Run("tap 1");
+        Assert.Equal((int)ChestCategory.Food, InventoryView.Instance.activeTab);
+        Assert.NotNull(GameObject.Find("food_apple(Clone)"));
+        Assert.Null(GameObject.Find("res_wood(Clone)"));
+        Run("tap 0", "tap ScrollRight", "tap ScrollLeft");
+        Assert.NotNull(GameObject.Find("res_wood(Clone)"));
+        Assert.Null(GameObject.Find("food_apple(Clone)"));
+
+        Game.MyPet.Energy -= 20;
+        int hungry = Game.MyPet.Energy;
+        Run("tap 1", "drag food_apple(Clone) pet");
+        Until(() => Game.MyPet.Energy == hungry + 10);
+        Assert.Equal(1, account.ChestItem("food_apple").ItemsCount);
+
+        Run("tap 3", "drag mount_lamp(Clone) RoomSlot1", "wait 10");
+        Assert.Empty(account.Pet.House);
+        Run("drag mount_lamp(Clone) RoomSlot0");
+        Until(() => RoomView.Instance.GetHouseSlotView(0).mountedObject != null);
+        Assert.Equal("mount_lamp@0/0", string.Join(",", account.Pet.House.Select(h => h.Id + "@" + h.RoomIndex + "/" + h.SlotIndex)));
+        Assert.Null(account.ChestItem("mount_lamp"));
+
+        Run("tap Door");
+        Until(() => Application.loadedLevelName == "House_Room01" && RoomView.Instance != null);
+        Run("wait 2");
+        Assert.Null(RoomView.Instance.GetHouseSlotView(0).mountedObject);
+        Run("tap Door");
+        Until(() => Application.loadedLevelName == "House_Room00" && RoomView.Instance != null);
+        Run("wait 2");
+        var slot = RoomView.Instance.GetHouseSlotView(0);
+        Assert.Equal("mount_lamp", slot.Item.Id);
+
+        Run("hold RoomSlot0 1", "wait 10");
+        Assert.NotNull(slot.Item);
+        Run("hold RoomSlot0 1.6");
+        Until(() => slot.Item == null && !account.Pet.House.Any());
+        Assert.Equal(1, account.ChestItem("mount_lamp").ItemsCount);
+    }
+
+    [Fact]
+    public void J10_RiggingDragsRecalculateStatsAndCloseSendsTheChanges()
+    {
+        var account = Enter("rig_cap", "rig_glasses", "rig_boots", "rig_shirt");
+        var pet = Game.MyPet;
+        int defence = (int)pet.DefenceWithEffects, attack = (int)pet.AttackWithEffects;
+        Run("tap ShowInventory", "drag Кепка RigSlot0", "drag Очки RigSlot1");
+        Assert.Equal("rig_cap,rig_glasses", string.Join(",", pet.Rigging.AssignedItems.Select(r => r.Id)));
+        Assert.Equal(defence + 2, (int)pet.DefenceWithEffects);
+        Assert.Equal(attack + 2, (int)pet.AttackWithEffects);
+
+        Run("drag Ботинки Футболка", "wait 30", "drag Кепка Slot#5", "wait 30");
+        Assert.Equal(defence, (int)pet.DefenceWithEffects);
+        Assert.Equal("rig_shirt,rig_boots,rig_cap", string.Join(",", pet.Bag.Items.Select(r => r.Id)));
+
+        Run("drag Футболка recyclebin", "tap RecycleNoButton", "wait 30");
+        Assert.Equal("rig_shirt", pet.Bag.BagSlots[2].RigItem.Id);
+        Run("drag Футболка recyclebin", "tap RecycleYesButton", "wait 30");
+        Assert.Equal("rig_boots,rig_cap", string.Join(",", pet.Bag.Items.Select(r => r.Id)));
+        Assert.Equal("rig_cap@0,rig_glasses@1,rig_boots@2,rig_shirt@3", Ids(account.Pet.Bag));
+
+        Run("tap CloseInventory");
+        Until(() => Ids(account.Pet.Bag) == "rig_boots@3,rig_cap@5");
+        Assert.Equal("rig_glasses@1", Ids(account.Pet.Rigging));
+    }
     // ---- Rig state comparison: slots are comma-separated item ids, "" an empty slot ----
 
     private static List<ItemInSlot> Slots(string ids)
