@@ -33,8 +33,14 @@ public class HouseTests : IDisposable
         return started;
     }
 
+    /// <summary>Quits the client and unloads its scene; the player's hooks are put back.</summary>
     public void Dispose()
     {
+        Quit();
+        Host.LoadScene = null;
+        Application.LoadLevel("FirstScene");
+        Host.Frame(0);
+        Game.MyPet = null;
         Player.Scenes.ServerAddress = address;
         Host.LoadScene = loadScene;
         Host.LoadAsset = loadAsset;
@@ -58,8 +64,7 @@ public class HouseTests : IDisposable
         }
     }
 
-    /// <summary>A fresh client with new saves at the Start screen, connected.</summary>
-    private static void Restart()
+    private static void Quit()
     {
         Host.Quit();
         foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
@@ -71,13 +76,19 @@ public class HouseTests : IDisposable
             Game.CurrentLocation.Dispose();
         }
         Game.CurrentLocation = null;
-        Game.MyPet = null;
+    }
+
+    /// <summary>A fresh client with new saves at the Start screen, connected.</summary>
+    private static void Restart()
+    {
+        Quit();
         Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
         Host.LoadScene = Player.Scenes.Load;
         Host.LoadAsset = Player.Assets.Load;
         Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-house-" + Guid.NewGuid() + ".json");
         Application.LoadLevel("FirstScene");
         Player.Program.Frames(1);
+        Game.MyPet = null;
         Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null);
     }
 
@@ -92,6 +103,7 @@ public class HouseTests : IDisposable
         Until(() => Application.loadedLevelName == "PetSelection");
         Run("wait 2", "tap SelectPet");
         Until(() => Application.loadedLevelName == "House_Room00");
+        Run("wait 2");
         var account = server.Accounts.First(a => a.Username == name);
         lock (server.Sync)
         {
@@ -134,14 +146,14 @@ public class HouseTests : IDisposable
         Run("tap 3", "drag mount_lamp(Clone) RoomSlot1", "wait 10");
         Assert.Empty(account.Pet.House);
         Run("drag mount_lamp(Clone) RoomSlot0");
-        Until(() => RoomView.Instance.GetHouseSlotView(0).mountedObject != null);
+        Until(() => RoomView.Instance.GetHouseSlotView(0).Item != null);
         Assert.Equal("mount_lamp@0/0", string.Join(",", account.Pet.House.Select(h => h.Id + "@" + h.RoomIndex + "/" + h.SlotIndex)));
         Assert.Null(account.ChestItem("mount_lamp"));
 
         Run("tap Door");
         Until(() => Application.loadedLevelName == "House_Room01" && RoomView.Instance != null);
         Run("wait 2");
-        Assert.Null(RoomView.Instance.GetHouseSlotView(0).mountedObject);
+        Assert.Null(RoomView.Instance.GetHouseSlotView(0).Item);
         Run("tap Door");
         Until(() => Application.loadedLevelName == "House_Room00" && RoomView.Instance != null);
         Run("wait 2");
