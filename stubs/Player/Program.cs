@@ -95,20 +95,18 @@ namespace Player
         }
 
         /// <summary>
-        /// Taps the control on the named object, else the named object with a collider (a finger
-        /// tap that hits it), else invokes the named button handler on the first scene script that
-        /// has it.
+        /// Taps the control on the named object, or a finger tap on the named object, else invokes
+        /// the named button handler on the first scene script that has it.
         /// </summary>
         public static void Tap(string name)
         {
             var go = GameObject.Find(name);
-            var control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
-            if (control != null)
+            if (go != null && go.GetComponent<AutoSpriteControlBase>() != null)
             {
-                control.Tap();
+                go.GetComponent<AutoSpriteControlBase>().Tap();
                 return;
             }
-            if (go != null && go.GetComponent<Collider>() != null)
+            if (go != null)
             {
                 Host.PointerTarget = go.transform;
                 FingerGestures.RaiseTap(Vector2.zero, 1);
