@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using renbeMex.iPet.Common.DataContracts;
 using Stand::GameServer;
 using UnityEngine;
@@ -24,12 +22,8 @@ public class HouseTests : IDisposable
 
     private static Server Serve()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
         var started = new Server();
-        started.Start(port);
+        started.Start(0);
         return started;
     }
 
