@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 /// J1-J6 and J23 through the Start and pet-selection screens, driven with the player's commands
 /// against the stand-in server on a free loopback port.
 /// </summary>
-public class StartJobsTests
+public class StartJobsTests : IDisposable
 {
     private static readonly int port = FreePort();
     private static Stand::GameServer.Server server = Serve();
@@ -39,16 +39,10 @@ public class StartJobsTests
     /// </summary>
     private static void Restart(string prefs)
     {
-        if (Host.LoadScene == null)
-        {
-            Player.Scenes.ServerAddress = "127.0.0.1:" + port;
-            Host.LoadScene = Player.Scenes.Load;
-            Host.LoadAsset = Player.Assets.Load;
-        }
-        else
-        {
-            Host.Quit();
-        }
+        Player.Scenes.ServerAddress = "127.0.0.1:" + port;
+        Host.LoadScene = Player.Scenes.Load;
+        Host.LoadAsset = Player.Assets.Load;
+        Host.Quit();
         foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
         {
             Object.Destroy(singleton.gameObject);
@@ -65,6 +59,21 @@ public class StartJobsTests
         Until(() => Application.loadedLevelName == "Start");
         Assert.Equal("Соединение с сервером...", ScreenLocker.Text);
         Until(() => ScreenLocker.Text == null);
+    }
+
+    /// <summary>The client quits and its scene is unloaded, so the next test class starts clean.</summary>
+    public void Dispose()
+    {
+        Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
+        {
+            Object.Destroy(singleton.gameObject);
+        }
+        Host.LoadScene = null;
+        Application.LoadLevel("FirstScene");
+        Host.Frame(0);
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
     }
 
     private static string NewPrefs()
