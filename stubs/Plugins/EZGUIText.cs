@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A text label. Each change of its text is printed as "[label name] text".
+/// A text label. Each change of its text is printed as "[label name] text", unless its renderer is off.
 /// </summary>
 public class SpriteText : MonoBehaviour
 {
@@ -28,7 +28,11 @@ public class SpriteText : MonoBehaviour
                 return;
             }
             shown = value;
-            Console.WriteLine("[label " + name + "] " + value);
+            var shownBy = GetComponent<Renderer>();
+            if (shownBy == null || shownBy.enabled)
+            {
+                Console.WriteLine("[label " + name + "] " + value);
+            }
         }
     }
 
