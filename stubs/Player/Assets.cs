@@ -19,7 +19,7 @@ namespace Player
             Row("Items/", name => Scenes.Add<ItemView>(name)),
             Row("Elixir/", name => Scenes.Add<ElixirView>(name)),
             Row("UI/MessageBoxInfo", name => Buttons(Scenes.Add<MessageBoxInfoView>(name))),
-            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name))),
+            Row("UI/MessageBoxShare", name => Frames(Buttons(Scenes.Add<MessageBoxShareView>(name)))),
             Row("UI/MessageBoxConfirm", name => Buttons(Scenes.Add<MessageBoxConfirmView>(name))),
             Row("UI/Hints/", name => Scenes.Add<TextHint>(name))
         };
@@ -44,6 +44,18 @@ namespace Player
         private static KeyValuePair<string, Func<string, Component>> Row(string prefix, Func<string, Component> build)
         {
             return new KeyValuePair<string, Func<string, Component>>(prefix, build);
+        }
+
+        /// <summary>The share dialog's labels each sit in a frame of their own, which it may hide.</summary>
+        private static Component Frames(Component view)
+        {
+            foreach (var label in view.GetComponentsInChildren<SpriteText>())
+            {
+                var frame = new GameObject(label.name + "Frame");
+                frame.transform.parent = view.transform;
+                label.transform.parent = frame.transform;
+            }
+            return view;
         }
 
         /// <summary>The dialog's button objects (children named *Button) get their UIButton.</summary>

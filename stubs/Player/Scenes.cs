@@ -27,7 +27,7 @@ namespace Player
             { "House_Room01", House },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
-            { "LabMiniGame", () => Location<UILabMiniGameController>() },
+            { "LabMiniGame", LabMiniGame },
             { "Shop", () => Location<UIShopController>() },
             { "Training", () => Location<UITrainingController>() },
             { "Arena", () => Location<UIArenaController>() },
@@ -93,6 +93,21 @@ namespace Player
         {
             Location<UILabCraftController>();
             Inventory();
+        }
+
+        /// <summary>
+        /// The lab mini-game: the grid prefab carries GridView and BonusController, the top-ten rows
+        /// are TopTenItemView prefabs and the timer has the renderer it hides.
+        /// </summary>
+        private static void LabMiniGame()
+        {
+            var game = Location<UILabMiniGameController>();
+            game.gridViewPrefab = Host.Asset(() => Add<GridView>().gameObject.AddComponent<BonusController>().gameObject);
+            game.timer.gameObject.AddComponent<MeshRenderer>();
+            foreach (var prefab in new[] { "listItemPrefab", "myListItemPrefab" })
+            {
+                typeof(TopTenView).GetField(prefab, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game.topTenView, Host.Asset(() => Add<TopTenItemView>().gameObject));
+            }
         }
 
         /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
