@@ -52,13 +52,13 @@ namespace Player
             Frames(1);
         }
 
-        /// <summary>Runs count frames, leaving the network a little real time after each.</summary>
+        /// <summary>Runs count frames at real-time pace, as the network's waits and retries expect.</summary>
         public static void Frames(int count)
         {
             for (int i = 0; i < count; i++)
             {
                 Host.Frame(FrameTime);
-                Thread.Sleep(10);
+                Thread.Sleep((int)(FrameTime * 1000));
             }
         }
 
@@ -94,16 +94,21 @@ namespace Player
         }
 
         /// <summary>
-        /// Taps the control on the named object, else invokes the named button handler on the
-        /// first scene script that has it.
+        /// Taps the control on the named object, or a finger tap on the named object, else invokes
+        /// the named button handler on the first scene script that has it.
         /// </summary>
         public static void Tap(string name)
         {
             var go = GameObject.Find(name);
-            var control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
-            if (control != null)
+            if (go != null && go.GetComponent<AutoSpriteControlBase>() != null)
             {
-                control.Tap();
+                go.GetComponent<AutoSpriteControlBase>().Tap();
+                return;
+            }
+            if (go != null)
+            {
+                Host.PointerTarget = go.transform;
+                FingerGestures.RaiseTap(Vector2.zero, 1);
                 return;
             }
             foreach (MonoBehaviour script in Object.FindObjectsOfType(typeof(MonoBehaviour)))
