@@ -22,8 +22,8 @@ namespace Player
             { "Start", Start },
             { "PetSelection", PetSelection },
             { "Map", Map },
-            { "House_Room00", () => House(LocationNames.House_Room01) },
-            { "House_Room01", () => House(LocationNames.House_Room00) },
+            { "House_Room00", () => House(0) },
+            { "House_Room01", () => House(1) },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
             { "LabMiniGame", LabMiniGame },
@@ -77,19 +77,19 @@ namespace Player
         }
 
         /// <summary>A house room: the chest, the room's three slots, the pet, the camera and the door to the other room.</summary>
-        private static void House(LocationNames otherRoom)
+        private static void House(int room)
         {
             Location<UIHouseController>();
             Inventory();
-            Add<RoomView>();
+            Set(Add<RoomView>(), "roomIndex", room);
             for (int i = 0; i < 3; i++)
             {
                 int index = i;
-                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
+                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.roomIndex = room; s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
             Add<HouseCameraController>();
-            Add<Door>("Door", null, d => d.roomName = otherRoom).gameObject.AddComponent<BoxCollider>();
+            Add<Door>(null, null, d => d.roomName = room == 0 ? LocationNames.House_Room01 : LocationNames.House_Room00).gameObject.AddComponent<BoxCollider>();
         }
 
         private static void LabCraft()
@@ -175,9 +175,15 @@ namespace Player
             var view = controller.riggingView;
             for (int i = 0; i < 4; i++)
             {
-                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions);
+                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions, s => s.gameObject.AddComponent<MeshRenderer>());
             }
             view.bagSlotPattern = Prefab<BagSlotView>();
+            var bin = view.recyclebin.AddComponent<RecyclebinView>();
+            bin.riggingView = view;
+            bin.messageBox = new GameObject("RecyclebinMessage");
+            bin.messageBox.transform.parent = view.transform;
+            Add<UIButton>("RecycleYesButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "YesResult"; });
+            Add<UIButton>("RecycleNoButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "NoResult"; });
             Set(controller.medals, "listItemPrefab", Prefab<UIListItemContainer>("MedalsPage", page =>
             {
                 for (int i = 0; i < 12; i++)
