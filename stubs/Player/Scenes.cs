@@ -136,11 +136,15 @@ namespace Player
             Add<UIPetStats>();
         }
 
+        /// <summary>
+        /// The lab mini-game: the grid prefab carries GridView and BonusController, and the timer
+        /// has the renderer it hides.
+        /// </summary>
         private static void LabMiniGame()
         {
             var controller = Location<UILabMiniGameController>();
-            controller.gridViewPrefab = Prefab<GridView>();
-            controller.bonusControllerPrefab = Prefab<BonusController>();
+            controller.gridViewPrefab = Prefab<GridView>(null, g => g.gameObject.AddComponent<BonusController>());
+            controller.timer.gameObject.AddComponent<MeshRenderer>();
             TopTen(controller.topTenView);
         }
 
