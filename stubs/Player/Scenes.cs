@@ -32,7 +32,7 @@ namespace Player
             { "Training", () => Location<UITrainingController>() },
             { "Arena", () => Location<UIArenaController>() },
             { "Tower", () => Location<UITowerController>() },
-            { "Battle", () => Location<UIBattleController>() },
+            { "Battle", Battle },
             { "Bank", () => Location<UIBankController>() },
             { "FriendsHouse", () => Add<UIEmptyScene>() }
         };
@@ -87,6 +87,16 @@ namespace Player
                 Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
+        }
+
+        /// <summary>The battle: its screen, the board, the elixirs and both fighters.</summary>
+        private static void Battle()
+        {
+            Location<UIBattleController>();
+            Add<GridView>();
+            Add<BattleItemsController>();
+            Add<PlayerPetController>();
+            Add<EnemyPetController>();
         }
 
         private static void LabCraft()
