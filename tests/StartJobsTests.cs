@@ -1,3 +1,4 @@
+extern alias Stand;
 using System;
 using System.IO;
 using System.Net;
@@ -14,7 +15,7 @@ using Object = UnityEngine.Object;
 public class StartJobsTests
 {
     private static readonly int port = FreePort();
-    private static GameServer.Server server = Serve();
+    private static Stand::GameServer.Server server = Serve();
 
     private static int FreePort()
     {
@@ -25,9 +26,9 @@ public class StartJobsTests
         return free;
     }
 
-    private static GameServer.Server Serve()
+    private static Stand::GameServer.Server Serve()
     {
-        var started = new GameServer.Server();
+        var started = new Stand::GameServer.Server();
         started.Start(port);
         return started;
     }
