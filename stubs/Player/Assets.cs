@@ -19,9 +19,9 @@ namespace Player
             Row("Items/", name => Scenes.Add<ItemView>(name)),
             Row("Elixir/", name => Scenes.Add<ElixirView>(name)),
             Row("UI/MessageBoxInfo", name => Buttons(Scenes.Add<MessageBoxInfoView>(name))),
-            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name))),
+            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name, null, v => InRow(v, "moneyInfo", "expInfo")))),
             Row("UI/MessageBoxConfirm", name => Buttons(Scenes.Add<MessageBoxConfirmView>(name))),
-            Row("UI/Hints/", name => Scenes.Add<TextHint>(name))
+            Row("UI/Hints/", name => Scenes.Add<TextHint>(name, null, h => h.message.gameObject.AddComponent<MeshRenderer>()))
         };
 
         public static Object Load(string path, Type type)
@@ -44,6 +44,17 @@ namespace Player
         private static KeyValuePair<string, Func<string, Component>> Row(string prefix, Func<string, Component> build)
         {
             return new KeyValuePair<string, Func<string, Component>>(prefix, build);
+        }
+
+        /// <summary>Each named label gets a row object of its own, which the dialog hides when it has no value.</summary>
+        private static void InRow(Component view, params string[] labels)
+        {
+            foreach (var label in labels)
+            {
+                var row = new GameObject(label + "Row").transform;
+                row.parent = view.transform;
+                view.transform.Find(label).parent = row;
+            }
         }
 
         /// <summary>The dialog's button objects (children named *Button) get their UIButton.</summary>

@@ -30,7 +30,7 @@ namespace Player
             { "LabMiniGame", () => Location<UILabMiniGameController>() },
             { "Shop", () => Location<UIShopController>() },
             { "Training", () => Location<UITrainingController>() },
-            { "Arena", () => Location<UIArenaController>() },
+            { "Arena", Arena },
             { "Tower", () => Location<UITowerController>() },
             { "Battle", Battle },
             { "Bank", () => Location<UIBankController>() },
@@ -89,10 +89,18 @@ namespace Player
             Add<PlayerPetController>();
         }
 
+        /// <summary>The arena with its top-ten rows.</summary>
+        private static void Arena()
+        {
+            var topTen = Location<UIArenaController>().topTenList;
+            Set(topTen, "listItemPrefab", Prefab<TopTenItemView>());
+            Set(topTen, "myListItemPrefab", Prefab<TopTenItemView>());
+        }
+
         /// <summary>The battle: its screen, the board, the elixirs and both fighters.</summary>
         private static void Battle()
         {
-            Location<UIBattleController>();
+            Location<UIBattleController>().timer.defaultTime = 30;
             Add<GridView>();
             Add<BattleItemsController>();
             Add<PlayerPetController>();

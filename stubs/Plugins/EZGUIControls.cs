@@ -257,8 +257,23 @@ public class UIRadioBtn : AutoSpriteControlBase
 
 public class UIProgressBar : MonoBehaviour
 {
+    private string text;
+
     public float Value;
-    public string Text;
+
+    /// <summary>Its text, printed like a label's when it changes.</summary>
+    public string Text
+    {
+        get { return text; }
+        set
+        {
+            if (value != text)
+            {
+                text = value;
+                System.Console.WriteLine("[label " + name + "] " + value);
+            }
+        }
+    }
 }
 
 public class UISlider : MonoBehaviour

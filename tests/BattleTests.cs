@@ -1,0 +1,314 @@
+extern alias Stand;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ExitGames.Client.Photon;
+using renbeMex.iPet.Client.Networking;
+using renbeMex.iPet.Common.DataCodes;
+using renbeMex.iPet.Common.DataContracts;
+using renbeMex.iPet.Common.EventCodes;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// J19 arena, J20 tower and J21 battle through the player's commands against the stand-in server, which
+/// plays the other side; the turn and result rules BattleController takes from the server's events.
+/// </summary>
+public class BattleTests : IDisposable
+{
+    private static readonly Stand::GameServer.Server server = Serve();
+    private readonly Action<string> loadScene = Host.LoadScene;
+    private readonly Func<string, Type, Object> loadAsset = Host.LoadAsset;
+    private readonly string address = Player.Scenes.ServerAddress, prefs = Host.PrefsPath;
+    private readonly List<string> raised = new List<string>();
+    private readonly EventHandler turnSwitched, battleEnded, manaRequired;
+    private readonly EventHandler<BattleOperationEventArgs> turnTimeout;
+    private readonly EventHandler<BattleSkillUsedEventArgs> skillUsed;
+    private readonly EventHandler<Match3GridEventArgs> gridGenerated;
+    private Match3Item[][] board;
+
+    public BattleTests()
+    {
+        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-battle-" + Guid.NewGuid() + ".json");
+        BattleController.TurnSwitched += turnSwitched = (s, e) => raised.Add("TurnSwitched");
+        BattleController.BattleEnded += battleEnded = (s, e) => raised.Add("BattleEnded");
+        BattleStrategy.SkillManaRequired += manaRequired = (s, e) => raised.Add("SkillManaRequired");
+        BattleController.TurnTimeout += turnTimeout = (s, e) => { raised.Add("TurnTimeout"); server.TurnTimeout = TimeSpan.FromSeconds(30); };
+        BattleController.BattleSkillUsed += skillUsed = (s, e) => raised.Add("Skill " + e.ActiveSkill.Name);
+        Match3Controller.GridGenerated += gridGenerated = (s, e) => board = e.Grid;
+    }
+
+    public void Dispose()
+    {
+        BattleController.TurnSwitched -= turnSwitched;
+        BattleController.BattleEnded -= battleEnded;
+        BattleStrategy.SkillManaRequired -= manaRequired;
+        BattleController.TurnTimeout -= turnTimeout;
+        BattleController.BattleSkillUsed -= skillUsed;
+        Match3Controller.GridGenerated -= gridGenerated;
+        if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
+        Game.CurrentLocation = null;
+        Host.LoadScene = null;
+        Host.Frame(0);
+        File.Delete(Host.PrefsPath);
+        Host.PrefsPath = prefs;
+        Host.LoadScene = loadScene;
+        Host.LoadAsset = loadAsset;
+        Player.Scenes.ServerAddress = address;
+    }
+
+    private static Stand::GameServer.Server Serve()
+    {
+        var started = new Stand::GameServer.Server { EnemyMoveDelay = TimeSpan.FromSeconds(0.3) };
+        started.Start(0);
+        return started;
+    }
+
+    private static void Until(Func<bool> done, int frames = 300)
+    {
+        for (int i = 0; i < frames && !done(); i++) Player.Program.Frames(1);
+        Assert.True(done());
+    }
+
+    private static void Run(params string[] lines)
+    {
+        foreach (var line in lines) { Player.Program.Run(line); Player.Program.Frames(1); }
+    }
+
+    private static string Label(string name)
+    {
+        return GameObject.Find(name).GetComponent<SpriteText>().Text;
+    }
+
+    /// <summary>A fresh client registers a new user and creates its pet; returns the name.</summary>
+    private static string NewPlayer()
+    {
+        if (Host.LoadScene == Player.Scenes.Load) Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton))) Object.Destroy(singleton.gameObject);
+        if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
+        Host.LoadScene = Player.Scenes.Load;
+        Host.LoadAsset = Player.Assets.Load;
+        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
+        Application.LoadLevel("FirstScene");
+        Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null);
+        var name = "b" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
+        Until(() => Application.loadedLevelName == "PetSelection");
+        Run("wait 2", "tap SelectPet");
+        Until(() => Application.loadedLevelName == "House_Room00");
+        return name;
+    }
+
+    /// <summary>From the house over the map to the location (or the battle it leads to), once started.</summary>
+    private static void Open(string location)
+    {
+        if (location != "Battle")
+        {
+            Run("tap BackToMainMenu");
+            Until(() => Application.loadedLevelName == "Map");
+            Run("tap " + location);
+        }
+        Until(() => Application.loadedLevelName == location);
+        Player.Program.Frames(2);
+    }
+
+    /// <summary>The neighbours whose swap, played on a copy by the client's board rules, collects most of kind, else most lines.</summary>
+    private Point[] Move(Match3ItemType kind)
+    {
+        Point[] best = null;
+        int top = 0;
+        for (int i = 0; i < 72; i++)
+        {
+            Point first = new Point(i / 12, i % 12 / 2), second = i % 2 == 0 ? new Point(first.x + 1, first.y) : new Point(first.x, first.y + 1);
+            if (second.x > 5 || second.y > 5) continue;
+            var match3 = new Match3(board.Select(c => c.Select(item => new Match3Item(item.Col, item.Row, item.Type)).ToArray()).ToArray(), false, true);
+            if (!match3.CanSwap(first, second)) continue;
+            int got = 0;
+            match3.CombinationFound += (s, e) => got += 1 + 10 * e.ObjectsCount[kind];
+            match3.TrySwap(first, second);
+            if (got > top) { top = got; best = new[] { first, second }; }
+        }
+        return best;
+    }
+
+    [Fact]
+    public void J19_ArenaShowsTopFightersAndTheNextEnemyAndInvitesToBattle()
+    {
+        var rival = NewPlayer();
+        var me = NewPlayer();
+        Open("Arena");
+        Run("tap OveralTabButtonPressed");
+        Func<List<string>> rows = () => Object.FindObjectsOfType(typeof(TopTenItemView)).Cast<TopTenItemView>().Select(v => v.nickname.Text).ToList();
+        Until(() => rows().Contains(me));
+        Assert.Contains(rival, rows());
+
+        var lobby = ((UIArenaController)Object.FindObjectOfType(typeof(UIArenaController))).arenaLobbyView;
+        Run("tap FindNext");
+        Until(() => lobby.enemy != null);
+        Assert.NotEqual(me, lobby.enemy.Name);
+        Assert.Equal(lobby.enemy.Name, Label("userName"));
+        Run("tap FightWithRandomPet");
+        Open("Battle");
+        var battle = (BattleLocation)Game.CurrentLocation;
+        Assert.Equal(lobby.enemy.Name, battle.BattleInfo.EnemyPet.Name);
+        Assert.NotEqual(Gender.Mob, battle.BattleInfo.EnemyPet.Gender);
+        Assert.Equal(LocationNames.Arena, Game.LastLocationName);
+    }
+
+    [Fact]
+    public void J20_TowerLevelShowsItsMobAndAFightSpendsEnergyAndStartsTheBattle()
+    {
+        NewPlayer();
+        Open("Tower");
+        var mobs = ConfigReader.LoadMobsConfig().Mobs;
+        Assert.Equal(mobs[0].Name, Label("mobName"));
+        Run("tap UpButtonPressed", "tap UpButtonPressed", "tap DownButtonPressed");
+        Assert.Equal("Уровень 2", Label("levelLabel"));
+        Assert.Equal(mobs[1].Name, Label("mobName"));
+
+        int energy = Game.MyPet.Energy;
+        Run("tap MobFight");
+        Assert.Equal(energy - Game.LevelDependentConfig.TowerEnergyFlow[0], Game.MyPet.Energy);
+        Open("Battle");
+        var enemy = ((BattleLocation)Game.CurrentLocation).BattleInfo.EnemyPet;
+        Assert.Equal(new object[] { mobs[1].Name, Gender.Mob }, new object[] { enemy.Name, enemy.Gender });
+        Assert.Equal(2, PlayerPrefs.GetInt("TowerLevelKey", 0));
+    }
+
+    [Fact]
+    public void J21_BattleTurnsStonesSkillElixirChatTimeoutToTheEndAndBack()
+    {
+        NewPlayer();
+        Open("Tower");
+        var account = server.Accounts.First(a => a.Pet != null && a.Pet.Id == Game.MyPet.Id);
+        account.AddItem("elixir_health", "ElixirItems");
+        account.Pet.Skills.Add(new SkillDTO { Id = "skill_cross", Level = 1 });
+        Game.MyPet.AddItem(ItemsFactory.GetChestItemByID("elixir_health"));
+        int money = Game.MyPet.Balance.Virtual, experience = Game.MyPet.TotalExperience;
+        server.TurnTimeout = TimeSpan.FromSeconds(0.5);
+        Run("tap MobFight");
+        Open("Battle");
+        var battle = (BattleLocation)Game.CurrentLocation;
+        var info = battle.BattleInfo;
+        board = battle.Grid;
+        Until(() => raised.Contains("TurnTimeout") && battle.IsClientTurn);
+        Assert.Equal(new[] { "TurnTimeout", "TurnSwitched", "TurnSwitched" }, raised);
+
+        var skill = (ActiveSkill)SkillFactory.CreateSkill("skill_cross", 1);
+        var context = new ContextData();
+        context.Set(ContextKey.Point, new Point(2, 2));
+        battle.Match3Controller.UsePower(skill, context);
+        Until(() => raised.Contains("SkillManaRequired"));
+
+        int health = info.ClientHealth;
+        Run("tap elixir_health(Clone)");
+        Until(() => Label("itemInfoLabel") == "Я использовал \nЭликсир здоровья");
+        Assert.Equal(health + 20, info.ClientHealth);
+        Assert.Empty(Game.MyPet.Chest.GetElixirs());
+        Assert.True(battle.IsClientTurn);
+        Run("tap SendMessage", "type keyboard Привет");
+        Until(() => Label("textMessageLabel") == "Привет");
+
+        while (true)
+        {
+            Until(() => battle.IsClientTurn || raised.Contains("BattleEnded"), 600);
+            if (raised.Contains("BattleEnded")) break;
+            int mana = info.ClientMana.Values.Sum(), enemyHealth = info.EnemyHealth;
+            if (!raised.Contains("Skill Крест") && info.ClientMana[BattleManaTypes.Red] >= 6)
+            {
+                battle.Match3Controller.UsePower(skill, context);
+                Until(() => raised.Contains("Skill Крест"));
+                Assert.Equal("Я использовал \nКрест", Label("skillInfoLabel"));
+                continue;
+            }
+            var move = Move(raised.Contains("Skill Крест") ? Match3ItemType.Skull : Match3ItemType.Red);
+            Run("tap Item_" + move[0].x + "_" + move[0].y, "tap Item_" + move[1].x + "_" + move[1].y);
+            Until(() => !battle.IsClientTurn);
+            Assert.True(info.ClientMana.Values.Sum() > mana || info.EnemyHealth < enemyHealth);
+            Until(() => Label("myRedManaLabel") == info.ClientMana[BattleManaTypes.Red].ToString());
+        }
+
+        bool won = info.EnemyHealth <= 0;
+        Func<MessageBoxShare> result = () => MessageBox.GetQueue().Select(m => m.ViewInitializer).OfType<MessageBoxShare>()
+            .FirstOrDefault(v => v.Text.EndsWith(". Вы получаете:") || v.Text.EndsWith("! Вы получаете:"));
+        Until(() => result() != null);
+        Assert.Equal(won ? "Вы победили! Вы получаете:" : "Вы проиграли. Вы получаете:", result().Text);
+        Assert.Equal(new[] { won ? 10 : 0, money + result().Coins, experience + result().Experience },
+                     new[] { result().Coins, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
+        for (int i = 0; i < 5 && Application.loadedLevelName == "Battle"; i++) Run("tap okButton", "wait 10");
+        Assert.Equal("Tower", Application.loadedLevelName);
+    }
+
+    // ---- The turn and result rules BattleController takes from the server's battle events ----
+
+    /// <summary>A battle loaded as BattleConfirmed loads it, own pet "me", client's turn (no scene).</summary>
+    private static BattleLocation LoadBattle()
+    {
+        Host.LoadScene = null;
+        if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
+        Game.PlayerInfo = new AuthInfo { ID = "u" };
+        SavesManager.UserSaveData = new UserSaveData();
+        Game.MyPet = TypesConverter.PetDtoToPlayerPet(new PetDTO { Id = "me", Nickname = "Rex", Genome = "_0_0_0_0", Rigging = new List<RigItemDTO>() });
+        var mana = Enum.GetValues(typeof(BattleManaTypes)).Cast<BattleManaTypes>().ToDictionary(m => m, m => 0);
+        var location = (BattleLocation)new LocationFactory().CreateGameLocation(LocationNames.Battle);
+        location.Load(false, new BattleInfo { ClientHealth = 100, EnemyHealth = 100, ClientMana = mana, EnemyMana = mana, EnemyPet = new EnemyPet("Enemy", new Genom("_0_0_0_0")),
+            ItemsMartix = TypesConverter.CreateMatch3Grid(Enumerable.Range(0, 36).Select(i => (BattleObjectKind)(1 + (i + i / 6) % 4)).ToArray(), 6, 6) }, true);
+        return location;
+    }
+
+    private static void Raise(BattleEvents code, params object[] p)
+    {
+        var parameters = new Dictionary<byte, object>();
+        for (int i = 0; i < p.Length; i += 2) parameters[Convert.ToByte(p[i])] = p[i + 1];
+        new BattleStrategy(null).HandleEvent(new EventHandlingData(new EventData { Code = (byte)code, Parameters = parameters }));
+    }
+
+    private static FighterStatsDTO Fighter(short hitPoints, short red)
+    {
+        return new FighterStatsDTO { HitPoints = hitPoints, RedStones = red };
+    }
+
+    [Fact]
+    public void StatsAndTurnComeFromEachEventAndOnlyAChangeOfTurnSwitches()
+    {
+        var battle = LoadBattle();
+        var info = battle.BattleInfo;
+        Raise(BattleEvents.BattleObjectsCollected, BattleDataCodes.IsClientTurn, false, ParameterCodes.BattleObjectsCollectedData,
+            new CollectBattleObjectsDTO { ClientStats = Fighter(100, 3), EnemyStats = Fighter(80, 0), BattleObjectsSwap = new BattleObjectsSwapDTO { X2 = 1 } });
+        Assert.Equal(new object[] { false, 100, 3, 80 }, new object[] { battle.IsClientTurn, info.ClientHealth, info.ClientMana[BattleManaTypes.Red], info.EnemyHealth });
+        Raise(BattleEvents.BattleItemUsed, BattleDataCodes.IsClientTurn, false, PetDataCodes.PetId, "enemy", ParameterCodes.ItemUsageData,
+            new UseBattleItemDTO { ClientStats = Fighter(100, 3), EnemyStats = Fighter(100, 0), ItemId = "elixir_health" });
+        Assert.Equal(new object[] { false, 100 }, new object[] { battle.IsClientTurn, info.EnemyHealth });
+        Assert.Equal(new[] { "TurnSwitched" }, raised);
+        Raise(BattleEvents.BattleTurnTimeout, BattleDataCodes.IsClientTurn, true, ParameterCodes.FighterStats,
+            new BattleStatsDTO { ClientStats = Fighter(90, 3), EnemyStats = Fighter(100, 0) });
+        Assert.Equal(new object[] { true, 90 }, new object[] { battle.IsClientTurn, info.ClientHealth });
+        Assert.Equal(new[] { "TurnSwitched", "TurnTimeout", "TurnSwitched" }, raised);
+    }
+
+    [Theory]
+    [InlineData(BattleEvents.PlayerWinBattle, "enemy", "Вы победили! Вы получаете:")]
+    [InlineData(BattleEvents.EnemyPetOffline, "enemy", "Вы победили! Вы получаете:")]
+    [InlineData(BattleEvents.PlayerWinBattle, "me", "Вы проиграли. Вы получаете:")]
+    public void TheBattleIsLostOnlyWhenTheBeatenPetIsOwnAndAwardsAreAdded(BattleEvents code, string beaten, string text)
+    {
+        var battle = LoadBattle();
+        bool won = beaten != "me";
+        int experience = Game.MyPet.TotalExperience, money = Game.MyPet.Balance.Virtual;
+        Raise(code, won ? new object[] { PetDataCodes.PetId, beaten, PetDataCodes.Experience, (short)30, PetDataCodes.VirtualMoney, (short)15 }
+                        : new object[] { PetDataCodes.PetId, beaten });
+        Match3Event ended;
+        while ((ended = battle.Match3Controller.GetNextEvent()).Type != Match3EventType.GameEnded) { }
+        var view = (MessageBoxShare)((Match3GameEndedEventArgs)ended.Args).ViewData;
+        Assert.Equal(text, view.Text);
+        Assert.Equal(new[] { won ? 15 : 0, won ? 30 : 0, money + view.Coins, experience + view.Experience },
+                     new[] { view.Coins, view.Experience, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
+        Assert.Contains("BattleEnded", raised);
+    }
+}
