@@ -48,8 +48,7 @@ public class BattleTests : IDisposable
         BattleController.TurnTimeout -= turnTimeout;
         BattleController.BattleSkillUsed -= skillUsed;
         Match3Controller.GridGenerated -= gridGenerated;
-        if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
-        Game.CurrentLocation = null;
+        Quit();
         Host.LoadScene = null;
         Host.Frame(0);
         File.Delete(Host.PrefsPath);
@@ -82,14 +81,21 @@ public class BattleTests : IDisposable
         return GameObject.Find(name).GetComponent<SpriteText>().Text;
     }
 
-    /// <summary>A fresh client registers a new user and creates its pet; returns the name.</summary>
-    private static string NewPlayer()
+    /// <summary>The client quits: its singletons and location go.</summary>
+    private static void Quit()
     {
         if (Host.LoadScene == Player.Scenes.Load) Host.Quit();
         foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton))) Object.Destroy(singleton.gameObject);
         if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
         Game.CurrentLocation = null;
+        Game.LastLocationName = LocationNames.Unknown;
         Game.MyPet = null;
+    }
+
+    /// <summary>A fresh client registers a new user and creates its pet; returns the name.</summary>
+    private static string NewPlayer()
+    {
+        Quit();
         Host.LoadScene = Player.Scenes.Load;
         Host.LoadAsset = Player.Assets.Load;
         Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
