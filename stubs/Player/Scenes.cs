@@ -155,7 +155,7 @@ namespace Player
 
         private static void Battle()
         {
-            Location<UIBattleController>();
+            Location<UIBattleController>().timer.defaultTime = 30;
             Add<GridView>();
             Add<BattleItemsController>();
             Add<PlayerPetController>();
