@@ -13,10 +13,10 @@ using GameServer = Stand::GameServer;
 /// J1-J6 and J23 through the Start and pet-selection screens, driven with the player's commands
 /// against the stand-in server on a free loopback port.
 /// </summary>
-public class StartJobsTests
+public class StartJobsTests : IDisposable
 {
     private static readonly int port = FreePort();
-    private static GameServer.Server server = Serve();
+    private static Stand::GameServer.Server server = Serve();
 
     private static int FreePort()
     {
@@ -27,9 +27,9 @@ public class StartJobsTests
         return free;
     }
 
-    private static GameServer.Server Serve()
+    private static Stand::GameServer.Server Serve()
     {
-        var started = new GameServer.Server();
+        var started = new Stand::GameServer.Server();
         started.Start(port);
         return started;
     }
@@ -40,16 +40,10 @@ public class StartJobsTests
     /// </summary>
     private static void Restart(string prefs)
     {
-        if (Host.LoadScene == null)
-        {
-            Player.Scenes.ServerAddress = "127.0.0.1:" + port;
-            Host.LoadScene = Player.Scenes.Load;
-            Host.LoadAsset = Player.Assets.Load;
-        }
-        else
-        {
-            Host.Quit();
-        }
+        Player.Scenes.ServerAddress = "127.0.0.1:" + port;
+        Host.LoadScene = Player.Scenes.Load;
+        Host.LoadAsset = Player.Assets.Load;
+        Host.Quit();
         foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
         {
             Object.Destroy(singleton.gameObject);
@@ -66,6 +60,21 @@ public class StartJobsTests
         Until(() => Application.loadedLevelName == "Start");
         Assert.Equal("Соединение с сервером...", ScreenLocker.Text);
         Until(() => ScreenLocker.Text == null);
+    }
+
+    /// <summary>The client quits and its scene is unloaded, so the next test class starts clean.</summary>
+    public void Dispose()
+    {
+        Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
+        {
+            Object.Destroy(singleton.gameObject);
+        }
+        Host.LoadScene = null;
+        Application.LoadLevel("FirstScene");
+        Host.Frame(0);
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
     }
 
     private static string NewPrefs()

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using renbeMex.iPet.Common.Configuration;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -22,8 +23,8 @@ namespace Player
             { "Start", Start },
             { "PetSelection", PetSelection },
             { "Map", Map },
-            { "House_Room00", () => House(LocationNames.House_Room01) },
-            { "House_Room01", () => House(LocationNames.House_Room00) },
+            { "House_Room00", () => House(0) },
+            { "House_Room01", () => House(1) },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
             { "LabMiniGame", LabMiniGame },
@@ -32,7 +33,7 @@ namespace Player
             { "Arena", Arena },
             { "Tower", () => Location<UITowerController>() },
             { "Battle", Battle },
-            { "Bank", () => Location<UIBankController>() },
+            { "Bank", () => { Location<UIBankController>(); Stats(); } },
             { "FriendsHouse", () => Add<UIEmptyScene>() }
         };
 
@@ -79,65 +80,72 @@ namespace Player
         }
 
         /// <summary>A house room: the chest, the room's three slots, the pet, the camera and the door to the other room.</summary>
-        private static void House(LocationNames otherRoom)
+        private static void House(int room)
         {
             Location<UIHouseController>();
             Inventory();
-            Add<RoomView>();
+            Set(Add<RoomView>(), "roomIndex", room);
             for (int i = 0; i < 3; i++)
             {
                 int index = i;
-                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
+                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.roomIndex = room; s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
             Add<HouseCameraController>();
-            Add<Door>("Door", null, d => d.roomName = otherRoom).gameObject.AddComponent<BoxCollider>();
+            Add<Door>(null, null, d => d.roomName = room == 0 ? LocationNames.House_Room01 : LocationNames.House_Room00).gameObject.AddComponent<BoxCollider>();
         }
 
         private static void LabCraft()
         {
-            Location<UILabCraftController>();
+            var craft = Location<UILabCraftController>().labCraftingController;
+            craft.Table.gameObject.AddComponent<BoxCollider>();
+            craft.CraftRecipesController.listItemPrefab = RecipePrefab();
             Inventory();
+            Stats();
         }
 
-        private static void LabMiniGame()
-        {
-            var controller = Location<UILabMiniGameController>();
-            controller.gridViewPrefab = Prefab<GridView>();
-            controller.bonusControllerPrefab = Prefab<BonusController>();
-            TopTen(controller.topTenView);
-        }
-
-        /// <summary>The shop's group tabs, its page of two item views and the effect icons.</summary>
+        /// <summary>The shop: its six group tabs, a slot pattern of one item, the buy button and the stat icons.</summary>
         private static void Shop()
         {
             Location<UIShopController>();
-            Add<ShopController>(null, null, c =>
-            {
-                var groups = (ShopGroupType[])Enum.GetValues(typeof(ShopGroupType));
-                c.buttons = Array.ConvertAll(groups, g => Add<ShopGroupButton>(g.ToString(), c.transform, b =>
-                {
-                    b.type = g;
-                    new GameObject("Selected").transform.parent = b.transform;
-                }));
-                Set(c, "itemPrefab", Prefab<UIListItemContainer>("ShopPage", page =>
-                {
-                    Add<ShopItemView>("ShopItem0", page.transform);
-                    Add<ShopItemView>("ShopItem1", page.transform);
-                }));
-                Icons(c);
-            });
+            var shop = Add<ShopController>(null, null, s => Set(s, "itemPrefab", Prefab<UIListItemContainer>("ShopSlot", slot => Add<ShopItemView>("ShopItem", slot.transform))));
+            shop.buttons = Array.ConvertAll((ShopGroupType[])Enum.GetValues(typeof(ShopGroupType)), type =>
+                Add<ShopGroupButton>(type.ToString(), shop.transform, b => { b.type = type; new GameObject("Selected").transform.parent = b.transform; }));
+            Button(shop, "buyButton", "BuyItem");
+            Icons(shop, 3, "leftIconPositions", "rightIconPositions");
+            Stats();
         }
 
-        /// <summary>One skill view per skill in SkillsConfig, and the effect icons.</summary>
+        /// <summary>Training: a power view per skill of SkillsConfig under skillsParent, the learn button and the mana icons.</summary>
         private static void Training()
         {
-            var controller = Location<UITrainingController>();
-            foreach (var id in ConfigReader.LoadSkillsConfig().Keys)
+            var training = Location<UITrainingController>();
+            foreach (var id in new[] { "skill_cross", "skill_square", "skill_power", "skill_health" })
             {
-                Add<TrainingPowerView>(id, controller.skillsParent, v => v.skillId = id);
+                Add<TrainingPowerView>(id, training.skillsParent, v => { v.skillId = id; v.label.name = id + "Level"; });
             }
-            Icons(controller);
+            Button(training, "learnButton", "Learn");
+            Icons(training, 3, "leftIconPositions", "rightIconPositions");
+            Stats();
+        }
+
+        /// <summary>The stats bar (level, balance) and its bank panel, hidden until AddMoney, listing products with their buy buttons.</summary>
+        private static void Stats()
+        {
+            Add<PurchasePanel>(null, null, p => p.listItemPrefab = Prefab<PurchaseItem>("Product", i => i.buyButton.name = "BuyProductButton"));
+            Add<UIPetStats>();
+        }
+
+        /// <summary>
+        /// The lab mini-game: the grid prefab carries GridView and BonusController, and the timer
+        /// has the renderer it hides.
+        /// </summary>
+        private static void LabMiniGame()
+        {
+            var controller = Location<UILabMiniGameController>();
+            controller.gridViewPrefab = Prefab<GridView>(null, g => g.gameObject.AddComponent<BonusController>());
+            controller.timer.gameObject.AddComponent<MeshRenderer>();
+            TopTen(controller.topTenView);
         }
 
         private static void Arena()
@@ -147,7 +155,7 @@ namespace Player
 
         private static void Battle()
         {
-            Location<UIBattleController>();
+            Location<UIBattleController>().timer.defaultTime = 30;
             Add<GridView>();
             Add<BattleItemsController>();
             Add<PlayerPetController>();
@@ -202,9 +210,15 @@ namespace Player
             var view = controller.riggingView;
             for (int i = 0; i < 4; i++)
             {
-                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions);
+                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions, s => s.gameObject.AddComponent<MeshRenderer>());
             }
             view.bagSlotPattern = Prefab<BagSlotView>();
+            var bin = view.recyclebin.AddComponent<RecyclebinView>();
+            bin.riggingView = view;
+            bin.messageBox = new GameObject("RecyclebinMessage");
+            bin.messageBox.transform.parent = view.transform;
+            Add<UIButton>("RecycleYesButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "YesResult"; });
+            Add<UIButton>("RecycleNoButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "NoResult"; });
             Set(controller.medals, "listItemPrefab", Prefab<UIListItemContainer>("MedalsPage", page =>
             {
                 for (int i = 0; i < 12; i++)
@@ -212,9 +226,51 @@ namespace Player
                     Add<MedalItemView>("Medal" + i, page.transform);
                 }
             }));
-            Icons(controller.medals);
             var recipes = Add<CraftRecipesController>("recipes");
-            recipes.listItemPrefab = Prefab<RecipeListItem>();
+            recipes.listItemPrefab = RecipePrefab();
+            Medals(controller.medals);
+        }
+
+        /// <summary>The medals panel's category tabs, its buy button and the effect icons.</summary>
+        private static void Medals(MedalsController medals)
+        {
+            foreach (MedalType type in Enum.GetValues(typeof(MedalType)))
+            {
+                Add<MedalsGroupButton>("Medals" + type, medals.transform, b => b.type = type);
+            }
+            Button(medals, "buyButton", "BuyMedal");
+            Icons(medals, 4, "iconPositions");
+        }
+
+        /// <summary>A recipes panel's list item: the ingredients' and result's places and its "Highlight".</summary>
+        private static GameObject RecipePrefab()
+        {
+            return Prefab<RecipeListItem>("Recipe", r => r.highlight.name = "Highlight");
+        }
+
+        /// <summary>Points the panel's button at its handler, renamed after it (e.g. BuyItemButton).</summary>
+        private static void Button(Component panel, string field, string method)
+        {
+            var button = panel.transform.Find(field).GetComponent<UIButton>();
+            button.scriptWithMethodToInvoke = (MonoBehaviour)panel;
+            button.methodToInvoke = method;
+            button.name = method + "Button";
+        }
+
+        /// <summary>An info panel's stat icons (*Info) with their value label, and count icon places in each slots array.</summary>
+        private static void Icons(Component panel, int count, params string[] slots)
+        {
+            foreach (var field in panel.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (field.Name.EndsWith("Info"))
+                {
+                    new GameObject(field.Name + "Value").AddComponent<SpriteText>().transform.parent = (Transform)field.GetValue(panel);
+                }
+                else if (Array.IndexOf(slots, field.Name) >= 0)
+                {
+                    field.SetValue(panel, Array.ConvertAll(new int[count], i => new GameObject(field.Name).transform));
+                }
+            }
         }
 
         /// <summary>The UI camera's UIManager and the panel manager, tagged "PanelManager".</summary>
@@ -247,27 +303,6 @@ namespace Player
         {
             Set(list, "listItemPrefab", Prefab<TopTenItemView>());
             Set(list, "myListItemPrefab", Prefab<TopTenItemView>());
-        }
-
-        /// <summary>Effect icons: each *Info transform gets its label, each *Positions array four slots.</summary>
-        private static void Icons(Component script)
-        {
-            foreach (var field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (field.FieldType == typeof(Transform) && field.Name.EndsWith("Info"))
-                {
-                    Add<SpriteText>(field.Name, (Transform)field.GetValue(script));
-                }
-                else if (field.FieldType == typeof(Transform[]) && field.Name.EndsWith("Positions"))
-                {
-                    field.SetValue(script, Array.ConvertAll(new int[4], i =>
-                    {
-                        var slot = new GameObject(field.Name + i).transform;
-                        slot.parent = script.transform;
-                        return slot;
-                    }));
-                }
-            }
         }
 
         /// <summary>A prefab (outside the scene) made like Add makes scene objects.</summary>
