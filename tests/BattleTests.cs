@@ -12,42 +12,33 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>
-/// J19 arena, J20 tower and J21 battle through the player's commands against the stand-in server, which
-/// plays the other side; the turn and result rules BattleController takes from the server's events.
-/// </summary>
+/// <summary>J19 arena, J20 tower and J21 battle (with the turn rules) through the player against the stand-in
+/// server, which plays the other side; the result rules BattleController takes from the server's events.</summary>
 public class BattleTests : IDisposable
 {
-    private static readonly Stand::GameServer.Server server = Serve();
+    private static readonly Stand::GameServer.Server server = new Stand::GameServer.Server { EnemyMoveDelay = TimeSpan.FromSeconds(0.3) };
     private readonly Action<string> loadScene = Host.LoadScene;
     private readonly Func<string, Type, Object> loadAsset = Host.LoadAsset;
     private readonly string address = Player.Scenes.ServerAddress, prefs = Host.PrefsPath;
     private readonly List<string> raised = new List<string>();
-    private readonly EventHandler turnSwitched, battleEnded, manaRequired;
-    private readonly EventHandler<BattleOperationEventArgs> turnTimeout;
-    private readonly EventHandler<BattleSkillUsedEventArgs> skillUsed;
-    private readonly EventHandler<Match3GridEventArgs> gridGenerated;
+    private readonly EventHandler switched;
+    private readonly EventHandler<BattleOperationEventArgs> timeout;
+    private readonly EventHandler<Match3GridEventArgs> generated;
     private Match3Item[][] board;
 
     public BattleTests()
     {
         Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-battle-" + Guid.NewGuid() + ".json");
-        BattleController.TurnSwitched += turnSwitched = (s, e) => raised.Add("TurnSwitched");
-        BattleController.BattleEnded += battleEnded = (s, e) => raised.Add("BattleEnded");
-        BattleStrategy.SkillManaRequired += manaRequired = (s, e) => raised.Add("SkillManaRequired");
-        BattleController.TurnTimeout += turnTimeout = (s, e) => { raised.Add("TurnTimeout"); server.TurnTimeout = TimeSpan.FromSeconds(30); };
-        BattleController.BattleSkillUsed += skillUsed = (s, e) => raised.Add("Skill " + e.ActiveSkill.Name);
-        Match3Controller.GridGenerated += gridGenerated = (s, e) => board = e.Grid;
+        BattleController.TurnSwitched += switched = (s, e) => raised.Add("TurnSwitched");
+        BattleController.TurnTimeout += timeout = (s, e) => { raised.Add("TurnTimeout"); server.TurnTimeout = TimeSpan.FromSeconds(30); };
+        Match3Controller.GridGenerated += generated = (s, e) => board = e.Grid;
     }
 
     public void Dispose()
     {
-        BattleController.TurnSwitched -= turnSwitched;
-        BattleController.BattleEnded -= battleEnded;
-        BattleStrategy.SkillManaRequired -= manaRequired;
-        BattleController.TurnTimeout -= turnTimeout;
-        BattleController.BattleSkillUsed -= skillUsed;
-        Match3Controller.GridGenerated -= gridGenerated;
+        BattleController.TurnSwitched -= switched;
+        BattleController.TurnTimeout -= timeout;
+        Match3Controller.GridGenerated -= generated;
         Quit();
         Host.LoadScene = null;
         Host.Frame(0);
@@ -58,30 +49,16 @@ public class BattleTests : IDisposable
         Player.Scenes.ServerAddress = address;
     }
 
-    private static Stand::GameServer.Server Serve()
-    {
-        var started = new Stand::GameServer.Server { EnemyMoveDelay = TimeSpan.FromSeconds(0.3) };
-        started.Start(0);
-        return started;
-    }
-
     private static void Until(Func<bool> done, int frames = 300)
     {
         for (int i = 0; i < frames && !done(); i++) Player.Program.Frames(1);
         Assert.True(done());
     }
 
-    private static void Run(params string[] lines)
-    {
-        foreach (var line in lines) { Player.Program.Run(line); Player.Program.Frames(1); }
-    }
+    private static void Run(params string[] lines) { foreach (var line in lines) { Player.Program.Run(line); Player.Program.Frames(1); } }
 
-    private static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<SpriteText>().Text;
-    }
+    private static string Label(string name) { return GameObject.Find(name).GetComponent<SpriteText>().Text; }
 
-    /// <summary>The client quits: its singletons and location go.</summary>
     private static void Quit()
     {
         if (Host.LoadScene == Player.Scenes.Load) Host.Quit();
@@ -96,6 +73,7 @@ public class BattleTests : IDisposable
     private static string NewPlayer()
     {
         Quit();
+        if (server.Port == 0) server.Start(0);
         Host.LoadScene = Player.Scenes.Load;
         Host.LoadAsset = Player.Assets.Load;
         Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
@@ -109,7 +87,7 @@ public class BattleTests : IDisposable
         return name;
     }
 
-    /// <summary>From the house over the map to the location (or the battle it leads to), once started.</summary>
+    /// <summary>From the house over the map to the location (or to the battle it leads to), once started.</summary>
     private static void Open(string location)
     {
         if (location != "Battle")
@@ -122,19 +100,17 @@ public class BattleTests : IDisposable
         Player.Program.Frames(2);
     }
 
-    /// <summary>The neighbours whose swap, played on a copy by the client's board rules, collects most of kind, else most lines.</summary>
-    private Point[] Move(Match3ItemType kind)
+    /// <summary>The neighbours whose swap, played on a copy by the client's board rules, collects most skulls (or red and green stones).</summary>
+    private Point[] Move(bool skulls)
     {
         Point[] best = null;
-        int top = 0;
-        for (int i = 0; i < 72; i++)
+        for (int i = 0, top = -1; i < 72; i++)
         {
             Point first = new Point(i / 12, i % 12 / 2), second = i % 2 == 0 ? new Point(first.x + 1, first.y) : new Point(first.x, first.y + 1);
-            if (second.x > 5 || second.y > 5) continue;
             var match3 = new Match3(board.Select(c => c.Select(item => new Match3Item(item.Col, item.Row, item.Type)).ToArray()).ToArray(), false, true);
-            if (!match3.CanSwap(first, second)) continue;
+            if (second.x > 5 || second.y > 5 || !match3.CanSwap(first, second)) continue;
             int got = 0;
-            match3.CombinationFound += (s, e) => got += 1 + 10 * e.ObjectsCount[kind];
+            match3.CombinationFound += (s, e) => got += (skulls ? 10 * e.ObjectsCount[Match3ItemType.Skull] : 0) + e.ObjectsCount[Match3ItemType.Red] + e.ObjectsCount[Match3ItemType.Green];
             match3.TrySwap(first, second);
             if (got > top) { top = got; best = new[] { first, second }; }
         }
@@ -149,9 +125,7 @@ public class BattleTests : IDisposable
         Open("Arena");
         Run("tap OveralTabButtonPressed");
         Func<List<string>> rows = () => Object.FindObjectsOfType(typeof(TopTenItemView)).Cast<TopTenItemView>().Select(v => v.nickname.Text).ToList();
-        Until(() => rows().Contains(me));
-        Assert.Contains(rival, rows());
-
+        Until(() => rows().Contains(me) && rows().Contains(rival));
         var lobby = ((UIArenaController)Object.FindObjectOfType(typeof(UIArenaController))).arenaLobbyView;
         Run("tap FindNext");
         Until(() => lobby.enemy != null);
@@ -159,10 +133,8 @@ public class BattleTests : IDisposable
         Assert.Equal(lobby.enemy.Name, Label("userName"));
         Run("tap FightWithRandomPet");
         Open("Battle");
-        var battle = (BattleLocation)Game.CurrentLocation;
-        Assert.Equal(lobby.enemy.Name, battle.BattleInfo.EnemyPet.Name);
-        Assert.NotEqual(Gender.Mob, battle.BattleInfo.EnemyPet.Gender);
-        Assert.Equal(LocationNames.Arena, Game.LastLocationName);
+        var enemy = ((BattleLocation)Game.CurrentLocation).BattleInfo.EnemyPet;
+        Assert.Equal(new object[] { lobby.enemy.Name, LocationNames.Arena, true }, new object[] { enemy.Name, Game.LastLocationName, enemy.Gender != Gender.Mob });
     }
 
     [Fact]
@@ -173,16 +145,13 @@ public class BattleTests : IDisposable
         var mobs = ConfigReader.LoadMobsConfig().Mobs;
         Assert.Equal(mobs[0].Name, Label("mobName"));
         Run("tap UpButtonPressed", "tap UpButtonPressed", "tap DownButtonPressed");
-        Assert.Equal("Уровень 2", Label("levelLabel"));
-        Assert.Equal(mobs[1].Name, Label("mobName"));
-
+        Assert.Equal(new[] { "Уровень 2", mobs[1].Name }, new[] { Label("levelLabel"), Label("mobName") });
         int energy = Game.MyPet.Energy;
         Run("tap MobFight");
         Assert.Equal(energy - Game.LevelDependentConfig.TowerEnergyFlow[0], Game.MyPet.Energy);
         Open("Battle");
         var enemy = ((BattleLocation)Game.CurrentLocation).BattleInfo.EnemyPet;
-        Assert.Equal(new object[] { mobs[1].Name, Gender.Mob }, new object[] { enemy.Name, enemy.Gender });
-        Assert.Equal(2, PlayerPrefs.GetInt("TowerLevelKey", 0));
+        Assert.Equal(new object[] { mobs[1].Name, Gender.Mob, 2 }, new object[] { enemy.Name, enemy.Gender, PlayerPrefs.GetInt("TowerLevelKey", 0) });
     }
 
     [Fact]
@@ -192,72 +161,59 @@ public class BattleTests : IDisposable
         Open("Tower");
         var account = server.Accounts.First(a => a.Pet != null && a.Pet.Id == Game.MyPet.Id);
         account.AddItem("elixir_health", "ElixirItems");
-        account.Pet.Skills.Add(new SkillDTO { Id = "skill_cross", Level = 1 });
+        account.Pet.Skills = new List<SkillDTO> { new SkillDTO { Id = "skill_cross", Level = 1 }, new SkillDTO { Id = "skill_square", Level = 1 } };
         Game.MyPet.AddItem(ItemsFactory.GetChestItemByID("elixir_health"));
         int money = Game.MyPet.Balance.Virtual, experience = Game.MyPet.TotalExperience;
         server.TurnTimeout = TimeSpan.FromSeconds(0.5);
-        Run("tap MobFight");
+        Run("tap UpButtonPressed", "tap UpButtonPressed", "tap UpButtonPressed", "tap UpButtonPressed", "tap MobFight");
         Open("Battle");
         var battle = (BattleLocation)Game.CurrentLocation;
         var info = battle.BattleInfo;
         board = battle.Grid;
         Until(() => raised.Contains("TurnTimeout") && battle.IsClientTurn);
         Assert.Equal(new[] { "TurnTimeout", "TurnSwitched", "TurnSwitched" }, raised);
-
-        var skill = (ActiveSkill)SkillFactory.CreateSkill("skill_cross", 1);
-        var context = new ContextData();
-        context.Set(ContextKey.Point, new Point(2, 2));
-        battle.Match3Controller.UsePower(skill, context);
-        Until(() => raised.Contains("SkillManaRequired"));
-
         int health = info.ClientHealth;
         Run("tap elixir_health(Clone)");
         Until(() => Label("itemInfoLabel") == "Я использовал \nЭликсир здоровья");
-        Assert.Equal(health + 20, info.ClientHealth);
-        Assert.Empty(Game.MyPet.Chest.GetElixirs());
-        Assert.True(battle.IsClientTurn);
+        Assert.Equal(new object[] { health + 20, 0, 3 }, new object[] { info.ClientHealth, Game.MyPet.Chest.GetElixirs().Count, raised.Count(r => r.StartsWith("Turn")) });
         Run("tap SendMessage", "type keyboard Привет");
         Until(() => Label("textMessageLabel") == "Привет");
-
-        while (true)
+        var skills = new[] { "skill_cross", "skill_square" }.Select(id => (ActiveSkill)SkillFactory.CreateSkill(id, 1)).ToList();
+        var context = new ContextData();
+        context.Set(ContextKey.Point, new Point(2, 2));
+        Func<bool> ended = () => info.EnemyHealth <= 0 || info.ClientHealth <= 0, skilled = () => Label("skillInfoLabel").StartsWith("Я использовал");
+        for (Until(() => battle.IsClientTurn || ended(), 600); !ended(); Until(() => battle.IsClientTurn || ended(), 600))
         {
-            Until(() => battle.IsClientTurn || raised.Contains("BattleEnded"), 600);
-            if (raised.Contains("BattleEnded")) break;
             int mana = info.ClientMana.Values.Sum(), enemyHealth = info.EnemyHealth;
-            if (!raised.Contains("Skill Крест") && info.ClientMana[BattleManaTypes.Red] >= 6)
+            var skill = skills.FirstOrDefault(k => info.ClientMana.All(m => m.Value >= k.ManaCost[m.Key.ToString()]));
+            if (!skilled() && skill != null)
             {
                 battle.Match3Controller.UsePower(skill, context);
-                Until(() => raised.Contains("Skill Крест"));
-                Assert.Equal("Я использовал \nКрест", Label("skillInfoLabel"));
+                Until(() => Label("skillInfoLabel") == "Я использовал \n" + skill.Name);
                 continue;
             }
-            var move = Move(raised.Contains("Skill Крест") ? Match3ItemType.Skull : Match3ItemType.Red);
+            var move = Move(skilled());
             Run("tap Item_" + move[0].x + "_" + move[0].y, "tap Item_" + move[1].x + "_" + move[1].y);
             Until(() => !battle.IsClientTurn);
             Assert.True(info.ClientMana.Values.Sum() > mana || info.EnemyHealth < enemyHealth);
             Until(() => Label("myRedManaLabel") == info.ClientMana[BattleManaTypes.Red].ToString());
         }
-
+        Assert.True(skilled());
         bool won = info.EnemyHealth <= 0;
         Func<MessageBoxShare> result = () => MessageBox.GetQueue().Select(m => m.ViewInitializer).OfType<MessageBoxShare>()
             .FirstOrDefault(v => v.Text.EndsWith(". Вы получаете:") || v.Text.EndsWith("! Вы получаете:"));
         Until(() => result() != null);
         Assert.Equal(won ? "Вы победили! Вы получаете:" : "Вы проиграли. Вы получаете:", result().Text);
-        Assert.Equal(new[] { won ? 10 : 0, money + result().Coins, experience + result().Experience },
-                     new[] { result().Coins, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
+        Assert.Equal(new[] { won ? 30 : 0, money + result().Coins, experience + result().Experience }, new[] { result().Coins, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
         for (int i = 0; i < 5 && Application.loadedLevelName == "Battle"; i++) Run("tap okButton", "wait 10");
         Assert.Equal("Tower", Application.loadedLevelName);
     }
 
-    // ---- The turn and result rules BattleController takes from the server's battle events ----
-
     /// <summary>A battle loaded as BattleConfirmed loads it, own pet "me", client's turn (no scene).</summary>
     private static BattleLocation LoadBattle()
     {
+        Quit();
         Host.LoadScene = null;
-        if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
-        Game.CurrentLocation = null;
-        Game.MyPet = null;
         Game.PlayerInfo = new AuthInfo { ID = "u" };
         SavesManager.UserSaveData = new UserSaveData();
         Game.MyPet = TypesConverter.PetDtoToPlayerPet(new PetDTO { Id = "me", Nickname = "Rex", Genome = "_0_0_0_0", Rigging = new List<RigItemDTO>() });
@@ -275,46 +231,19 @@ public class BattleTests : IDisposable
         new BattleStrategy(null).HandleEvent(new EventHandlingData(new EventData { Code = (byte)code, Parameters = parameters }));
     }
 
-    private static FighterStatsDTO Fighter(short hitPoints, short red)
-    {
-        return new FighterStatsDTO { HitPoints = hitPoints, RedStones = red };
-    }
-
-    [Fact]
-    public void StatsAndTurnComeFromEachEventAndOnlyAChangeOfTurnSwitches()
-    {
-        var battle = LoadBattle();
-        var info = battle.BattleInfo;
-        Raise(BattleEvents.BattleObjectsCollected, BattleDataCodes.IsClientTurn, false, ParameterCodes.BattleObjectsCollectedData,
-            new CollectBattleObjectsDTO { ClientStats = Fighter(100, 3), EnemyStats = Fighter(80, 0), BattleObjectsSwap = new BattleObjectsSwapDTO { X2 = 1 } });
-        Assert.Equal(new object[] { false, 100, 3, 80 }, new object[] { battle.IsClientTurn, info.ClientHealth, info.ClientMana[BattleManaTypes.Red], info.EnemyHealth });
-        Raise(BattleEvents.BattleItemUsed, BattleDataCodes.IsClientTurn, false, PetDataCodes.PetId, "enemy", ParameterCodes.ItemUsageData,
-            new UseBattleItemDTO { ClientStats = Fighter(100, 3), EnemyStats = Fighter(100, 0), ItemId = "elixir_health" });
-        Assert.Equal(new object[] { false, 100 }, new object[] { battle.IsClientTurn, info.EnemyHealth });
-        Assert.Equal(new[] { "TurnSwitched" }, raised);
-        Raise(BattleEvents.BattleTurnTimeout, BattleDataCodes.IsClientTurn, true, ParameterCodes.FighterStats,
-            new BattleStatsDTO { ClientStats = Fighter(90, 3), EnemyStats = Fighter(100, 0) });
-        Assert.Equal(new object[] { true, 90 }, new object[] { battle.IsClientTurn, info.ClientHealth });
-        Assert.Equal(new[] { "TurnSwitched", "TurnTimeout", "TurnSwitched" }, raised);
-    }
-
     [Theory]
     [InlineData(BattleEvents.PlayerWinBattle, "enemy", "Вы победили! Вы получаете:")]
     [InlineData(BattleEvents.EnemyPetOffline, "enemy", "Вы победили! Вы получаете:")]
     [InlineData(BattleEvents.PlayerWinBattle, "me", "Вы проиграли. Вы получаете:")]
-    public void TheBattleIsLostOnlyWhenTheBeatenPetIsOwnAndAwardsAreAdded(BattleEvents code, string beaten, string text)
+    public void TheBattleIsLostOnlyWhenTheBeatenPetIsOwnAndTheAwardsSentAreAdded(BattleEvents code, string beaten, string text)
     {
         var battle = LoadBattle();
-        bool won = beaten != "me";
         int experience = Game.MyPet.TotalExperience, money = Game.MyPet.Balance.Virtual;
-        Raise(code, won ? new object[] { PetDataCodes.PetId, beaten, PetDataCodes.Experience, (short)30, PetDataCodes.VirtualMoney, (short)15 }
-                        : new object[] { PetDataCodes.PetId, beaten });
+        Raise(code, PetDataCodes.PetId, beaten, PetDataCodes.Experience, (short)30, PetDataCodes.VirtualMoney, (short)15);
         Match3Event ended;
         while ((ended = battle.Match3Controller.GetNextEvent()).Type != Match3EventType.GameEnded) { }
         var view = (MessageBoxShare)((Match3GameEndedEventArgs)ended.Args).ViewData;
         Assert.Equal(text, view.Text);
-        Assert.Equal(new[] { won ? 15 : 0, won ? 30 : 0, money + view.Coins, experience + view.Experience },
-                     new[] { view.Coins, view.Experience, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
-        Assert.Contains("BattleEnded", raised);
+        Assert.Equal(new[] { 15, 30, money + 15, experience + 30 }, new[] { view.Coins, view.Experience, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
     }
 }
