@@ -19,9 +19,10 @@ namespace Player
             Row("Items/", name => Scenes.Add<ItemView>(name)),
             Row("Elixir/", name => Scenes.Add<ElixirView>(name)),
             Row("UI/MessageBoxInfo", name => Buttons(Scenes.Add<MessageBoxInfoView>(name))),
-            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name, null, v => InRow(v, "moneyInfo", "expInfo")))),
+            Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name, null, v => Rows(v, "moneyInfo", "expInfo")))),
             Row("UI/MessageBoxConfirm", name => Buttons(Scenes.Add<MessageBoxConfirmView>(name))),
-            Row("UI/Hints/", name => Scenes.Add<TextHint>(name, null, h => h.message.gameObject.AddComponent<MeshRenderer>()))
+            Row("UI/Hints/", name => Scenes.Add<TextHint>(name, null, h => h.message.gameObject.AddComponent<MeshRenderer>())),
+            Row("Tutorial/", name => Scenes.Add<UIButton>(name))
         };
 
         public static Object Load(string path, Type type)
@@ -46,8 +47,8 @@ namespace Player
             return new KeyValuePair<string, Func<string, Component>>(prefix, build);
         }
 
-        /// <summary>Each named label gets a row object of its own, which the dialog hides when it has no value.</summary>
-        private static void InRow(Component view, params string[] labels)
+        /// <summary>Puts each named label of the view in a row of its own, which the view hides when empty.</summary>
+        private static void Rows(Component view, params string[] labels)
         {
             foreach (var label in labels)
             {

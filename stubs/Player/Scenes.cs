@@ -1,8 +1,8 @@
 // Stands in for the Unity scenes: which objects each scene's code needs, built when it loads.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using renbeMex.iPet.Common.Configuration;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -23,17 +23,17 @@ namespace Player
             { "Start", Start },
             { "PetSelection", PetSelection },
             { "Map", Map },
-            { "House_Room00", House },
-            { "House_Room01", House },
+            { "House_Room00", () => House(0) },
+            { "House_Room01", () => House(1) },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
-            { "LabMiniGame", () => Location<UILabMiniGameController>() },
-            { "Shop", () => Location<UIShopController>() },
-            { "Training", () => Location<UITrainingController>() },
+            { "LabMiniGame", LabMiniGame },
+            { "Shop", Shop },
+            { "Training", Training },
             { "Arena", Arena },
             { "Tower", () => Location<UITowerController>() },
             { "Battle", Battle },
-            { "Bank", () => Location<UIBankController>() },
+            { "Bank", () => { Location<UIBankController>(); Stats(); } },
             { "FriendsHouse", () => Add<UIEmptyScene>() }
         };
 
@@ -52,6 +52,7 @@ namespace Player
         {
             UI();
             Add<UIStartController>();
+            Add<UIBtnChangePanel>("Back", null, b => { b.tag = "BackButton"; b.panel = "00-Lobby"; b.gameObject.AddComponent<MeshRenderer>(); });
             Add<SingletonManager>().singletons = Host.Asset(() => new BaseSingleton[]
             {
                 Add<PhotonServer>(null, null, p => { p.ServerAddress = ServerAddress; p.ApplicationName = "iPet"; }),
@@ -71,33 +72,87 @@ namespace Player
             Add<UIPetSelectorController>();
         }
 
+        /// <summary>The map: its buttons' controller and the energy diamonds (tapped by "Diamond(Clone)").</summary>
         private static void Map()
         {
             Location<UIMainMenuController>();
+            Add<MapEnergyBonusController>(null, null, c => c.DiamondPrefab = Prefab<MapEnergyDiamond>("Diamond", d => d.methodToInvoke = "Click"));
         }
 
-        private static void House()
+        /// <summary>A house room: the chest, the room's three slots, the pet, the camera and the door to the other room.</summary>
+        private static void House(int room)
         {
             Location<UIHouseController>();
             Inventory();
-            Add<RoomView>();
+            Set(Add<RoomView>(), "roomIndex", room);
             for (int i = 0; i < 3; i++)
             {
                 int index = i;
-                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
+                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.roomIndex = room; s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
+            Add<HouseCameraController>();
+            Add<Door>(null, null, d => d.roomName = room == 0 ? LocationNames.House_Room01 : LocationNames.House_Room00).gameObject.AddComponent<BoxCollider>();
         }
 
-        /// <summary>The arena with its top-ten rows.</summary>
+        private static void LabCraft()
+        {
+            var craft = Location<UILabCraftController>().labCraftingController;
+            craft.Table.gameObject.AddComponent<BoxCollider>();
+            craft.CraftRecipesController.listItemPrefab = RecipePrefab();
+            Inventory();
+            Stats();
+        }
+
+        /// <summary>The shop: its six group tabs, a slot pattern of one item, the buy button and the stat icons.</summary>
+        private static void Shop()
+        {
+            Location<UIShopController>();
+            var shop = Add<ShopController>(null, null, s => Set(s, "itemPrefab", Prefab<UIListItemContainer>("ShopSlot", slot => Add<ShopItemView>("ShopItem", slot.transform))));
+            shop.buttons = Array.ConvertAll((ShopGroupType[])Enum.GetValues(typeof(ShopGroupType)), type =>
+                Add<ShopGroupButton>(type.ToString(), shop.transform, b => { b.type = type; new GameObject("Selected").transform.parent = b.transform; }));
+            Button(shop, "buyButton", "BuyItem");
+            Icons(shop, 3, "leftIconPositions", "rightIconPositions");
+            Stats();
+        }
+
+        /// <summary>Training: a power view per skill of SkillsConfig under skillsParent, the learn button and the mana icons.</summary>
+        private static void Training()
+        {
+            var training = Location<UITrainingController>();
+            foreach (var id in new[] { "skill_cross", "skill_square", "skill_power", "skill_health" })
+            {
+                Add<TrainingPowerView>(id, training.skillsParent, v => { v.skillId = id; v.label.name = id + "Level"; });
+            }
+            Button(training, "learnButton", "Learn");
+            Icons(training, 3, "leftIconPositions", "rightIconPositions");
+            Stats();
+        }
+
+        /// <summary>The stats bar (level, balance) and its bank panel, hidden until AddMoney, listing products with their buy buttons.</summary>
+        private static void Stats()
+        {
+            Add<PurchasePanel>(null, null, p => p.listItemPrefab = Prefab<PurchaseItem>("Product", i => i.buyButton.name = "BuyProductButton"));
+            Add<UIPetStats>();
+        }
+
+        /// <summary>
+        /// The lab mini-game: the grid prefab carries GridView and BonusController, and the timer
+        /// has the renderer it hides.
+        /// </summary>
+        private static void LabMiniGame()
+        {
+            var controller = Location<UILabMiniGameController>();
+            controller.gridViewPrefab = Prefab<GridView>(null, g => g.gameObject.AddComponent<BonusController>());
+            controller.timer.gameObject.AddComponent<MeshRenderer>();
+            TopTen(controller.topTenView);
+        }
+
         private static void Arena()
         {
-            var topTen = Location<UIArenaController>().topTenList;
-            Set(topTen, "listItemPrefab", Prefab<TopTenItemView>());
-            Set(topTen, "myListItemPrefab", Prefab<TopTenItemView>());
+            TopTen(Location<UIArenaController>().topTenList);
         }
 
-        /// <summary>The battle: its screen, the board, the elixirs and both fighters.</summary>
         private static void Battle()
         {
             Location<UIBattleController>().timer.defaultTime = 30;
@@ -105,12 +160,6 @@ namespace Player
             Add<BattleItemsController>();
             Add<PlayerPetController>();
             Add<EnemyPetController>();
-        }
-
-        private static void LabCraft()
-        {
-            Location<UILabCraftController>();
-            Inventory();
         }
 
         /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
@@ -123,7 +172,36 @@ namespace Player
             {
                 Rigging(rigging);
             }
+            if (Array.IndexOf(tutorials, Application.loadedLevelName) >= 0)
+            {
+                Tutorial();
+            }
             return controller;
+        }
+
+        /// <summary>The scenes with help pages.</summary>
+        private static readonly string[] tutorials = { "Map", "House_Room00", "Lab", "LabMiniGame", "LabCraft", "Shop", "Training", "Arena", "Tower" };
+
+        /// <summary>The help: its reopen button, a background and the window with text, title and page buttons.</summary>
+        private static void Tutorial()
+        {
+            var tutorial = new GameObject("TutorialController").AddComponent<TutorialController>();
+            tutorial.TutorialBtn = Prefab<UIButton>("tutorial_btn");
+            tutorial.Background = Host.Asset(() => new GameObject("TutorialBackground"));
+            tutorial.TutorialPrefab = Prefab<PackedSprite>("Tutorial", window =>
+            {
+                foreach (var part in new[] { "TutorialTextPosBottom", "TutorialTextPosTop" })
+                {
+                    new GameObject(part).transform.parent = window.transform;
+                }
+                Add<SpriteText>("TutorialText", window.transform);
+                Add<SpriteText>("TutorialTitle", window.transform);
+                foreach (var button in new[] { "TutorialBtnClose", "TutorialBtnLeft", "TutorialBtnRight" })
+                {
+                    Add<UIButton>(button, window.transform);
+                }
+            });
+            Fill(tutorial);
         }
 
         /// <summary>The rigging panel's rig slots and bag slot, the medals panel's page of twelve slots, the recipes panel.</summary>
@@ -132,9 +210,15 @@ namespace Player
             var view = controller.riggingView;
             for (int i = 0; i < 4; i++)
             {
-                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions);
+                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions, s => s.gameObject.AddComponent<MeshRenderer>());
             }
             view.bagSlotPattern = Prefab<BagSlotView>();
+            var bin = view.recyclebin.AddComponent<RecyclebinView>();
+            bin.riggingView = view;
+            bin.messageBox = new GameObject("RecyclebinMessage");
+            bin.messageBox.transform.parent = view.transform;
+            Add<UIButton>("RecycleYesButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "YesResult"; });
+            Add<UIButton>("RecycleNoButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "NoResult"; });
             Set(controller.medals, "listItemPrefab", Prefab<UIListItemContainer>("MedalsPage", page =>
             {
                 for (int i = 0; i < 12; i++)
@@ -143,13 +227,57 @@ namespace Player
                 }
             }));
             var recipes = Add<CraftRecipesController>("recipes");
-            recipes.listItemPrefab = Prefab<RecipeListItem>();
+            recipes.listItemPrefab = RecipePrefab();
+            Medals(controller.medals);
+        }
+
+        /// <summary>The medals panel's category tabs, its buy button and the effect icons.</summary>
+        private static void Medals(MedalsController medals)
+        {
+            foreach (MedalType type in Enum.GetValues(typeof(MedalType)))
+            {
+                Add<MedalsGroupButton>("Medals" + type, medals.transform, b => b.type = type);
+            }
+            Button(medals, "buyButton", "BuyMedal");
+            Icons(medals, 4, "iconPositions");
+        }
+
+        /// <summary>A recipes panel's list item: the ingredients' and result's places and its "Highlight".</summary>
+        private static GameObject RecipePrefab()
+        {
+            return Prefab<RecipeListItem>("Recipe", r => r.highlight.name = "Highlight");
+        }
+
+        /// <summary>Points the panel's button at its handler, renamed after it (e.g. BuyItemButton).</summary>
+        private static void Button(Component panel, string field, string method)
+        {
+            var button = panel.transform.Find(field).GetComponent<UIButton>();
+            button.scriptWithMethodToInvoke = (MonoBehaviour)panel;
+            button.methodToInvoke = method;
+            button.name = method + "Button";
+        }
+
+        /// <summary>An info panel's stat icons (*Info) with their value label, and count icon places in each slots array.</summary>
+        private static void Icons(Component panel, int count, params string[] slots)
+        {
+            foreach (var field in panel.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (field.Name.EndsWith("Info"))
+                {
+                    new GameObject(field.Name + "Value").AddComponent<SpriteText>().transform.parent = (Transform)field.GetValue(panel);
+                }
+                else if (Array.IndexOf(slots, field.Name) >= 0)
+                {
+                    field.SetValue(panel, Array.ConvertAll(new int[count], i => new GameObject(field.Name).transform));
+                }
+            }
         }
 
         /// <summary>The UI camera's UIManager and the panel manager, tagged "PanelManager".</summary>
         private static void UI()
         {
-            new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            var ui = new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            ui.rayCamera = ui.camera;
             Add<UIPanelManager>("PanelManager").tag = "PanelManager";
         }
 
@@ -168,6 +296,13 @@ namespace Player
                 new GameObject("HideButton").transform.parent = v.transform;
                 v.chestSlotPatern = Prefab<ChestSlotView>();
             });
+        }
+
+        /// <summary>A top-ten list's row prefabs.</summary>
+        private static void TopTen(TopTenView list)
+        {
+            Set(list, "listItemPrefab", Prefab<TopTenItemView>());
+            Set(list, "myListItemPrefab", Prefab<TopTenItemView>());
         }
 
         /// <summary>A prefab (outside the scene) made like Add makes scene objects.</summary>
