@@ -70,6 +70,10 @@ public class StartJobsTests : IDisposable
         {
             Object.Destroy(singleton.gameObject);
         }
+        if (Game.CurrentLocation != null)
+        {
+            Game.CurrentLocation.Dispose();
+        }
         Host.LoadScene = null;
         Application.LoadLevel("FirstScene");
         Host.Frame(0);
