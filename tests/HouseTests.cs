@@ -70,6 +70,7 @@ public class HouseTests : IDisposable
             Game.CurrentLocation.Dispose();
         }
         Game.CurrentLocation = null;
+        Game.LastLocationName = LocationNames.Unknown;
     }
 
     /// <summary>A fresh client with new saves at the Start screen, connected.</summary>

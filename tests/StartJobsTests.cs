@@ -53,6 +53,7 @@ public class StartJobsTests : IDisposable
             Game.CurrentLocation.Dispose();
         }
         Game.CurrentLocation = null;
+        Game.LastLocationName = LocationNames.Unknown;
         Game.MyPet = null;
         Host.PrefsPath = prefs;
         Application.LoadLevel("FirstScene");
