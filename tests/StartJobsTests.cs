@@ -7,12 +7,13 @@ using renbeMex.iPet.Client.Networking;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using GameServer = Stand::GameServer;
 
 /// <summary>
 /// J1-J6 and J23 through the Start and pet-selection screens, driven with the player's commands
 /// against the stand-in server on a free loopback port.
 /// </summary>
-public class StartJobsTests
+public class StartJobsTests : IDisposable
 {
     private static readonly int port = FreePort();
     private static Stand::GameServer.Server server = Serve();
@@ -39,16 +40,10 @@ public class StartJobsTests
     /// </summary>
     private static void Restart(string prefs)
     {
-        if (Host.LoadScene == null)
-        {
-            Player.Scenes.ServerAddress = "127.0.0.1:" + port;
-            Host.LoadScene = Player.Scenes.Load;
-            Host.LoadAsset = Player.Assets.Load;
-        }
-        else
-        {
-            Host.Quit();
-        }
+        Player.Scenes.ServerAddress = "127.0.0.1:" + port;
+        Host.LoadScene = Player.Scenes.Load;
+        Host.LoadAsset = Player.Assets.Load;
+        Host.Quit();
         foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
         {
             Object.Destroy(singleton.gameObject);
@@ -58,6 +53,7 @@ public class StartJobsTests
             Game.CurrentLocation.Dispose();
         }
         Game.CurrentLocation = null;
+        Game.LastLocationName = LocationNames.Unknown;
         Game.MyPet = null;
         Host.PrefsPath = prefs;
         Application.LoadLevel("FirstScene");
@@ -65,6 +61,25 @@ public class StartJobsTests
         Until(() => Application.loadedLevelName == "Start");
         Assert.Equal("Соединение с сервером...", ScreenLocker.Text);
         Until(() => ScreenLocker.Text == null);
+    }
+
+    /// <summary>The client quits and its scene is unloaded, so the next test class starts clean.</summary>
+    public void Dispose()
+    {
+        Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
+        {
+            Object.Destroy(singleton.gameObject);
+        }
+        if (Game.CurrentLocation != null)
+        {
+            Game.CurrentLocation.Dispose();
+        }
+        Host.LoadScene = null;
+        Application.LoadLevel("FirstScene");
+        Host.Frame(0);
+        Game.CurrentLocation = null;
+        Game.MyPet = null;
     }
 
     private static string NewPrefs()

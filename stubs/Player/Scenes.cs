@@ -1,6 +1,5 @@
 // Stands in for the Unity scenes: which objects each scene's code needs, built when it loads.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using renbeMex.iPet.Common.Configuration;
@@ -24,16 +23,16 @@ namespace Player
             { "Start", Start },
             { "PetSelection", PetSelection },
             { "Map", Map },
-            { "House_Room00", House },
-            { "House_Room01", House },
+            { "House_Room00", () => House(0) },
+            { "House_Room01", () => House(1) },
             { "Lab", () => Location<UILabController>() },
             { "LabCraft", LabCraft },
-            { "LabMiniGame", () => Location<UILabMiniGameController>() },
+            { "LabMiniGame", LabMiniGame },
             { "Shop", Shop },
             { "Training", Training },
-            { "Arena", () => Location<UIArenaController>() },
+            { "Arena", Arena },
             { "Tower", () => Location<UITowerController>() },
-            { "Battle", () => Location<UIBattleController>() },
+            { "Battle", Battle },
             { "Bank", () => { Location<UIBankController>(); Stats(); } },
             { "FriendsHouse", () => Add<UIEmptyScene>() }
         };
@@ -53,6 +52,7 @@ namespace Player
         {
             UI();
             Add<UIStartController>();
+            Add<UIBtnChangePanel>("Back", null, b => { b.tag = "BackButton"; b.panel = "00-Lobby"; b.gameObject.AddComponent<MeshRenderer>(); });
             Add<SingletonManager>().singletons = Host.Asset(() => new BaseSingleton[]
             {
                 Add<PhotonServer>(null, null, p => { p.ServerAddress = ServerAddress; p.ApplicationName = "iPet"; }),
@@ -72,22 +72,27 @@ namespace Player
             Add<UIPetSelectorController>();
         }
 
+        /// <summary>The map: its buttons' controller and the energy diamonds (tapped by "Diamond(Clone)").</summary>
         private static void Map()
         {
             Location<UIMainMenuController>();
+            Add<MapEnergyBonusController>(null, null, c => c.DiamondPrefab = Prefab<MapEnergyDiamond>("Diamond", d => d.methodToInvoke = "Click"));
         }
 
-        private static void House()
+        /// <summary>A house room: the chest, the room's three slots, the pet, the camera and the door to the other room.</summary>
+        private static void House(int room)
         {
             Location<UIHouseController>();
             Inventory();
-            Add<RoomView>();
+            Set(Add<RoomView>(), "roomIndex", room);
             for (int i = 0; i < 3; i++)
             {
                 int index = i;
-                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
+                Add<RoomSlotView>("RoomSlot" + i, null, s => { s.roomIndex = room; s.slotIndex = index; s.slotType = index == 1 ? HouseSlotType.Wall : HouseSlotType.Floor; });
             }
             Add<PlayerPetController>();
+            Add<HouseCameraController>();
+            Add<Door>(null, null, d => d.roomName = room == 0 ? LocationNames.House_Room01 : LocationNames.House_Room00).gameObject.AddComponent<BoxCollider>();
         }
 
         private static void LabCraft()
@@ -131,6 +136,32 @@ namespace Player
             Add<UIPetStats>();
         }
 
+        /// <summary>
+        /// The lab mini-game: the grid prefab carries GridView and BonusController, and the timer
+        /// has the renderer it hides.
+        /// </summary>
+        private static void LabMiniGame()
+        {
+            var controller = Location<UILabMiniGameController>();
+            controller.gridViewPrefab = Prefab<GridView>(null, g => g.gameObject.AddComponent<BonusController>());
+            controller.timer.gameObject.AddComponent<MeshRenderer>();
+            TopTen(controller.topTenView);
+        }
+
+        private static void Arena()
+        {
+            TopTen(Location<UIArenaController>().topTenList);
+        }
+
+        private static void Battle()
+        {
+            Location<UIBattleController>().timer.defaultTime = 30;
+            Add<GridView>();
+            Add<BattleItemsController>();
+            Add<PlayerPetController>();
+            Add<EnemyPetController>();
+        }
+
         /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
         private static T Location<T>() where T : Component
         {
@@ -141,7 +172,36 @@ namespace Player
             {
                 Rigging(rigging);
             }
+            if (Array.IndexOf(tutorials, Application.loadedLevelName) >= 0)
+            {
+                Tutorial();
+            }
             return controller;
+        }
+
+        /// <summary>The scenes with help pages.</summary>
+        private static readonly string[] tutorials = { "Map", "House_Room00", "Lab", "LabMiniGame", "LabCraft", "Shop", "Training", "Arena", "Tower" };
+
+        /// <summary>The help: its reopen button, a background and the window with text, title and page buttons.</summary>
+        private static void Tutorial()
+        {
+            var tutorial = new GameObject("TutorialController").AddComponent<TutorialController>();
+            tutorial.TutorialBtn = Prefab<UIButton>("tutorial_btn");
+            tutorial.Background = Host.Asset(() => new GameObject("TutorialBackground"));
+            tutorial.TutorialPrefab = Prefab<PackedSprite>("Tutorial", window =>
+            {
+                foreach (var part in new[] { "TutorialTextPosBottom", "TutorialTextPosTop" })
+                {
+                    new GameObject(part).transform.parent = window.transform;
+                }
+                Add<SpriteText>("TutorialText", window.transform);
+                Add<SpriteText>("TutorialTitle", window.transform);
+                foreach (var button in new[] { "TutorialBtnClose", "TutorialBtnLeft", "TutorialBtnRight" })
+                {
+                    Add<UIButton>(button, window.transform);
+                }
+            });
+            Fill(tutorial);
         }
 
         /// <summary>The rigging panel's rig slots and bag slot, the medals panel's page of twelve slots, the recipes panel.</summary>
@@ -150,9 +210,15 @@ namespace Player
             var view = controller.riggingView;
             for (int i = 0; i < 4; i++)
             {
-                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions);
+                Add<RigSlotView>("RigSlot" + i, view.rigSlotsPositions, s => s.gameObject.AddComponent<MeshRenderer>());
             }
             view.bagSlotPattern = Prefab<BagSlotView>();
+            var bin = view.recyclebin.AddComponent<RecyclebinView>();
+            bin.riggingView = view;
+            bin.messageBox = new GameObject("RecyclebinMessage");
+            bin.messageBox.transform.parent = view.transform;
+            Add<UIButton>("RecycleYesButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "YesResult"; });
+            Add<UIButton>("RecycleNoButton", bin.messageBox.transform, b => { b.scriptWithMethodToInvoke = bin; b.methodToInvoke = "NoResult"; });
             Set(controller.medals, "listItemPrefab", Prefab<UIListItemContainer>("MedalsPage", page =>
             {
                 for (int i = 0; i < 12; i++)
@@ -210,7 +276,8 @@ namespace Player
         /// <summary>The UI camera's UIManager and the panel manager, tagged "PanelManager".</summary>
         private static void UI()
         {
-            new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            var ui = new GameObject("UIManager", typeof(Camera)).AddComponent<UIManager>();
+            ui.rayCamera = ui.camera;
             Add<UIPanelManager>("PanelManager").tag = "PanelManager";
         }
 
@@ -229,6 +296,13 @@ namespace Player
                 new GameObject("HideButton").transform.parent = v.transform;
                 v.chestSlotPatern = Prefab<ChestSlotView>();
             });
+        }
+
+        /// <summary>A top-ten list's row prefabs.</summary>
+        private static void TopTen(TopTenView list)
+        {
+            Set(list, "listItemPrefab", Prefab<TopTenItemView>());
+            Set(list, "myListItemPrefab", Prefab<TopTenItemView>());
         }
 
         /// <summary>A prefab (outside the scene) made like Add makes scene objects.</summary>
