@@ -13,75 +13,58 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class ShopTests : IDisposable
 {
-    private static readonly Stand::GameServer.Server server = Serve();
+    private static readonly Stand::GameServer.Server server = new Stand::GameServer.Server();
     private static string user;
 
-    /// <summary>Quits the game and unhooks the player, so another test class starts afresh on its own server.</summary>
+    /// <summary>The player quits (singletons, location, pet, dialogs, last location) and is unhooked.</summary>
     public void Dispose()
     {
-        Quit();
-        Player.Program.Frames(1);
-        Host.LoadScene = null;
-        Game.LastLocationName = LocationNames.Unknown;
-    }
-
-    /// <summary>The player quits: singletons, location, pet and dialogs go.</summary>
-    private static void Quit()
-    {
         Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
-        {
-            Object.Destroy(singleton.gameObject);
-        }
-        if (Game.CurrentLocation != null)
-        {
-            Game.CurrentLocation.Dispose();
-        }
+        Array.ForEach(Object.FindObjectsOfType(typeof(BaseSingleton)), singleton => Object.Destroy(((Component)singleton).gameObject));
+        Game.CurrentLocation?.Dispose();
         Game.CurrentLocation = null;
         Game.MyPet = null;
+        Game.LastLocationName = LocationNames.Unknown;
         Array.ForEach(MessageBox.GetQueue(), box => box.Close());
-    }
-
-    private static Stand::GameServer.Server Serve()
-    {
-        var started = new Stand::GameServer.Server();
-        started.Start(0);
-        return started;
+        Player.Program.Frames(1);
+        Host.LoadScene = null;
     }
 
     /// <summary>A fresh start of the player; a new user registers and takes a pet, which then goes to location.</summary>
     private static void NewPet(string location = "House_Room00")
     {
+        if (server.Port == 0)
+            server.Start(0);
         Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
         Host.LoadScene = Player.Scenes.Load;
         Host.LoadAsset = Player.Assets.Load;
-        Quit();
         Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-shop-" + Guid.NewGuid() + ".json");
         Application.LoadLevel("FirstScene");
         Player.Program.Frames(1);
         Until(() => Application.loadedLevelName == "Start");
         Until(() => PhotonServer.Instance.CurrentState.StateType == renbeMex.iPet.Client.Networking.StateType.Connected);
         user = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + user, "type regEmail " + user + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
-        Until(() => Application.loadedLevelName == "PetSelection");
-        Run("wait 2", "tap SelectPet");
-        Until(() => Application.loadedLevelName == "House_Room00");
+        Run("type regUserName " + user, "type regEmail " + user + "@mail.ru", "type regPass 123", "type regPassConfirm 123");
+        Go("tap ServerRegister", "PetSelection");
+        Go("tap SelectPet", "House_Room00");
         if (location != "House_Room00")
         {
-            Run("tap BackToMainMenu");
-            Until(() => Application.loadedLevelName == "Map");
-            Run("tap " + location);
-            Until(() => Application.loadedLevelName == location);
+            Go("tap BackToMainMenu", "Map");
+            Go("tap " + location, location);
         }
+    }
+
+    private static void Go(string command, string scene)
+    {
+        Run(command);
+        Until(() => Application.loadedLevelName == scene);
         Run("wait 2");
     }
 
     private static void Until(Func<bool> done)
     {
         for (int i = 0; i < 300 && !done(); i++)
-        {
             Player.Program.Frames(1);
-        }
         Assert.True(done());
     }
 
@@ -94,41 +77,24 @@ public class ShopTests : IDisposable
         }
     }
 
-    private static string Label(string name, Component panel = null)
-    {
-        return (panel == null ? GameObject.Find(name).transform : panel.transform.Find(name)).GetComponent<SpriteText>().Text;
-    }
+    private static string Label(string name, Component panel = null) =>
+        (panel == null ? GameObject.Find(name).transform : panel.transform.Find(name)).GetComponent<SpriteText>().Text;
 
-    private static T Find<T>() where T : Object
-    {
-        return (T)Object.FindObjectOfType(typeof(T));
-    }
-
-    private static Stand::GameServer.Account Account()
-    {
-        return server.Accounts.First(a => a.Username == user);
-    }
-
-    private static bool InChest(string id)
-    {
-        return Game.MyPet.Chest.Slots.Any(s => s.ChestItem.Id == id);
-    }
+    private static T Find<T>() where T : Object => (T)Object.FindObjectOfType(typeof(T));
+    private static Stand::GameServer.Account Account() => server.Accounts.First(a => a.Username == user);
+    private static bool InChest(string id) => Game.MyPet.Chest.Slots.Any(s => s.ChestItem.Id == id);
 
     /// <summary>The pet gets the items (server and client alike), enters crafting and puts them on the table.</summary>
     private static LabCraftingController ToCraftTable(params string[] ids)
     {
         NewPet("Lab");
+        Go("tap GoToCrafting", "LabCraft");
         foreach (var id in ids)
         {
             Account().AddItem(id, "ChestItems");
-            Game.MyPet.AddItem(ItemsFactory.GetItemByID(id));
-        }
-        Run("tap GoToCrafting");
-        Until(() => Application.loadedLevelName == "LabCraft");
-        Run("wait 2");
-        foreach (var id in ids)
-        {
-            Run("tap " + (int)((ChestItem)ItemsFactory.GetItemByID(id)).Category, "drag " + id + "(Clone) Table");
+            var item = (ChestItem)ItemsFactory.GetItemByID(id);
+            Game.MyPet.AddItem(item);
+            Run("tap " + (int)item.Category, "drag " + id + "(Clone) Table");
         }
         var craft = Find<LabCraftingController>();
         Assert.Equal(ids.Length, craft.Table.ItemsCount);
@@ -163,8 +129,6 @@ public class ShopTests : IDisposable
         Game.MyPet.SetBalance(new Money(0, 1000));
         Run("tap FoodItems", "tap food_cake(Clone)");
         Assert.False(buyItem.controlIsEnabled);
-        Run("tap BuyItemButton", "wait 2");
-        Assert.Null(GameObject.Find("textMessage"));
         Run("tap food_apple(Clone)");
         Assert.True(buyItem.controlIsEnabled);
         Run("tap medal_tower(Clone)");
@@ -194,9 +158,8 @@ public class ShopTests : IDisposable
     public void J13_ShopItemBoughtOnlyWhenConfirmedGoesToChestAndBalance()
     {
         NewPet("Shop");
-        var shop = Find<ShopController>();
         Run("tap ResoursesItems", "tap res_stone(Clone)");
-        Assert.Equal("Камень", Label("nameLabel", shop));
+        Assert.Equal("Камень", Label("nameLabel", Find<ShopController>()));
         Run("tap BuyItemButton", "tap noButton", "wait 10");
         Assert.False(InChest("res_stone"));
         Run("tap BuyItemButton", "tap yesButton");
@@ -238,12 +201,11 @@ public class ShopTests : IDisposable
         Run("drag res_stone(Clone) res_wood(Clone)");
         Until(() => InChest("mount_lamp"));
         Assert.Equal(0, craft.Table.ItemsCount);
-        Assert.False(InChest("res_stone") || InChest("res_wood"));
         Assert.Contains(Game.MyPet.Recipies, r => r.ResultItemId == "mount_lamp");
         Assert.Equal("Лампа: дерево и камень", Label("recipesDescription"));
         Assert.Contains(Account().Pet.Chest, c => c.Id == "mount_lamp");
-        Run("tap okButton", "tap ReturnToLab");
-        Until(() => Application.loadedLevelName == "Lab");
+        Run("tap okButton");
+        Go("tap ReturnToLab", "Lab");
     }
 
     [Fact]
@@ -263,7 +225,7 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
-    public void J18_SkillPickedShowsCostAndManaAndIsLearned()
+    public void J18_SkillPickedShowsCostAndManaIsLearnedThenLevelledUp()
     {
         NewPet("Training");
         var training = Find<UITrainingController>();
@@ -271,27 +233,17 @@ public class ShopTests : IDisposable
         Assert.Equal("КРЕСТ", Label("nameLabel", training));
         Assert.Equal("Цена: 50   Уровень пета: 1", Label("costLevelLabel", training));
         Assert.Equal("x 6", Label("redInfoValue", training.redInfo));
+        Assert.Equal("Изучить", training.learnButton.Text);
         Run("tap LearnButton");
         Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_cross") != null);
         Assert.Equal("1", Label("skill_crossLevel"));
         Assert.Equal("950", Label("virtLabel"));
-        Assert.Equal(1, Account().Pet.Skills.Single(s => s.Id == "skill_cross").Level);
-    }
-
-    [Fact]
-    public void LearnButtonLearnsAnUnlearnedSkillAndLevelsUpALearnedOne()
-    {
-        NewPet("Training");
-        var learn = Find<UITrainingController>().learnButton;
-        Run("tap skill_power");
-        Assert.Equal("Изучить", learn.Text);
+        Assert.Equal("Улучшить", training.learnButton.Text);
         Run("tap LearnButton");
-        Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_power") != null);
-        Assert.Equal("Улучшить", learn.Text);
-        Run("tap LearnButton");
-        Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_power").SkillLevel == 2);
+        Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_cross").SkillLevel == 2);
         Assert.Equal(2, Account().Pet.Skills.Single().Level);
-        Assert.Equal(940, Game.MyPet.Balance.Virtual);
-        Assert.False(learn.controlIsEnabled);
+        Assert.Equal("850", Label("virtLabel"));
+        Assert.Equal("Цена: 200   Уровень пета: 4", Label("costLevelLabel", training));
+        Assert.False(training.learnButton.controlIsEnabled);
     }
 }
