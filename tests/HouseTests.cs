@@ -8,6 +8,7 @@ using Stand::GameServer;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static PlayerSteps;
 
 /// <summary>
 /// The rigging panel's state comparison (InventoryUtility -> Move/MoveFrom/Delete actions), and J9
@@ -38,24 +39,6 @@ public class HouseTests : IDisposable
         Player.Scenes.ServerAddress = address;
         Host.LoadScene = loadScene;
         Host.LoadAsset = loadAsset;
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Player.Program.Frames(1);
-        }
-        Assert.True(done());
-    }
-
-    private static void Run(params string[] lines)
-    {
-        foreach (var line in lines)
-        {
-            Player.Program.Run(line);
-            Player.Program.Frames(1);
-        }
     }
 
     private static void Quit()

@@ -7,6 +7,7 @@ using Stand::GameServer;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static PlayerSteps;
 
 /// <summary>
 /// J15 (the lab: crafting for energy, the mini-game) and J17 (the mini-game: start for energy,
@@ -54,15 +55,6 @@ public class LabTests : IDisposable
         }
         Host.Frame(0);
         Game.Resume();
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Player.Program.Frames(1);
-        }
-        Assert.True(done());
     }
 
     private static void Run(params string[] lines)

@@ -11,6 +11,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 using StateChangeOperations = renbeMex.iPet.Common.OperationCodes.CommonGameOperations.StateChangeOperations;
+using static PlayerSteps;
 
 /// <summary>
 /// J7 map, J8 energy diamonds and J22 notifications and global screens, driven with the player's
@@ -92,24 +93,6 @@ public class MapTests : IDisposable
         Run("tap " + button);
         Until(() => Application.loadedLevelName == scene && ScreenLocker.Text == null);
         Run("wait 1");
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Player.Program.Frames(1);
-        }
-        Assert.True(done());
-    }
-
-    private static void Run(params string[] lines)
-    {
-        foreach (var line in lines)
-        {
-            Player.Program.Run(line);
-            Player.Program.Frames(1);
-        }
     }
 
     private static int Diamonds() => Object.FindObjectsOfType(typeof(MapEnergyDiamond)).Length;

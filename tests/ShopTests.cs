@@ -6,6 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static PlayerSteps;
 
 /// <summary>
 /// J11-J14, J16 and J18 through the player's commands against the stand-in server, and the rules
@@ -59,22 +60,6 @@ public class ShopTests : IDisposable
         Run(command);
         Until(() => Application.loadedLevelName == scene);
         Run("wait 2");
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-            Player.Program.Frames(1);
-        Assert.True(done());
-    }
-
-    private static void Run(params string[] lines)
-    {
-        foreach (var line in lines)
-        {
-            Player.Program.Run(line);
-            Player.Program.Frames(1);
-        }
     }
 
     private static string Label(string name, Component panel = null) =>

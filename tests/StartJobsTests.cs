@@ -8,6 +8,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 using GameServer = Stand::GameServer;
+using static PlayerSteps;
 
 /// <summary>
 /// J1-J6 and J23 through the Start and pet-selection screens, driven with the player's commands
@@ -85,24 +86,6 @@ public class StartJobsTests : IDisposable
     private static string NewPrefs()
     {
         return Path.Combine(Path.GetTempPath(), "ipet-test-" + Guid.NewGuid() + ".json");
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Player.Program.Frames(1);
-        }
-        Assert.True(done());
-    }
-
-    private static void Run(params string[] lines)
-    {
-        foreach (var line in lines)
-        {
-            Player.Program.Run(line);
-            Player.Program.Frames(1);
-        }
     }
 
     private static string Label(string name)

@@ -1,0 +1,26 @@
+using System;
+using Xunit;
+
+/// <summary>The player's commands and frames as the job tests drive them.</summary>
+internal static class PlayerSteps
+{
+    /// <summary>Plays frames until done holds, at most 300, and asserts that it does.</summary>
+    public static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Player.Program.Frames(1);
+        }
+        Assert.True(done());
+    }
+
+    /// <summary>Runs each command line of the player, one frame after each.</summary>
+    public static void Run(params string[] lines)
+    {
+        foreach (var line in lines)
+        {
+            Player.Program.Run(line);
+            Player.Program.Frames(1);
+        }
+    }
+}
