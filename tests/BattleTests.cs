@@ -192,7 +192,8 @@ public class BattleTests : IDisposable
                 Until(() => Label("skillInfoLabel") == "Я использовал \n" + skill.Name);
                 continue;
             }
-            var move = Move(skilled());
+            Point[] move = null;
+            Until(() => (move = Move(skilled())) != null);
             Run("tap Item_" + move[0].x + "_" + move[0].y, "tap Item_" + move[1].x + "_" + move[1].y);
             Until(() => !battle.IsClientTurn);
             Assert.True(info.ClientMana.Values.Sum() > mana || info.EnemyHealth < enemyHealth);
