@@ -172,6 +172,7 @@ public class BattleTests : IDisposable
         board = battle.Grid;
         Until(() => raised.Contains("TurnTimeout") && battle.IsClientTurn);
         Assert.Equal(new[] { "TurnTimeout", "TurnSwitched", "TurnSwitched" }, raised);
+        server.TurnTimeout = TimeSpan.FromSeconds(30);
         int health = info.ClientHealth;
         Run("tap elixir_health(Clone)");
         Until(() => Label("itemInfoLabel") == "Я использовал \nЭликсир здоровья");
