@@ -41,21 +41,6 @@ public class HouseTests : IDisposable
         Host.LoadAsset = loadAsset;
     }
 
-    private static void Quit()
-    {
-        Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
-        {
-            Object.Destroy(singleton.gameObject);
-        }
-        if (Game.CurrentLocation != null)
-        {
-            Game.CurrentLocation.Dispose();
-        }
-        Game.CurrentLocation = null;
-        Game.LastLocationName = LocationNames.Unknown;
-    }
-
     /// <summary>A fresh client with new saves at the Start screen, connected.</summary>
     private static void Restart()
     {

@@ -44,23 +44,6 @@ public class MapTests : IDisposable
     private static Server Serve(int port) { var started = new Server(); started.Start(port); return started; }
 
     /// <summary>The player quits: its singletons, dialogs, location and pet go.</summary>
-    private static void Quit()
-    {
-        Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
-        {
-            Object.Destroy(singleton.gameObject);
-        }
-        foreach (var message in MessageBox.GetQueue())
-        {
-            message.Close();
-        }
-        Game.CurrentLocation?.Dispose();
-        Game.CurrentLocation = null;
-        Game.MyPet = null;
-        Game.LastLocationName = LocationNames.Unknown;
-    }
-
     /// <summary>A fresh start of the player with empty saves, connected and on the Start screen.</summary>
     private static void Restart()
     {

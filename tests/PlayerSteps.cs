@@ -1,5 +1,7 @@
 using System;
+using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>The player's commands and frames as the job tests drive them.</summary>
 internal static class PlayerSteps
@@ -12,6 +14,27 @@ internal static class PlayerSteps
             Player.Program.Frames(1);
         }
         Assert.True(done());
+    }
+
+    /// <summary>The client quits as on closing the app: singletons, open message boxes and location go, no pet, no last location.</summary>
+    public static void Quit()
+    {
+        Host.Quit();
+        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
+        {
+            Object.Destroy(singleton.gameObject);
+        }
+        foreach (var message in MessageBox.GetQueue())
+        {
+            message.Close();
+        }
+        if (Game.CurrentLocation != null)
+        {
+            Game.CurrentLocation.Dispose();
+        }
+        Game.CurrentLocation = null;
+        Game.LastLocationName = LocationNames.Unknown;
+        Game.MyPet = null;
     }
 
     /// <summary>Runs each command line of the player, one frame after each.</summary>

@@ -44,18 +44,7 @@ public class StartJobsTests : IDisposable
         Player.Scenes.ServerAddress = "127.0.0.1:" + port;
         Host.LoadScene = Player.Scenes.Load;
         Host.LoadAsset = Player.Assets.Load;
-        Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
-        {
-            Object.Destroy(singleton.gameObject);
-        }
-        if (Game.CurrentLocation != null)
-        {
-            Game.CurrentLocation.Dispose();
-        }
-        Game.CurrentLocation = null;
-        Game.LastLocationName = LocationNames.Unknown;
-        Game.MyPet = null;
+        Quit();
         Host.PrefsPath = prefs;
         Application.LoadLevel("FirstScene");
         Player.Program.Frames(1);
@@ -67,20 +56,10 @@ public class StartJobsTests : IDisposable
     /// <summary>The client quits and its scene is unloaded, so the next test class starts clean.</summary>
     public void Dispose()
     {
-        Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton)))
-        {
-            Object.Destroy(singleton.gameObject);
-        }
-        if (Game.CurrentLocation != null)
-        {
-            Game.CurrentLocation.Dispose();
-        }
+        Quit();
         Host.LoadScene = null;
         Application.LoadLevel("FirstScene");
         Host.Frame(0);
-        Game.CurrentLocation = null;
-        Game.MyPet = null;
     }
 
     private static string NewPrefs()
