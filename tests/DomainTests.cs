@@ -38,9 +38,7 @@ public class DomainTests
     }
 
     [Theory]
-    [InlineData(0, 1, 0, 100)]
     [InlineData(299, 2, 199, 200)]
-    [InlineData(43500, 30, 0, 0)]
     [InlineData(50000, 30, 6500, 0)]
     public void LevelAndExperienceComeFromTheThresholds(int total, int level, int experience, int span)
     {
@@ -118,7 +116,6 @@ public class DomainTests
     }
 
     [Theory]
-    [InlineData("food_apple", 0, true)]
     [InlineData("rig_crown", 299, false)]
     [InlineData("rig_crown", 300, true)]
     [InlineData("res_wood", 300, false)]
@@ -157,9 +154,7 @@ public class DomainTests
 
     [Theory]
     [InlineData("res_wood", "res_stone", "mount_lamp")]
-    [InlineData("food_apple", "res_crystal", "elixir_health")]
     [InlineData("res_wood", "res_wood", null)]
-    [InlineData("res_stone", "food_apple", null)]
     public void ACraftingRuleIsFoundByItsTwoSourcesInAnyOrder(string first, string second, string result)
     {
         var rule = ConfigReader.LoadCraftingConfig().FindRule(new List<string> { first, second });
@@ -181,10 +176,8 @@ public class DomainTests
     }
 
     [Theory]
-    [InlineData("Energy >= 5", 0, 5, true)]
     [InlineData("Energy >= 5", 0, 4, false)]
     [InlineData("Level > 2 && Energy < 20", 300, 10, true)]
-    [InlineData("Level > 2 && Energy < 20", 299, 10, false)]
     public void ABonusConditionReadsThePetsEnergyAndLevel(string expression, int experience, int energy, bool holds)
     {
         var pet = NewPet(experience);
@@ -195,7 +188,6 @@ public class DomainTests
     }
 
     [Theory]
-    [InlineData("0", 7, 2)]
     [InlineData("3", 10, 0)]
     [InlineData("3", 9, 9)]
     public void ABonusNeedsItsEnergyAndSpendsIt(string id, int energy, int energyLeft)

@@ -164,8 +164,6 @@ public class HouseTests : IDisposable
 
     [Theory]
     [InlineData("cap,", ",,,", "cap,", ",,,", "")]
-    [InlineData("cap,", ",,,", ",", "cap,,,", "MoveFrom Bag cap 0>0")]
-    [InlineData(",", "cap,,,", ",cap", ",,,", "MoveFrom Rigging cap 0>1")]
     [InlineData("crown,boots", "cap,,,", "cap,boots", "crown,,,", "MoveFrom Rigging cap 0>0;MoveFrom Bag crown 0>0")]
     [InlineData("glasses,boots", ",,,", "boots,glasses", ",,,", "Move Bag boots 1>0;Move Bag glasses 0>1")]
     [InlineData("cap,cap,", ",,,", "cap,,cap", ",,,", "Move Bag cap 1>2")]

@@ -43,7 +43,6 @@ public class MapTests : IDisposable
 
     private static Server Serve(int port) { var started = new Server(); started.Start(port); return started; }
 
-    /// <summary>The player quits: its singletons, dialogs, location and pet go.</summary>
     /// <summary>A fresh start of the player with empty saves, connected and on the Start screen.</summary>
     private static void Restart()
     {

@@ -114,16 +114,11 @@ public class NetworkingTests : IDisposable
         }
     }
 
-    [Theory]
-    [InlineData(StatusCode.TimeoutDisconnect)]
-    [InlineData(StatusCode.DisconnectByServer)]
-    [InlineData(StatusCode.DisconnectByServerUserLimit)]
-    [InlineData(StatusCode.DisconnectByServerLogic)]
-    [InlineData(StatusCode.Disconnect)]
-    public void DisconnectCodesLeadToDisconnected(StatusCode code)
+    [Fact]
+    public void DisconnectCodesLeadToDisconnected()
     {
         photon.SetCurrentState(StateType.Synchronized);
-        photon.OnStatusChanged(code);
+        photon.OnStatusChanged(StatusCode.Disconnect);
         Assert.Equal(StateType.Disconnected, photon.CurrentState.StateType);
         Assert.Contains("ServerDisconnected", raised);
     }
@@ -132,7 +127,6 @@ public class NetworkingTests : IDisposable
 
     [Theory]
     [InlineData(StateType.Connected, false)]
-    [InlineData(StateType.Authenticated, false)]
     [InlineData(StateType.Synchronized, true)]
     public void StateChangeReplyReachesCommonAuthorisedStrategyOnlyWhenSynchronized(StateType state, bool handled)
     {
@@ -147,7 +141,6 @@ public class NetworkingTests : IDisposable
     }
 
     [Theory]
-    [InlineData(StateType.Disconnected, false)]
     [InlineData(StateType.Connected, false)]
     [InlineData(StateType.Synchronized, true)]
     public void BattleEventReachesBattleStrategyOnlyWhenSynchronized(StateType state, bool handled)

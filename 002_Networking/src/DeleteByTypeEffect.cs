@@ -9,7 +9,7 @@ public class DeleteByTypeEffect : IEffect {
 	public void Apply(ContextData context) { 
 		AssertUtils.NotNull(context, "context");
 		// Call CanApply first; this reads the "Location" key without checking that it exists.
-		Match3Location battleLocation = context.Get<Match3Location>("Location");
+		BattleLocation battleLocation = context.Get<BattleLocation>("Location");
 		battleLocation.Match3Controller.DestroyByType(type, true); 
 	}
 

@@ -37,7 +37,7 @@ public class RiggingItemStrategy : IDroppable
         {
             case EZDragDropEvent.DRAG_START:
                 // The item under the drag is its own view here, so destination and source are the
-                // same item at Begin.
+                // same item at DRAG_START.
                 lastSlot = destinationItem.Slot;
                 // The bin only appears when the drag starts from the bag; equipped gear cannot be
                 // binned directly.
@@ -99,8 +99,8 @@ public class RiggingItemStrategy : IDroppable
                 }
                 break;
             case EZDragDropEvent.DRAG_CANCEL:
-                // Cancel puts the item back into the slot saved at Begin; if no slot is saved,
-                // nothing is restored and slots stay locked.
+                // Cancel puts the item back into the slot saved at DRAG_START; if no slot is
+                // saved, nothing is restored and slots stay locked.
                 if (lastSlot != null)
                 {
                     if (lastSlot is RigSlot)

@@ -13,7 +13,6 @@ using renbeMex.iPet.Common;
 /// </summary>
 public class RoomView : MonoBehaviour
 {
-    [SerializeField]
     private int roomIndex;
     public RoomSlotView[] roomSlotViews;
     private static RoomView instance;
@@ -88,7 +87,7 @@ public class RoomView : MonoBehaviour
     {
         if (Game.MyPet.House != null)
         {
-            // roomIndex is the scene's room (0 unless the scene sets it).
+            // roomIndex is never assigned here, so it stays at its default of 0.
             Room room = Game.MyPet.House.GetRoomByIndex(roomIndex);
 
             foreach (HouseSlot houseSlot in room.HouseSlots)

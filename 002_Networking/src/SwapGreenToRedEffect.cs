@@ -8,8 +8,8 @@ public class SwapGreenToRedEffect : IEffect
     public void Apply(ContextData context)
     {
         AssertUtils.NotNull(context, "context");
-        // CanApply checks only that the key exists, while this value must be a Match3Location.
-        Match3Location loc = context.Get<Match3Location>("Location");
+        // CanApply checks only that the key exists, while this value must be a BattleLocation.
+        BattleLocation loc = context.Get<BattleLocation>("Location");
         loc.Match3Controller.ReplaceGreenToRed();
     }
 

@@ -76,8 +76,8 @@ public class UILabMiniGameController : UIRiggingViewController
             Game.MyPet.Energy -= Game.LevelDependentConfig.LabEnergyFlow[Game.MyPet.Level - 1];
             location.InitializeMiniGame();
 
-            // Every IUseCamera under the new grid, inactive ones included, is pointed at the first
-            // UI camera so the grid renders in UI space.
+            // Every IUseCamera under the new grid, inactive ones included, is pointed at the UI
+            // camera so the grid renders in UI space.
             Camera uiCamera = UIManager.instance.camera;
             gridViewInstance = (GameObject)Instantiate(gridViewPrefab);
 

@@ -1,4 +1,5 @@
 using System;
+using renbeMex.iPet.Client.Networking;
 using UnityEngine;
 
 /// <summary>
@@ -42,7 +43,8 @@ public class UIRiggingViewController : UIRecipesController
     {
         InventoryUtility.SaveRigNewState(Game.MyPet.Bag.ItemsInSlots, Game.MyPet.Rigging.ItemsInSlots);
         InventoryUtility.CompareRigInventoryStates();
-        PhotonServer.Instance.GetStrategy<renbeMex.iPet.Client.Networking.PetUpdateStrategy>().UpdateRigInventory(InventoryUtility.MoveActions, InventoryUtility.MoveFromActions, InventoryUtility.DeleteActions);
+        PhotonServer.Instance.GetStrategy<PetUpdateStrategy>().UpdateRigInventory(
+            InventoryUtility.MoveActions, InventoryUtility.MoveFromActions, InventoryUtility.DeleteActions);
         // Translate is relative, so each hide pushes the panel another 100000 further rather than
         // to a fixed spot.
         riggingView.transform.Translate(0, 0, 100000, Space.World);

@@ -202,8 +202,8 @@ namespace renbeMex.iPet.Common
             if ((((object)obj).GetType() != typeof(InventoryUpdateActionDTO))){ThrowUnexpectedSubtype(typeof(InventoryUpdateActionDTO), ((object)obj).GetType());}
             {
                 UpdateActionType val = obj.ActionType;
-                // Only the nonzero members Add, Move, Delete and MoveFrom are written. The
-                // zero value is left out and reads back as the default.
+                // Only the nonzero members Add, Move and Delete are written. The zero value,
+                // MoveFrom, is left out and reads back as the default.
                 if (val != default(UpdateActionType))
                 {
                     ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);

@@ -45,13 +45,5 @@ namespace GameServer
             s.Reply((byte)CommonGameOperations.PurchaseOperations.GetAvailablePurchases, (short)GenericReturnCodes.Ok,
                 Server.P(CommonDataCodes.AvailablePurchases, new PurchaseDTO[0]));
         }
-
-        /// <summary>
-        /// No purchase is ever paid for.
-        /// </summary>
-        public static void PurchasedProduct(Session s)
-        {
-            s.Reply((byte)CommonGameOperations.PurchaseOperations.GetPurchasedProduct, (short)GenericReturnCodes.ImpossiblePurchaseProduct, null);
-        }
     }
 }

@@ -28,12 +28,12 @@ namespace GameServer
         public string ClientVersion { get; private set; }
 
         /// <summary>
-        /// Reads from root (the Resources folder); null root means env IPET_RESOURCES or the
-        /// 002_Networking/Resources folder found walking up from the base directory.
+        /// Reads from the Resources folder: env IPET_RESOURCES, else the 002_Networking/Resources
+        /// folder found walking up from the base directory.
         /// </summary>
-        public static Configs Load(string root)
+        public static Configs Load()
         {
-            root = root ?? Environment.GetEnvironmentVariable("IPET_RESOURCES") ?? FindResources();
+            string root = Environment.GetEnvironmentVariable("IPET_RESOURCES") ?? FindResources();
             string version = Read(root, "ClientVersion");
             return new Configs
             {

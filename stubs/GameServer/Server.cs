@@ -25,16 +25,9 @@ namespace GameServer
         private readonly List<Session> sessions = new List<Session>();
         private TcpListener listener;
 
-        public Server() : this(null)
+        public Server()
         {
-        }
-
-        /// <summary>
-        /// resourcesRoot: the Resources folder with Configs/; null finds it as Configs.Load does.
-        /// </summary>
-        public Server(string resourcesRoot)
-        {
-            Configs = Configs.Load(resourcesRoot);
+            Configs = Configs.Load();
             Accounts = new List<Account>();
             Random = new Random();
             Sync = new object();
@@ -155,7 +148,6 @@ namespace GameServer
                 case OperationCodes.LevelUpSkill: ShopHandler.LearnSkill(s, p, true); break;
                 case (byte)ArenaLobbyOperations.FindEnemy: CommonHandler.FindEnemy(s, p); break;
                 case (byte)CommonGameOperations.PurchaseOperations.GetAvailablePurchases: CommonHandler.AvailablePurchases(s); break;
-                case (byte)CommonGameOperations.PurchaseOperations.GetPurchasedProduct: CommonHandler.PurchasedProduct(s); break;
                 case CustomOperationCodes.BattleInvite: BattleHandler.Invite(s, p); break;
                 case CustomOperationCodes.FightWithMob: BattleHandler.FightWithMob(s, p); break;
                 case CustomOperationCodes.GetTopFighters: BattleHandler.TopFighters(s); break;

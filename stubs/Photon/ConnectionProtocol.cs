@@ -6,7 +6,6 @@ namespace ExitGames.Client.Photon
     /// </summary>
     public enum ConnectionProtocol
     {
-        Udp,
-        Tcp
+        Udp
     }
 }

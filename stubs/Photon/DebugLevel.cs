@@ -7,7 +7,6 @@ namespace ExitGames.Client.Photon
     public enum DebugLevel
     {
         Error,
-        Warning,
-        Info
+        Warning
     }
 }

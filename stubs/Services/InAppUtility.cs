@@ -6,11 +6,6 @@ using UnityEngine;
 
 public static class InAppUtility
 {
-    /// <summary>
-    /// Set only by a test's own call; while false, no purchase goes through.
-    /// </summary>
-    public static bool Paid;
-
     public static event EventHandler<PurchasesReceivedEventArgs> ProductListReceived;
 
     public static void GetAvailablePurchases()
@@ -29,6 +24,6 @@ public static class InAppUtility
 
     public static void PurchaseProduct(string productId)
     {
-        Debug.Log((Paid ? "[billing] paid: " : "[billing] unpaid: ") + productId);
+        Debug.Log("[billing] unpaid: " + productId);
     }
 }

@@ -76,8 +76,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector3 v && v == this; }
 
-        public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-
         public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 

@@ -244,7 +244,7 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     /// <summary>
     /// Position, rotation and scale in a parent/child hierarchy. World position is the parent's
@@ -310,8 +310,7 @@ namespace UnityEngine
 
         public void Translate(float x, float y, float z, Space relativeTo)
         {
-            if (relativeTo == Space.World) position += new Vector3(x, y, z);
-            else Translate(new Vector3(x, y, z));
+            position += new Vector3(x, y, z);
         }
 
         public void RotateAroundLocal(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AxisAngle(axis, angle); }
