@@ -114,7 +114,7 @@ namespace GameServer
             var parts = new List<string>();
             foreach (var parameter in parameters)
             {
-                parts.Add(parameter.Key + "=" + (parameter.Value is string ? parameter.Value : parameter.Value?.GetType().Name));
+                parts.Add(parameter.Key + "=" + (parameter.Value == null || parameter.Value is string ? parameter.Value : parameter.Value.GetType().Name));
             }
             return "{" + string.Join(", ", parts) + "}";
         }

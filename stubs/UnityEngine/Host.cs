@@ -207,7 +207,8 @@ namespace UnityEngine
         private static MethodInfo FindMethod(Type type, string name, bool hasArg)
         {
             var key = (type, name, hasArg);
-            if (methods.TryGetValue(key, out var found)) return found;
+            MethodInfo found;
+            if (methods.TryGetValue(key, out found)) return found;
             for (var t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -281,7 +282,10 @@ namespace UnityEngine
                 foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 foreach (var c in go.components.ToArray()) Unhook(c);
                 go.destroyed = true;
-                go.transform.parentTransform?.children.Remove(go.transform);
+                if (!(go.transform.parentTransform is null))
+                {
+                    go.transform.parentTransform.children.Remove(go.transform);
+                }
                 objects.Remove(go);
             }
             else if (obj is Component c)
@@ -316,7 +320,10 @@ namespace UnityEngine
             building = true;
             try
             {
-                LoadScene?.Invoke(name);
+                if (LoadScene != null)
+                {
+                    LoadScene(name);
+                }
             }
             finally
             {
@@ -334,7 +341,7 @@ namespace UnityEngine
         /// </summary>
         internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
         {
-            var source = original as GameObject ?? (original as Component)?.go;
+            var source = original is Component ? ((Component)original).go : original as GameObject;
             if (source is null) return original.CloneMembers();
             var map = new Dictionary<Object, Object>();
             var made = new List<GameObject>();
@@ -396,7 +403,8 @@ namespace UnityEngine
 
         private static object Remap(object value, Dictionary<Object, Object> map)
         {
-            if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
+            Object mapped;
+            if (value is Object o) return map.TryGetValue(o, out mapped) ? mapped : o;
             if (value is Array array && array.Rank == 1)
             {
                 var copy = (Array)array.Clone();

@@ -21,9 +21,25 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
-        public Color color { get { return properties.TryGetValue("_Color", out var c) ? (Color)c : Color.white; } set { SetColor("_Color", value); } }
+        public Color color
+        {
+            get
+            {
+                object c;
+                return properties.TryGetValue("_Color", out c) ? (Color)c : Color.white;
+            }
+            set { SetColor("_Color", value); }
+        }
 
-        public Texture mainTexture { get { return properties.TryGetValue("_MainTex", out var t) ? (Texture)t : null; } set { SetTexture("_MainTex", value); } }
+        public Texture mainTexture
+        {
+            get
+            {
+                object t;
+                return properties.TryGetValue("_MainTex", out t) ? (Texture)t : null;
+            }
+            set { SetTexture("_MainTex", value); }
+        }
 
         public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
 
@@ -69,7 +85,11 @@ namespace UnityEngine
 
         public void Stop() { }
 
-        public AnimationClip GetClip(string name) { return clips.TryGetValue(name, out var clip) ? clip : null; }
+        public AnimationClip GetClip(string name)
+        {
+            AnimationClip clip;
+            return clips.TryGetValue(name, out clip) ? clip : null;
+        }
 
         public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
     }

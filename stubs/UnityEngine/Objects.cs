@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
+            var go = target is Component ? ((Component)target).gameObject : target as GameObject;
             if (!(go is null)) go.transform.root.gameObject.persistent = true;
         }
 
@@ -278,9 +278,15 @@ namespace UnityEngine
             {
                 for (var t = value; !(t is null); t = t.parentTransform) if (t == this) return;
                 var world = position;
-                parentTransform?.children.Remove(this);
+                if (!(parentTransform is null))
+                {
+                    parentTransform.children.Remove(this);
+                }
                 parentTransform = value;
-                value?.children.Add(this);
+                if (!(value is null))
+                {
+                    value.children.Add(this);
+                }
                 position = world;
             }
         }

@@ -41,7 +41,8 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             var key = systemTypeInstance.FullName + ":" + path;
-            if (cache.TryGetValue(key, out var asset)) return asset;
+            Object asset;
+            if (cache.TryGetValue(key, out asset)) return asset;
             asset = LoadNew(path, systemTypeInstance);
             if (!(asset is null)) cache[key] = asset;
             return asset;
@@ -106,11 +107,20 @@ namespace UnityEngine
 
         public static string GetString(string key) { return GetString(key, ""); }
 
-        public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var value) ? value : defaultValue; }
+        public static string GetString(string key, string defaultValue)
+        {
+            string value;
+            return Values.TryGetValue(key, out value) ? value : defaultValue;
+        }
 
         public static void SetString(string key, string value) { Values[key] = value; }
 
-        public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out var value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : defaultValue; }
+        public static int GetInt(string key, int defaultValue)
+        {
+            string value;
+            int result;
+            return Values.TryGetValue(key, out value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : defaultValue;
+        }
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 
