@@ -18,6 +18,7 @@ namespace Player
             Row("Mobs/", name => Scenes.Add<PackedSprite>(name)),
             Row("Items/", name => Scenes.Add<ItemView>(name)),
             Row("Elixir/", name => Scenes.Add<ElixirView>(name)),
+            Row("Skills/", name => Scenes.Add<SkillView>(name)),
             Row("UI/MessageBoxInfo", name => Buttons(Scenes.Add<MessageBoxInfoView>(name))),
             Row("UI/MessageBoxShare", name => Buttons(Scenes.Add<MessageBoxShareView>(name, null, v => Rows(v, "moneyInfo", "expInfo")))),
             Row("UI/MessageBoxConfirm", name => Buttons(Scenes.Add<MessageBoxConfirmView>(name))),

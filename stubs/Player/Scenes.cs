@@ -155,7 +155,9 @@ namespace Player
 
         private static void Battle()
         {
-            Location<UIBattleController>().timer.defaultTime = 30;
+            var battle = Location<UIBattleController>();
+            battle.timer.defaultTime = 30;
+            Add<BattleSkillsController>(null, battle.skilsController);
             Add<GridView>();
             Add<BattleItemsController>();
             Add<PlayerPetController>();
