@@ -163,6 +163,7 @@ public class BattleTests : IDisposable
         account.AddItem("elixir_health", "ElixirItems");
         account.Pet.Skills = new List<SkillDTO> { new SkillDTO { Id = "skill_cross", Level = 1 }, new SkillDTO { Id = "skill_square", Level = 1 } };
         Game.MyPet.AddItem(ItemsFactory.GetChestItemByID("elixir_health"));
+        foreach (var k in account.Pet.Skills) Game.MyPet.LearnedSkills.Learn(SkillFactory.CreateSkill(k.Id, k.Level));
         int money = Game.MyPet.Balance.Virtual, experience = Game.MyPet.TotalExperience;
         server.TurnTimeout = TimeSpan.FromSeconds(0.5);
         Run("tap UpButtonPressed", "tap UpButtonPressed", "tap UpButtonPressed", "tap UpButtonPressed", "tap MobFight");
@@ -179,9 +180,7 @@ public class BattleTests : IDisposable
         Assert.Equal(new object[] { health + 20, 0, 3 }, new object[] { info.ClientHealth, Game.MyPet.Chest.GetElixirs().Count, raised.Count(r => r.StartsWith("Turn")) });
         Run("tap SendMessage", "type keyboard Привет");
         Until(() => Label("textMessageLabel") == "Привет");
-        var skills = new[] { "skill_cross", "skill_square" }.Select(id => (ActiveSkill)SkillFactory.CreateSkill(id, 1)).ToList();
-        var context = new ContextData();
-        context.Set(ContextKey.Point, new Point(2, 2));
+        var skills = Game.MyPet.LearnedSkills.Cast<ActiveSkill>().ToList();
         Func<bool> ended = () => info.EnemyHealth <= 0 || info.ClientHealth <= 0, skilled = () => Label("skillInfoLabel").StartsWith("Я использовал");
         for (Until(() => battle.IsClientTurn || ended(), 600); !ended(); Until(() => battle.IsClientTurn || ended(), 600))
         {
@@ -189,7 +188,7 @@ public class BattleTests : IDisposable
             var skill = skills.FirstOrDefault(k => info.ClientMana.All(m => m.Value >= k.ManaCost[m.Key.ToString()]));
             if (!skilled() && skill != null)
             {
-                battle.Match3Controller.UsePower(skill, context);
+                Run("tap " + skill.Id + "(Clone)", "tap Item_2_2");
                 Until(() => Label("skillInfoLabel") == "Я использовал \n" + skill.Name);
                 continue;
             }
