@@ -150,7 +150,7 @@ namespace GameServer
             }
             else
             {
-                PlayEffect(typeName, Configs.Get(effect, "Parameters"), context == null ? null : context[ContextDataKeys.Point] as PointDTO);
+                PlayEffect(typeName, context == null ? null : context[ContextDataKeys.Point] as PointDTO);
             }
             session.Reply(op, ErrorCodes.OK, null);
             ClientTurn = false;
@@ -213,7 +213,7 @@ namespace GameServer
         /// <summary>
         /// The board effects of skills (Match3Controller's destruction patterns).
         /// </summary>
-        private void PlayEffect(string typeName, JToken parameters, PointDTO point)
+        private void PlayEffect(string typeName, PointDTO point)
         {
             var cells = new List<int>();
             for (int x = 0; x < Size; x++)
@@ -223,18 +223,13 @@ namespace GameServer
                     int i = x * Size + y;
                     bool inCross = point != null && (x == point.X || y == point.Y);
                     bool inSquare = point != null && Math.Abs(x - point.X) <= 1 && Math.Abs(y - point.Y) <= 1 && (x != point.X || y != point.Y);
-                    if ((typeName == "DeleteCross" && inCross) || (typeName == "DeleteSquare" && inSquare) || typeName == "CleanField"
-                        || (typeName == "DeleteByType" && grid[i] == Configs.Int(parameters, "itemType")))
+                    if ((typeName == "DeleteCross" && inCross) || (typeName == "DeleteSquare" && inSquare))
                     {
                         cells.Add(i);
                     }
-                    else if (typeName == "SwapGreenToRed" && grid[i] == (byte)BattleObjectKind.GreenStone)
-                    {
-                        grid[i] = (byte)BattleObjectKind.RedStone;
-                    }
                 }
             }
-            Destroy(cells, true, typeName != "CleanField");
+            Destroy(cells, true);
             Cleanup(true);
         }
 
@@ -242,20 +237,17 @@ namespace GameServer
         /// Empties the cells, counting what they held for the side that destroyed them, then
         /// shifts the stones right along their rows.
         /// </summary>
-        private void Destroy(List<int> cells, bool byClient, bool addPoints)
+        private void Destroy(List<int> cells, bool byClient)
         {
             var gainer = byClient ? client : enemy;
             foreach (int i in cells)
             {
-                if (addPoints)
+                switch ((BattleObjectKind)grid[i])
                 {
-                    switch ((BattleObjectKind)grid[i])
-                    {
-                        case BattleObjectKind.RedStone: gainer.RedStones++; break;
-                        case BattleObjectKind.GreenStone: gainer.GreenStones++; break;
-                        case BattleObjectKind.BlueStone: gainer.BlueStones++; break;
-                        case BattleObjectKind.Skull: Hurt(byClient ? enemy : client, SkullDamage + (byClient ? attackBonus : 0)); break;
-                    }
+                    case BattleObjectKind.RedStone: gainer.RedStones++; break;
+                    case BattleObjectKind.GreenStone: gainer.GreenStones++; break;
+                    case BattleObjectKind.BlueStone: gainer.BlueStones++; break;
+                    case BattleObjectKind.Skull: Hurt(byClient ? enemy : client, SkullDamage + (byClient ? attackBonus : 0)); break;
                 }
                 grid[i] = 0;
             }
@@ -278,7 +270,7 @@ namespace GameServer
         {
             for (var runs = Runs(); runs.Count > 0; runs = Runs())
             {
-                Destroy(runs, byClient, true);
+                Destroy(runs, byClient);
             }
         }
 
