@@ -11,15 +11,13 @@ using renbeMex.iPet.Common.EventCodes;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static PlayerSteps;
 
 /// <summary>J19 arena, J20 tower and J21 battle (with the turn rules) through the player against the stand-in
 /// server, which plays the other side; the result rules BattleController takes from the server's events.</summary>
 public class BattleTests : IDisposable
 {
-    private static readonly Stand::GameServer.Server server = new Stand::GameServer.Server { EnemyMoveDelay = TimeSpan.FromSeconds(0.3) };
-    private readonly Action<string> loadScene = Host.LoadScene;
-    private readonly Func<string, Type, Object> loadAsset = Host.LoadAsset;
-    private readonly string address = Player.Scenes.ServerAddress, prefs = Host.PrefsPath;
+    private static readonly Stand::GameServer.Server server = Serve(0);
     private readonly List<string> raised = new List<string>();
     private readonly EventHandler switched;
     private readonly EventHandler<BattleOperationEventArgs> timeout;
@@ -28,7 +26,7 @@ public class BattleTests : IDisposable
 
     public BattleTests()
     {
-        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-battle-" + Guid.NewGuid() + ".json");
+        server.EnemyMoveDelay = TimeSpan.FromSeconds(0.3);
         BattleController.TurnSwitched += switched = (s, e) => raised.Add("TurnSwitched");
         BattleController.TurnTimeout += timeout = (s, e) => { raised.Add("TurnTimeout"); server.TurnTimeout = TimeSpan.FromSeconds(30); };
         Match3Controller.GridGenerated += generated = (s, e) => board = e.Grid;
@@ -39,52 +37,14 @@ public class BattleTests : IDisposable
         BattleController.TurnSwitched -= switched;
         BattleController.TurnTimeout -= timeout;
         Match3Controller.GridGenerated -= generated;
-        Quit();
-        Host.LoadScene = null;
-        Host.Frame(0);
-        File.Delete(Host.PrefsPath);
-        Host.PrefsPath = prefs;
-        Host.LoadScene = loadScene;
-        Host.LoadAsset = loadAsset;
-        Player.Scenes.ServerAddress = address;
-    }
-
-    private static void Until(Func<bool> done, int frames = 300)
-    {
-        for (int i = 0; i < frames && !done(); i++) Player.Program.Frames(1);
-        Assert.True(done());
-    }
-
-    private static void Run(params string[] lines) { foreach (var line in lines) { Player.Program.Run(line); Player.Program.Frames(1); } }
-
-    private static string Label(string name) { return GameObject.Find(name).GetComponent<SpriteText>().Text; }
-
-    private static void Quit()
-    {
-        if (Host.LoadScene == Player.Scenes.Load) Host.Quit();
-        foreach (BaseSingleton singleton in Object.FindObjectsOfType(typeof(BaseSingleton))) Object.Destroy(singleton.gameObject);
-        if (Game.CurrentLocation != null) Game.CurrentLocation.Dispose();
-        Game.CurrentLocation = null;
-        Game.LastLocationName = LocationNames.Unknown;
-        Game.MyPet = null;
+        Unhook();
     }
 
     /// <summary>A fresh client registers a new user and creates its pet; returns the name.</summary>
     private static string NewPlayer()
     {
-        Quit();
-        if (server.Port == 0) server.Start(0);
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
-        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
-        Application.LoadLevel("FirstScene");
-        Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null);
-        var name = "b" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
-        Until(() => Application.loadedLevelName == "PetSelection");
-        Run("wait 2", "tap SelectPet");
-        Until(() => Application.loadedLevelName == "House_Room00");
-        return name;
+        Restart(server, null);
+        return NewPet();
     }
 
     /// <summary>From the house over the map to the location (or to the battle it leads to), once started.</summary>
@@ -182,7 +142,7 @@ public class BattleTests : IDisposable
         Until(() => Label("textMessageLabel") == "Привет");
         var skills = Game.MyPet.LearnedSkills.Cast<ActiveSkill>().ToList();
         Func<bool> ended = () => info.EnemyHealth <= 0 || info.ClientHealth <= 0, skilled = () => Label("skillInfoLabel").StartsWith("Я использовал");
-        for (Until(() => battle.IsClientTurn || ended(), 600); !ended(); Until(() => battle.IsClientTurn || ended(), 600))
+        for (Until(() => battle.IsClientTurn || ended()); !ended(); Until(() => battle.IsClientTurn || ended()))
         {
             int mana = info.ClientMana.Values.Sum(), enemyHealth = info.EnemyHealth;
             var skill = skills.FirstOrDefault(k => info.ClientMana.All(m => m.Value >= k.ManaCost[m.Key.ToString()]));

@@ -14,40 +14,20 @@ using static PlayerSteps;
 /// </summary>
 public class ShopTests : IDisposable
 {
-    private static readonly Stand::GameServer.Server server = new Stand::GameServer.Server();
+    private static readonly Stand::GameServer.Server server = Serve(0);
     private static string user;
 
-    /// <summary>The player quits (singletons, location, pet, dialogs, last location) and is unhooked.</summary>
     public void Dispose()
     {
-        Host.Quit();
-        Array.ForEach(Object.FindObjectsOfType(typeof(BaseSingleton)), singleton => Object.Destroy(((Component)singleton).gameObject));
-        Game.CurrentLocation?.Dispose();
-        Game.CurrentLocation = null;
-        Game.MyPet = null;
-        Game.LastLocationName = LocationNames.Unknown;
-        Array.ForEach(MessageBox.GetQueue(), box => box.Close());
-        Player.Program.Frames(1);
-        Host.LoadScene = null;
+        Unhook();
     }
 
     /// <summary>A fresh start of the player; a new user registers and takes a pet, which then goes to location.</summary>
-    private static void NewPet(string location = "House_Room00")
+    private static void Enter(string location)
     {
-        if (server.Port == 0)
-            server.Start(0);
-        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
-        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-shop-" + Guid.NewGuid() + ".json");
-        Application.LoadLevel("FirstScene");
-        Player.Program.Frames(1);
-        Until(() => Application.loadedLevelName == "Start");
-        Until(() => PhotonServer.Instance.CurrentState.StateType == renbeMex.iPet.Client.Networking.StateType.Connected);
-        user = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + user, "type regEmail " + user + "@mail.ru", "type regPass 123", "type regPassConfirm 123");
-        Go("tap ServerRegister", "PetSelection");
-        Go("tap SelectPet", "House_Room00");
+        Restart(server, null);
+        user = NewPet();
+        Run("wait 2");
         if (location != "House_Room00")
         {
             Go("tap BackToMainMenu", "Map");
@@ -62,17 +42,30 @@ public class ShopTests : IDisposable
         Run("wait 2");
     }
 
-    private static string Label(string name, Component panel = null) =>
-        (panel == null ? GameObject.Find(name).transform : panel.transform.Find(name)).GetComponent<SpriteText>().Text;
+    private static string PanelLabel(string name, Component panel)
+    {
+        return panel.transform.Find(name).GetComponent<SpriteText>().Text;
+    }
 
-    private static T Find<T>() where T : Object => (T)Object.FindObjectOfType(typeof(T));
-    private static Stand::GameServer.Account Account() => server.Accounts.First(a => a.Username == user);
-    private static bool InChest(string id) => Game.MyPet.Chest.Slots.Any(s => s.ChestItem.Id == id);
+    private static T Find<T>() where T : Object
+    {
+        return (T)Object.FindObjectOfType(typeof(T));
+    }
+
+    private static Stand::GameServer.Account Account()
+    {
+        return server.Accounts.First(a => a.Username == user);
+    }
+
+    private static bool InChest(string id)
+    {
+        return Game.MyPet.Chest.Slots.Any(s => s.ChestItem.Id == id);
+    }
 
     /// <summary>The pet gets the items (server and client alike), enters crafting and puts them on the table.</summary>
     private static LabCraftingController ToCraftTable(params string[] ids)
     {
-        NewPet("Lab");
+        Enter("Lab");
         Go("tap GoToCrafting", "LabCraft");
         foreach (var id in ids)
         {
@@ -89,12 +82,12 @@ public class ShopTests : IDisposable
     [Fact]
     public void J11_MedalOfACategoryBoughtIsEarnedAndPaid()
     {
-        NewPet();
+        Enter("House_Room00");
         var medals = Find<MedalsController>();
-        Assert.Equal("Охотник", Label("nameLabel", medals));
+        Assert.Equal("Охотник", PanelLabel("nameLabel", medals));
         Run("tap ShowMedals", "tap MedalsPvP");
-        Assert.Equal("Воин", Label("nameLabel", medals));
-        Assert.Equal("80", Label("priceLabel", medals));
+        Assert.Equal("Воин", PanelLabel("nameLabel", medals));
+        Assert.Equal("80", PanelLabel("priceLabel", medals));
         Assert.Equal("+2", Label("defenceInfoValue"));
         Run("tap BuyMedalButton");
         Until(() => Game.MyPet.HasMedal("medal_warrior"));
@@ -108,7 +101,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void BuyButtonsNeedBothCurrenciesAndAMedalNotYetOwned()
     {
-        NewPet("Shop");
+        Enter("Shop");
         var buyItem = GameObject.Find("BuyItemButton").GetComponent<UIButton>();
         var buyMedal = GameObject.Find("BuyMedalButton").GetComponent<UIButton>();
         Game.MyPet.SetBalance(new Money(0, 1000));
@@ -127,7 +120,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void J12_RecipesPanelListsKnownRecipesWithTheirDescriptions()
     {
-        NewPet();
+        Enter("House_Room00");
         Game.MyPet.AddRecipe(new Recipe { ResultItemId = "mount_lamp", SourceItemIds = new List<string> { "res_stone", "res_wood" } });
         Game.MyPet.AddRecipe(new Recipe { ResultItemId = "elixir_health", SourceItemIds = new List<string> { "food_apple", "res_crystal" } });
         Run("tap ShowRecipes");
@@ -142,9 +135,9 @@ public class ShopTests : IDisposable
     [Fact]
     public void J13_ShopItemBoughtOnlyWhenConfirmedGoesToChestAndBalance()
     {
-        NewPet("Shop");
+        Enter("Shop");
         Run("tap ResoursesItems", "tap res_stone(Clone)");
-        Assert.Equal("Камень", Label("nameLabel", Find<ShopController>()));
+        Assert.Equal("Камень", PanelLabel("nameLabel", Find<ShopController>()));
         Run("tap BuyItemButton", "tap noButton", "wait 10");
         Assert.False(InChest("res_stone"));
         Run("tap BuyItemButton", "tap yesButton");
@@ -158,7 +151,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void J14_BankListsProductsAndBillingLeavesThePurchaseUnpaid()
     {
-        NewPet("Bank");
+        Enter("Bank");
         Run("tap AddMoney");
         var bank = Find<PurchasePanel>();
         var products = bank.scrollList.GetComponentsInChildren<PurchaseItem>();
@@ -212,12 +205,12 @@ public class ShopTests : IDisposable
     [Fact]
     public void J18_SkillPickedShowsCostAndManaIsLearnedThenLevelledUp()
     {
-        NewPet("Training");
+        Enter("Training");
         var training = Find<UITrainingController>();
         Run("tap skill_cross");
-        Assert.Equal("КРЕСТ", Label("nameLabel", training));
-        Assert.Equal("Цена: 50   Уровень пета: 1", Label("costLevelLabel", training));
-        Assert.Equal("x 6", Label("redInfoValue", training.redInfo));
+        Assert.Equal("КРЕСТ", PanelLabel("nameLabel", training));
+        Assert.Equal("Цена: 50   Уровень пета: 1", PanelLabel("costLevelLabel", training));
+        Assert.Equal("x 6", PanelLabel("redInfoValue", training.redInfo));
         Assert.Equal("Изучить", training.learnButton.Text);
         Run("tap LearnButton");
         Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_cross") != null);
@@ -228,7 +221,7 @@ public class ShopTests : IDisposable
         Until(() => Game.MyPet.LearnedSkills.GetSkillById("skill_cross").SkillLevel == 2);
         Assert.Equal(2, Account().Pet.Skills.Single().Level);
         Assert.Equal("850", Label("virtLabel"));
-        Assert.Equal("Цена: 200   Уровень пета: 4", Label("costLevelLabel", training));
+        Assert.Equal("Цена: 200   Уровень пета: 4", PanelLabel("costLevelLabel", training));
         Assert.False(training.learnButton.controlIsEnabled);
     }
 }
