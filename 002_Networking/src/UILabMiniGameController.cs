@@ -169,6 +169,7 @@ public class UILabMiniGameController : UIRiggingViewController
         location.TotalCollected[Match3ItemType.Green] = 0;
         location.TotalCollected[Match3ItemType.Blue] = 0;
         location.TotalCollected[Match3ItemType.Yellow] = 0;
+        location.TotalCollected[Match3ItemType.Skull] = 0;
     }
 
     /// <summary>
