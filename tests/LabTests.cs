@@ -194,6 +194,13 @@ public class LabTests : IDisposable
         Until(() => TopTen().Contains(name + " Результат: " + points));
         Run("tap OveralTabButtonPressed");
         Assert.Contains(name + " Результат: " + points, TopTen());
+
+        // A second game with no move sends 0 points: the last game's skulls don't carry over.
+        Game.MyPet.Energy = 10;
+        Run("tap StartGame");
+        Host.Frame(61f);
+        Host.Frame(61f);
+        Until(() => Label("textMessage") == "Вы завершили миниигру c нулевым результатом! Попробуйте еще раз.");
     }
 
     private static string[] TopTen()
