@@ -178,7 +178,7 @@ public class StartJobsTests : IDisposable
     }
 
     [Fact]
-    public void J23_UserAndPetAreSavedAndRestored()
+    public void J23_UserAndPetAreSavedRestoredAndCleared()
     {
         var prefs = NewPrefs();
         Restart(prefs);
@@ -188,5 +188,8 @@ public class StartJobsTests : IDisposable
         Assert.True(SavesManager.LoadLastUser());
         Assert.Equal(email, SavesManager.UserSaveData.EMail);
         Assert.Equal(genom, Game.MyPet.Genom.ToString());
+        Run("tap ClearSaves");
+        Assert.Equal("В О Й Т И", Label("startLabel"));
+        Assert.False(PlayerPrefs.HasKey("User_" + Game.PlayerInfo.ID) || PlayerPrefs.HasKey("Pet_" + Game.PlayerInfo.ID));
     }
 }

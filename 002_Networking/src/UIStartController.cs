@@ -258,6 +258,8 @@ public class UIStartController : UIBaseController
 
     public void ClearSaves()
     {
+        SavesManager.ClearAllSaves();
+        CheckResumeButton();
     }
 
     protected void ClearErrors()
