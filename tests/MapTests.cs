@@ -149,7 +149,7 @@ public class MapTests : IDisposable
     [Fact]
     public void J22_NotificationsMessageBoxesHintsTutorialAndEscape()
     {
-        // Escape presses the back button of the screen the listener started on.
+        // Escape presses the back button of the screen shown: here Start's, later the arena's.
         Restart();
         Printed();
         Run("escape");
@@ -165,7 +165,9 @@ public class MapTests : IDisposable
         Run("tap TutorialBtnClose", "wait 1");
         GoTo("Arena", "Arena");
         Printed();
-        GoTo("BackToMainMenu", "Map");
+        Run("escape");
+        Until(() => Application.loadedLevelName == "Map" && ScreenLocker.Text == null);
+        Run("wait 1");
         Assert.DoesNotContain("TutorialTitle", Printed());
         Assert.NotNull(GameObject.Find("tutorial_btn"));
 

@@ -9,10 +9,9 @@ public class CradleListner : BaseGenericSingleton<CradleListner> {
     private List<UIButton> backButtons;
 
     /// <summary>
-    /// Back buttons are gathered once, each time the component is enabled. Buttons created or
-    /// tagged later are only picked up on the next enable.
+    /// Back buttons are gathered afresh on each Escape, so the current scene's buttons are found.
     /// </summary>
-    void OnEnable()
+    void GatherBackButtons()
     {
         backButtons = new List<UIButton>();
         GameObject[] buttonObjects = GameObject.FindGameObjectsWithTag("BackButton");
@@ -30,6 +29,7 @@ public class CradleListner : BaseGenericSingleton<CradleListner> {
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            GatherBackButtons();
             // This log reads Count before the null check below.
             Debug.Log("ESC pressed. BackButtonsCount: " + backButtons.Count);
             if (backButtons != null && backButtons.Count > 0)

@@ -162,12 +162,18 @@ namespace Player
             Add<EnemyPetController>();
         }
 
-        /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
+        /// <summary>
+        /// A location scene: the UI, a background, its controller and its back button (tagged
+        /// BackButton, calling the first of backHandlers the controller has), with the rigging
+        /// panel if it has one.
+        /// </summary>
         private static T Location<T>() where T : Component
         {
             UI();
             Add<BackgroundController>("Background");
             var controller = Add<T>();
+            string back = Array.Find(backHandlers, m => typeof(T).GetMethod(m, Type.EmptyTypes) != null);
+            Add<UIButton>("Back", null, b => { b.tag = "BackButton"; b.scriptWithMethodToInvoke = controller as MonoBehaviour; b.methodToInvoke = back; b.gameObject.AddComponent<MeshRenderer>(); });
             if (controller is UIRiggingViewController rigging)
             {
                 Rigging(rigging);
@@ -178,6 +184,9 @@ namespace Player
             }
             return controller;
         }
+
+        /// <summary>The screens' back handlers: the map's exit, back to the lab, the battle's back, else back to the map.</summary>
+        private static readonly string[] backHandlers = { "Exit", "ReturnToLab", "BackToLab", "BackButton", "BackToMainMenu" };
 
         /// <summary>The scenes with help pages.</summary>
         private static readonly string[] tutorials = { "Map", "House_Room00", "Lab", "LabMiniGame", "LabCraft", "Shop", "Training", "Arena", "Tower" };
