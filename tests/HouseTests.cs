@@ -91,14 +91,23 @@ public class HouseTests : IDisposable
     [Fact]
     public void J9_HouseTabsFeedingMountingAndDoor()
     {
-        var account = Enter("food_apple", "food_apple", "mount_lamp", "res_wood");
+        var account = Enter("food_apple", "food_apple", "mount_lamp", "mount_flower", "mount_vase", "mount_picture", "res_wood");
         Run("tap 1");
         Assert.Equal((int)ChestCategory.Food, InventoryView.Instance.activeTab);
         Assert.NotNull(GameObject.Find("food_apple(Clone)"));
         Assert.Null(GameObject.Find("res_wood(Clone)"));
-        Run("tap 0", "tap ScrollRight", "tap ScrollLeft");
+        Run("tap 0");
         Assert.NotNull(GameObject.Find("res_wood(Clone)"));
         Assert.Null(GameObject.Find("food_apple(Clone)"));
+
+        // Four mounts scroll a page right and back; scrolling an empty tab does nothing.
+        var console = Console.Out;
+        var screen = new StringWriter();
+        Console.SetOut(screen);
+        Run("tap 3", "tap ScrollRightButton", "tap ScrollLeftButton", "tap 4", "tap ScrollRightButton", "wait 2");
+        Console.SetOut(console);
+        Assert.Matches(@"item 3\s[\s\S]*item 0\s", screen.ToString());
+        Assert.DoesNotContain("[exception]", screen.ToString());
 
         Game.MyPet.Energy -= 20;
         int hungry = Game.MyPet.Energy;

@@ -290,7 +290,7 @@ namespace Player
             Add<UIPanelManager>("PanelManager").tag = "PanelManager";
         }
 
-        /// <summary>The chest view: five tabs, its scroll list, the hide button and the slot pattern.</summary>
+        /// <summary>The chest view: five tabs, its scroll list and scroll buttons, the hide button and the slot pattern.</summary>
         private static void Inventory()
         {
             Add<InventoryView>(null, null, v =>
@@ -302,6 +302,10 @@ namespace Player
                     new GameObject("Selected").transform.parent = v.tabs[i].transform;
                 }
                 Add<UIScrollListExtended>(null, v.transform);
+                foreach (var scroll in new[] { "ScrollLeft", "ScrollRight" })
+                {
+                    Add<UIButton>(scroll + "Button", v.transform, b => { b.scriptWithMethodToInvoke = v; b.methodToInvoke = scroll; });
+                }
                 new GameObject("HideButton").transform.parent = v.transform;
                 v.chestSlotPatern = Prefab<ChestSlotView>();
             });

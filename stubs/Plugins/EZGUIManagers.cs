@@ -182,8 +182,17 @@ public class UIScrollList : MonoBehaviour
         snappedItem = item;
     }
 
+    /// <summary>
+    /// Scrolls to the item at index, printing "[scroll name] item index"; an index outside the
+    /// list neither moves it nor throws.
+    /// </summary>
     public void ScrollToItem(int index, float scrollTime, EZAnimation.EASING_TYPE easing = EZAnimation.EASING_TYPE.ExponentialOut)
     {
+        if (index < 0 || index >= items.Count)
+        {
+            return;
+        }
+        Console.WriteLine("[scroll " + name + "] item " + index);
         ScrollToItem(items[index], scrollTime, easing);
     }
 }
