@@ -149,6 +149,8 @@ public class HouseTests : IDisposable
         Assert.Equal("rig_cap,rig_glasses", string.Join(",", pet.Rigging.AssignedItems.Select(r => r.Id)));
         Assert.Equal(defence + 2, (int)pet.DefenceWithEffects);
         Assert.Equal(attack + 2, (int)pet.AttackWithEffects);
+        Run("drag Кепка recyclebin");
+        Assert.Equal("rig_cap,rig_glasses", string.Join(",", pet.Rigging.AssignedItems.Select(r => r.Id)));
 
         Run("drag Ботинки Футболка", "wait 30", "drag Кепка Slot#5", "wait 30");
         Assert.Equal(defence, (int)pet.DefenceWithEffects);

@@ -128,7 +128,7 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
     /// <summary>
     /// Drags this control onto target and lets go: DRAG_START to this control, DRAG_DROP to target
     /// and then to this control (DropTarget set), then DRAG_STOP, or DRAG_CANCEL if nobody set
-    /// DropHandled.
+    /// DropHandled. An inactive target is no target: DropTarget stays null and it gets no DRAG_DROP.
     /// </summary>
     public void DragDropOnto(GameObject target)
     {
@@ -139,8 +139,8 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
         DropHandled = false;
         DropTarget = null;
         gameObject.SendMessage("OnEZDragDrop", new EZDragDropParams(EZDragDropEvent.DRAG_START, this));
-        DropTarget = target;
-        if (target != gameObject)
+        DropTarget = target.active ? target : null;
+        if (DropTarget != null && target != gameObject)
         {
             target.SendMessage("OnEZDragDrop", new EZDragDropParams(EZDragDropEvent.DRAG_DROP, this));
         }
