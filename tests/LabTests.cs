@@ -195,6 +195,11 @@ public class LabTests : IDisposable
         Run("tap OveralTabButtonPressed");
         Assert.Contains(name + " Результат: " + points, TopTen());
 
+        // First of the month too: the month's award and its item.
+        Until(() => Label("textMessage") != null && Label("textMessage").StartsWith("Вы первый(ая) в рейтинге миниигры за "));
+        Assert.NotEqual(string.Empty, Label("itemInfo"));
+        Run("tap okButton", "wait 5");
+
         // A second game with no move sends 0 points: the last game's skulls don't carry over.
         Game.MyPet.Energy = 10;
         Run("tap StartGame");

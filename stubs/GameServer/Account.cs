@@ -28,6 +28,8 @@ namespace GameServer
         public List<KeyValuePair<DateTime, int>> LabResults { get; private set; }
         public DateTime LabAwardDate { get; set; }
         public DateTime BattleAwardDate { get; set; }
+        public DateTime LabAwardMonth { get; set; }
+        public DateTime BattleAwardMonth { get; set; }
 
         public Account()
         {

@@ -341,13 +341,15 @@ namespace GameServer
 
         /// <summary>
         /// Win: experience 10 and money 5 + 5 per enemy level and a chest item; arena battles move
-        /// ELO by 10; becoming first of the day's fighters brings the daily award.
+        /// ELO by 10; becoming first of the day's fighters brings the daily award, of the month's the
+        /// monthly one.
         /// </summary>
         private void Finish(bool won)
         {
             Stop();
             var pet = account.Pet;
             bool wasFirst = DayFirst() == account;
+            bool wasMonthFirst = MonthFirst() == account;
             account.LastBattle = DateTime.UtcNow;
             if (enemyAccount != null)
             {
@@ -375,11 +377,21 @@ namespace GameServer
                 account.BattleAwardDate = DateTime.UtcNow.Date;
                 LabHandler.Award(session, (byte)NotificationEvents.AwardBattleFighter, PetDataCodes.ELO, account.Elo);
             }
+            if (won && !wasMonthFirst && MonthFirst() == account && account.BattleAwardMonth != LabHandler.MonthStart())
+            {
+                account.BattleAwardMonth = LabHandler.MonthStart();
+                LabHandler.Award(session, (byte)NotificationEvents.AwardBattleFighter, PetDataCodes.ELO, account.Elo, false);
+            }
         }
 
         private Account DayFirst()
         {
             return server.Accounts.Where(a => a.Pet != null && a.LastBattle.Date == DateTime.UtcNow.Date).OrderByDescending(a => a.Elo).FirstOrDefault();
+        }
+
+        private Account MonthFirst()
+        {
+            return server.Accounts.Where(a => a.Pet != null && a.LastBattle >= LabHandler.MonthStart()).OrderByDescending(a => a.Elo).FirstOrDefault();
         }
 
         private static void Hurt(FighterStatsDTO fighter, int damage)

@@ -45,7 +45,7 @@ namespace GameServer
 
         /// <summary>
         /// Points over 0 earn points / 10 experience and money, and a chest item from 100 points;
-        /// taking first place of the day also brings the daily award.
+        /// taking first place of the day also brings the daily award, and of the month the monthly one.
         /// </summary>
         public static void SaveResults(Session s, Dictionary<byte, object> p)
         {
@@ -64,6 +64,7 @@ namespace GameServer
             string itemId = points >= 100 ? s.Server.Configs.RandomChestItem(s.Server.Random) : null;
             var action = itemId == null ? null : account.AddItem(itemId, "ChestItems");
             bool wasFirst = DayTop(s.Server).FirstOrDefault() == account;
+            bool wasMonthFirst = MonthTop(s.Server).FirstOrDefault() == account;
             account.LabResults.Add(new KeyValuePair<DateTime, int>(DateTime.UtcNow, points));
             s.Reply(op, (short)ReturnCode.ResultOK, Server.P(
                 ParameterCode.RecordTimestamp, new DateTimeDTO(account.Touch()),
@@ -76,6 +77,11 @@ namespace GameServer
                 account.LabAwardDate = DateTime.UtcNow.Date;
                 Award(s, (byte)NotificationEvents.AwardLabGamePlayer, LabDataCodes.GameResults, (short)Best(account));
             }
+            if (!wasMonthFirst && MonthTop(s.Server).First() == account && account.LabAwardMonth != MonthStart())
+            {
+                account.LabAwardMonth = MonthStart();
+                Award(s, (byte)NotificationEvents.AwardLabGamePlayer, LabDataCodes.GameResults, (short)Month(account), false);
+            }
         }
 
         public static void TopPlayers(Session s)
@@ -83,23 +89,23 @@ namespace GameServer
             var statistics = new LabGameStatisticsDTO
             {
                 DayTopPlayers = Rating(DayTop(s.Server), a => Best(a)),
-                MonthTopPlayers = Rating(s.Server.Accounts.Where(a => Month(a) > 0).OrderByDescending(Month), Month)
+                MonthTopPlayers = Rating(MonthTop(s.Server), Month)
             };
             s.Reply((byte)OperationCode.GetTopPlayers, (short)ReturnCode.OK, Server.P(ParameterCode.LabGameStatistics, statistics));
         }
 
         /// <summary>
-        /// Sends a daily award notification (lab or battle) with a chest item, which is added to
-        /// the pet.
+        /// Sends a daily (or, daily false, the month's) award notification (lab or battle) with a
+        /// chest item, which is added to the pet.
         /// </summary>
-        public static void Award(Session s, byte eventCode, object scoreKey, object score)
+        public static void Award(Session s, byte eventCode, object scoreKey, object score, bool daily = true)
         {
             var account = s.Account;
             string itemId = s.Server.Configs.RandomChestItem(s.Server.Random);
             var action = itemId == null ? null : account.AddItem(itemId, "ChestItems");
             s.Event(eventCode, Server.P(
-                AwardDataCodes.IsDailyAward, true,
-                AwardDataCodes.AwardDate, new DateTimeDTO(DateTime.UtcNow.Date),
+                AwardDataCodes.IsDailyAward, daily,
+                AwardDataCodes.AwardDate, new DateTimeDTO(daily ? DateTime.UtcNow.Date : MonthStart()),
                 scoreKey, score,
                 CommonDataCodes.InventoryUpdateActions, action,
                 ParameterCode.RecordTimestamp, new DateTimeDTO(account.Touch())));
@@ -108,6 +114,17 @@ namespace GameServer
         private static IEnumerable<Account> DayTop(Server server)
         {
             return server.Accounts.Where(a => Best(a) > 0).OrderByDescending(a => Best(a));
+        }
+
+        private static IEnumerable<Account> MonthTop(Server server)
+        {
+            return server.Accounts.Where(a => Month(a) > 0).OrderByDescending(Month);
+        }
+
+        /// <summary>The first day of this month (UTC).</summary>
+        public static DateTime MonthStart()
+        {
+            return DateTime.UtcNow.Date.AddDays(1 - DateTime.UtcNow.Day);
         }
 
         private static int Best(Account account)
