@@ -34,9 +34,10 @@ public class LabTests : IDisposable
         Host.LoadAsset = loadAsset;
     }
 
-    /// <summary>Removes the client's location, pet and objects; game time runs again.</summary>
+    /// <summary>Removes the client's location, pet, open message boxes and objects; game time runs again.</summary>
     private static void Clear()
     {
+        Array.ForEach(MessageBox.GetQueue(), box => box.Close());
         if (Game.CurrentLocation != null)
         {
             Game.CurrentLocation.Dispose();
