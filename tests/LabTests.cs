@@ -34,9 +34,10 @@ public class LabTests : IDisposable
         Host.LoadAsset = loadAsset;
     }
 
-    /// <summary>Removes the client's location, pet and objects; game time runs again.</summary>
+    /// <summary>Removes the client's location, pet, open message boxes and objects; game time runs again.</summary>
     private static void Clear()
     {
+        Array.ForEach(MessageBox.GetQueue(), box => box.Close());
         if (Game.CurrentLocation != null)
         {
             Game.CurrentLocation.Dispose();
@@ -194,6 +195,18 @@ public class LabTests : IDisposable
         Until(() => TopTen().Contains(name + " Результат: " + points));
         Run("tap OveralTabButtonPressed");
         Assert.Contains(name + " Результат: " + points, TopTen());
+
+        // First of the month too: the month's award and its item.
+        Until(() => Label("textMessage") != null && Label("textMessage").StartsWith("Вы первый(ая) в рейтинге миниигры за "));
+        Assert.NotEqual(string.Empty, Label("itemInfo"));
+        Run("tap okButton", "wait 5");
+
+        // A second game with no move sends 0 points: the last game's skulls don't carry over.
+        Game.MyPet.Energy = 10;
+        Run("tap StartGame");
+        Host.Frame(61f);
+        Host.Frame(61f);
+        Until(() => Label("textMessage") == "Вы завершили миниигру c нулевым результатом! Попробуйте еще раз.");
     }
 
     private static string[] TopTen()

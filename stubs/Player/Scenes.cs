@@ -164,12 +164,18 @@ namespace Player
             Add<EnemyPetController>();
         }
 
-        /// <summary>A location scene: the UI, a background and its controller, with the rigging panel if it has one.</summary>
+        /// <summary>
+        /// A location scene: the UI, a background, its controller and its back button (tagged
+        /// BackButton, calling the first of backHandlers the controller has), with the rigging
+        /// panel if it has one.
+        /// </summary>
         private static T Location<T>() where T : Component
         {
             UI();
             Add<BackgroundController>("Background");
             var controller = Add<T>();
+            string back = Array.Find(backHandlers, m => typeof(T).GetMethod(m, Type.EmptyTypes) != null);
+            Add<UIButton>("Back", null, b => { b.tag = "BackButton"; b.scriptWithMethodToInvoke = controller as MonoBehaviour; b.methodToInvoke = back; b.gameObject.AddComponent<MeshRenderer>(); });
             if (controller is UIRiggingViewController rigging)
             {
                 Rigging(rigging);
@@ -180,6 +186,9 @@ namespace Player
             }
             return controller;
         }
+
+        /// <summary>The screens' back handlers: the map's exit, back to the lab, the battle's back, else back to the map.</summary>
+        private static readonly string[] backHandlers = { "Exit", "ReturnToLab", "BackToLab", "BackButton", "BackToMainMenu" };
 
         /// <summary>The scenes with help pages.</summary>
         private static readonly string[] tutorials = { "Map", "House_Room00", "Lab", "LabMiniGame", "LabCraft", "Shop", "Training", "Arena", "Tower" };
@@ -283,7 +292,7 @@ namespace Player
             Add<UIPanelManager>("PanelManager").tag = "PanelManager";
         }
 
-        /// <summary>The chest view: five tabs, its scroll list, the hide button and the slot pattern.</summary>
+        /// <summary>The chest view: five tabs, its scroll list and scroll buttons, the hide button and the slot pattern.</summary>
         private static void Inventory()
         {
             Add<InventoryView>(null, null, v =>
@@ -295,6 +304,10 @@ namespace Player
                     new GameObject("Selected").transform.parent = v.tabs[i].transform;
                 }
                 Add<UIScrollListExtended>(null, v.transform);
+                foreach (var scroll in new[] { "ScrollLeft", "ScrollRight" })
+                {
+                    Add<UIButton>(scroll + "Button", v.transform, b => { b.scriptWithMethodToInvoke = v; b.methodToInvoke = scroll; });
+                }
                 new GameObject("HideButton").transform.parent = v.transform;
                 v.chestSlotPatern = Prefab<ChestSlotView>();
             });
