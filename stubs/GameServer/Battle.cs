@@ -367,7 +367,7 @@ namespace GameServer
             if (won && !wasFirst && DayFirst() == account && account.BattleAwardDate != DateTime.UtcNow.Date)
             {
                 account.BattleAwardDate = DateTime.UtcNow.Date;
-                LabHandler.Award(session, (byte)NotificationEvents.AwardBattleFighter, PetDataCodes.ELO, account.Elo);
+                LabHandler.Award(session, (byte)NotificationEvents.AwardBattleFighter, PetDataCodes.ELO, account.Elo, true);
             }
             if (won && !wasMonthFirst && MonthFirst() == account && account.BattleAwardMonth != LabHandler.MonthStart())
             {

@@ -75,7 +75,7 @@ namespace GameServer
             if (!wasFirst && DayTop(s.Server).First() == account && account.LabAwardDate != DateTime.UtcNow.Date)
             {
                 account.LabAwardDate = DateTime.UtcNow.Date;
-                Award(s, (byte)NotificationEvents.AwardLabGamePlayer, LabDataCodes.GameResults, (short)Best(account));
+                Award(s, (byte)NotificationEvents.AwardLabGamePlayer, LabDataCodes.GameResults, (short)Best(account), true);
             }
             if (!wasMonthFirst && MonthTop(s.Server).First() == account && account.LabAwardMonth != MonthStart())
             {
@@ -98,7 +98,7 @@ namespace GameServer
         /// Sends a daily (or, daily false, the month's) award notification (lab or battle) with a
         /// chest item, which is added to the pet.
         /// </summary>
-        public static void Award(Session s, byte eventCode, object scoreKey, object score, bool daily = true)
+        public static void Award(Session s, byte eventCode, object scoreKey, object score, bool daily)
         {
             var account = s.Account;
             string itemId = s.Server.Configs.RandomChestItem(s.Server.Random);
