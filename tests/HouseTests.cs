@@ -16,43 +16,11 @@ using static PlayerSteps;
 /// </summary>
 public class HouseTests : IDisposable
 {
-    private static readonly Server server = Serve();
-    private readonly string address = Player.Scenes.ServerAddress;
-    private readonly Action<string> loadScene = Host.LoadScene;
-    private readonly Func<string, Type, Object> loadAsset = Host.LoadAsset;
+    private static readonly Server server = Serve(0);
 
-    private static Server Serve()
-    {
-        var started = new Server();
-        started.Start(0);
-        return started;
-    }
-
-    /// <summary>Quits the client and unloads its scene; the player's hooks are put back.</summary>
     public void Dispose()
     {
-        Quit();
-        Host.LoadScene = null;
-        Application.LoadLevel("FirstScene");
-        Host.Frame(0);
-        Game.MyPet = null;
-        Player.Scenes.ServerAddress = address;
-        Host.LoadScene = loadScene;
-        Host.LoadAsset = loadAsset;
-    }
-
-    /// <summary>A fresh client with new saves at the Start screen, connected.</summary>
-    private static void Restart()
-    {
-        Quit();
-        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
-        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-house-" + Guid.NewGuid() + ".json");
-        Application.LoadLevel("FirstScene");
-        Player.Program.Frames(1);
-        Game.MyPet = null;
-        Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null);
+        Unhook();
     }
 
     /// <summary>
@@ -60,12 +28,8 @@ public class HouseTests : IDisposable
     /// </summary>
     private static Account Enter(params string[] items)
     {
-        Restart();
-        var name = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
-        Until(() => Application.loadedLevelName == "PetSelection");
-        Run("wait 2", "tap SelectPet");
-        Until(() => Application.loadedLevelName == "House_Room00");
+        Restart(server, null);
+        var name = NewPet();
         Run("wait 2");
         var account = server.Accounts.First(a => a.Username == name);
         lock (server.Sync)
@@ -76,7 +40,7 @@ public class HouseTests : IDisposable
             }
             account.Touch();
         }
-        Restart();
+        Restart(server, null);
         Run("type loginEmail " + name + "@mail.ru", "type loginPass 123", "tap ServerLogin");
         Until(() => Application.loadedLevelName == "House_Room00" && Game.MyPet != null && Game.MyPet.Chest.Slots.Count + Game.MyPet.Bag.Items.Count > 0);
         Run("wait 2");

@@ -16,61 +16,13 @@ using static PlayerSteps;
 /// </summary>
 public class LabTests : IDisposable
 {
-    private static readonly Server server = new Server();
+    private static readonly Server server = Serve(0);
     private static readonly Match3ItemType[] kinds = { Match3ItemType.Red, Match3ItemType.Green, Match3ItemType.Blue, Match3ItemType.Skull, Match3ItemType.Yellow };
-    private readonly string address = Player.Scenes.ServerAddress;
-    private readonly Action<string> loadScene = Host.LoadScene;
-    private readonly Func<string, Type, Object> loadAsset = Host.LoadAsset;
-    private readonly string prefsPath = Host.PrefsPath;
     private string name;
 
     public void Dispose()
     {
-        Clear();
-        File.Delete(Host.PrefsPath);
-        Host.PrefsPath = prefsPath;
-        Player.Scenes.ServerAddress = address;
-        Host.LoadScene = loadScene;
-        Host.LoadAsset = loadAsset;
-    }
-
-    /// <summary>Removes the client's location, pet, open message boxes and objects; game time runs again.</summary>
-    private static void Clear()
-    {
-        Array.ForEach(MessageBox.GetQueue(), box => box.Close());
-        if (Game.CurrentLocation != null)
-        {
-            Game.CurrentLocation.Dispose();
-        }
-        Game.CurrentLocation = null;
-        Game.LastLocationName = LocationNames.Unknown;
-        if (Game.MyPet != null)
-        {
-            Game.MyPet.Dispose();
-        }
-        Game.MyPet = null;
-        Host.Quit();
-        foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)))
-        {
-            Object.Destroy(t.gameObject);
-        }
-        Host.Frame(0);
-        Game.Resume();
-    }
-
-    private static void Run(params string[] lines)
-    {
-        foreach (var line in lines)
-        {
-            Player.Program.Run(line);
-            Player.Program.Frames(2);
-        }
-    }
-
-    private static string Label(string name)
-    {
-        var go = GameObject.Find(name);
-        return go == null ? null : go.GetComponent<SpriteText>().Text;
+        Unhook();
     }
 
     private static void Scene(string name)
@@ -82,21 +34,8 @@ public class LabTests : IDisposable
     /// <summary>A new user with a new pet (energy 50) goes from the house through the map to the lab.</summary>
     private void EnterLab()
     {
-        Clear();
-        if (server.Port == 0)
-        {
-            server.Start(0);
-        }
-        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
-        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "ipet-lab-" + Guid.NewGuid() + ".json");
-        Application.LoadLevel("FirstScene");
-        Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null);
-        name = "l" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
-        Until(() => Application.loadedLevelName == "PetSelection");
-        Run("tap SelectPet");
+        Restart(server, null);
+        name = NewPet();
         Scene("House_Room00");
         Run("tap BackToMainMenu");
         Scene("Map");

@@ -20,52 +20,25 @@ using static PlayerSteps;
 public class MapTests : IDisposable
 {
     private static Server server = Serve(0);
-    private static readonly string prefs = Path.Combine(Path.GetTempPath(), "ipet-maptests.json");
-    private readonly string prefsPath = Host.PrefsPath;
     private readonly StringWriter screen = new StringWriter();
     private readonly TextWriter console = Console.Out;
 
-    public MapTests() => Console.SetOut(screen);
-
-    /// <summary>The player quits and its scene goes, for the tests that follow.</summary>
-    public void Dispose()
+    public MapTests()
     {
-        Quit();
-        Object.Destroy(GameObject.Find("MessageBoxManager"));
-        Host.LoadScene = null;
-        Host.LoadAsset = null;
-        Application.LoadLevel("");
-        Player.Program.Frames(1);
-        Host.PrefsPath = prefsPath;
-        File.Delete(prefs);
-        Console.SetOut(console);
+        Console.SetOut(screen);
     }
 
-    private static Server Serve(int port) { var started = new Server(); started.Start(port); return started; }
-
-    /// <summary>A fresh start of the player with empty saves, connected and on the Start screen.</summary>
-    private static void Restart()
+    public void Dispose()
     {
-        Player.Scenes.ServerAddress = "127.0.0.1:" + server.Port;
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
-        Quit();
-        File.Delete(prefs);
-        Host.PrefsPath = prefs;
-        Application.LoadLevel("FirstScene");
-        Player.Program.Frames(1);
-        Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null && PhotonServer.Instance.CurrentState.StateType == StateType.Connected);
+        Unhook();
+        Console.SetOut(console);
     }
 
     /// <summary>Registers a new user, creates a pet and goes from the house to the map; returns the server's session.</summary>
     private static Session EnterMap()
     {
-        Restart();
-        var name = "m" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
-        Until(() => Application.loadedLevelName == "PetSelection");
-        Run("wait 2", "tap SelectPet");
-        Until(() => Application.loadedLevelName == "House_Room00");
+        Restart(server, null);
+        var name = NewPet();
         GoTo("BackToMainMenu", "Map");
         return server.Sessions.Last(s => s.Account != null && s.Account.Email == name + "@mail.ru");
     }
@@ -77,26 +50,38 @@ public class MapTests : IDisposable
         Run("wait 1");
     }
 
-    private static int Diamonds() => Object.FindObjectsOfType(typeof(MapEnergyDiamond)).Length;
+    private static int Diamonds()
+    {
+        return Object.FindObjectsOfType(typeof(MapEnergyDiamond)).Length;
+    }
 
-    private static string DiamondsKey() => "MapDiamondsLastDrop_" + Game.PlayerInfo.ID;
+    private static string DiamondsKey()
+    {
+        return "MapDiamondsLastDrop_" + Game.PlayerInfo.ID;
+    }
 
     /// <summary>What the player printed since the last call.</summary>
-    private string Printed() { var text = screen.ToString(); screen.GetStringBuilder().Clear(); return text; }
+    private string Printed()
+    {
+        var text = screen.ToString();
+        screen.GetStringBuilder().Clear();
+        return text;
+    }
 
     [Fact]
     public void J7_MapEntersEachLocationThroughTheServerParkSaysComingSoonExitLogsOut()
     {
         var session = EnterMap();
         Assert.Equal((byte)StateChangeOperations.EnterToMap, session.Location);
-        foreach (var (button, scene, operation) in new[] { ("Arena", "Arena", StateChangeOperations.EnterToArenaLobby),
-            ("Tower", "Tower", StateChangeOperations.EnterToTower), ("Training", "Training", StateChangeOperations.EnterToTrainingCamp),
-            ("Shop", "Shop", StateChangeOperations.EnterToShop), ("House", "House_Room00", StateChangeOperations.EnterToHouse),
-            ("Lab", "Lab", StateChangeOperations.EnterToLab), ("Bank", "Bank", StateChangeOperations.EnterToBank) })
+        var buttons = new[] { "Arena", "Tower", "Training", "Shop", "House", "Lab", "Bank" };
+        var scenes = new[] { "Arena", "Tower", "Training", "Shop", "House_Room00", "Lab", "Bank" };
+        var operations = new[] { StateChangeOperations.EnterToArenaLobby, StateChangeOperations.EnterToTower, StateChangeOperations.EnterToTrainingCamp,
+            StateChangeOperations.EnterToShop, StateChangeOperations.EnterToHouse, StateChangeOperations.EnterToLab, StateChangeOperations.EnterToBank };
+        for (int i = 0; i < buttons.Length; i++)
         {
-            GoTo(button, scene);
-            Assert.Equal((byte)operation, session.Location);
-            Assert.Equal(scene, Game.CurrentLocation.Name.ToString());
+            GoTo(buttons[i], scenes[i]);
+            Assert.Equal((byte)operations[i], session.Location);
+            Assert.Equal(scenes[i], Game.CurrentLocation.Name.ToString());
             GoTo("BackToMainMenu", "Map");
         }
 
@@ -149,7 +134,7 @@ public class MapTests : IDisposable
     public void J22_NotificationsMessageBoxesHintsTutorialAndEscape()
     {
         // Escape presses the back button of the screen shown: here Start's, later the arena's.
-        Restart();
+        Restart(server, null);
         Printed();
         Run("escape");
         Assert.Contains("[panel PanelManager] 00-Lobby", Printed());
@@ -187,8 +172,8 @@ public class MapTests : IDisposable
         int chest = Game.MyPet.Chest.Slots.Sum(s => s.ItemsCount);
         lock (server.Sync)
         {
-            LabHandler.Award(session, (byte)NotificationEvents.AwardLabGamePlayer, LabDataCodes.GameResults, (short)120);
-            LabHandler.Award(session, (byte)NotificationEvents.AwardBattleFighter, PetDataCodes.ELO, 1040);
+            LabHandler.Award(session, (byte)NotificationEvents.AwardLabGamePlayer, LabDataCodes.GameResults, (short)120, true);
+            LabHandler.Award(session, (byte)NotificationEvents.AwardBattleFighter, PetDataCodes.ELO, 1040, true);
         }
         Until(() => MessageBox.GetQueue().Length == 2);
         Assert.Contains("Ваш результат: 120 очков. Вы получили:", Printed());

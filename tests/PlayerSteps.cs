@@ -38,6 +38,10 @@ internal static class PlayerSteps
         }
         Game.CurrentLocation = null;
         Game.LastLocationName = LocationNames.Unknown;
+        if (Game.MyPet != null)
+        {
+            Game.MyPet.Dispose();
+        }
         Game.MyPet = null;
     }
 
@@ -66,6 +70,12 @@ internal static class PlayerSteps
         return started;
     }
 
+    /// <summary>A new saves file's path.</summary>
+    public static string NewPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "ipet-test-" + Guid.NewGuid() + ".json");
+    }
+
     /// <summary>
     /// A fresh start of the player against server with the saves at prefs (null: new ones): the old
     /// client quits, FirstScene loads; returns once connected on the Start screen.
@@ -73,7 +83,7 @@ internal static class PlayerSteps
     public static void Restart(Server server, string prefs)
     {
         Quit();
-        Host.PrefsPath = prefs ?? Path.Combine(Path.GetTempPath(), "ipet-test-" + Guid.NewGuid() + ".json");
+        Host.PrefsPath = prefs ?? NewPrefs();
         Player.Program.Start("127.0.0.1:" + server.Port);
         Until(() => Application.loadedLevelName == "Start" && ScreenLocker.Text == null
             && PhotonServer.Instance.CurrentState.StateType == StateType.Connected);

@@ -1,8 +1,6 @@
 extern alias Stand;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using renbeMex.iPet.Client.Networking;
 using UnityEngine;
 using Xunit;
@@ -16,70 +14,11 @@ using static PlayerSteps;
 /// </summary>
 public class StartJobsTests : IDisposable
 {
-    private static readonly int port = FreePort();
-    private static Stand::GameServer.Server server = Serve();
+    private static Stand::GameServer.Server server = Serve(0);
 
-    private static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int free = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return free;
-    }
-
-    private static Stand::GameServer.Server Serve()
-    {
-        var started = new Stand::GameServer.Server();
-        started.Start(port);
-        return started;
-    }
-
-    /// <summary>
-    /// A fresh start of the player with the given saves: the old client quits and its singletons
-    /// and location go, then FirstScene loads; returns once connected.
-    /// </summary>
-    private static void Restart(string prefs)
-    {
-        Player.Scenes.ServerAddress = "127.0.0.1:" + port;
-        Host.LoadScene = Player.Scenes.Load;
-        Host.LoadAsset = Player.Assets.Load;
-        Quit();
-        Host.PrefsPath = prefs;
-        Application.LoadLevel("FirstScene");
-        Player.Program.Frames(1);
-        Until(() => Application.loadedLevelName == "Start");
-        Assert.Equal("Соединение с сервером...", ScreenLocker.Text);
-        Until(() => ScreenLocker.Text == null);
-    }
-
-    /// <summary>The client quits and its scene is unloaded, so the next test class starts clean.</summary>
     public void Dispose()
     {
-        Quit();
-        Host.LoadScene = null;
-        Application.LoadLevel("FirstScene");
-        Host.Frame(0);
-    }
-
-    private static string NewPrefs()
-    {
-        return Path.Combine(Path.GetTempPath(), "ipet-test-" + Guid.NewGuid() + ".json");
-    }
-
-    private static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<SpriteText>().Text;
-    }
-
-    /// <summary>Registers a new user from the Start screen; returns its e-mail once pet selection shows.</summary>
-    private static string Register()
-    {
-        var name = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("type regUserName " + name, "type regEmail " + name + "@mail.ru", "type regPass 123", "type regPassConfirm 123", "tap ServerRegister");
-        Until(() => Application.loadedLevelName == "PetSelection");
-        Player.Program.Frames(2);
-        return name + "@mail.ru";
+        Unhook();
     }
 
     private static string SelectPet()
@@ -93,19 +32,24 @@ public class StartJobsTests : IDisposable
     [Fact]
     public void J1_ConnectLockLiftsAndReturnsWhileServerIsDown()
     {
-        Restart(NewPrefs());
+        Quit();
+        Host.PrefsPath = NewPrefs();
+        Player.Program.Start("127.0.0.1:" + server.Port);
+        Until(() => Application.loadedLevelName == "Start");
+        Assert.Equal("Соединение с сервером...", ScreenLocker.Text);
+        Until(() => ScreenLocker.Text == null);
         Assert.Equal(StateType.Connected, PhotonServer.Instance.CurrentState.StateType);
         server.Stop();
         Until(() => ScreenLocker.Text == "Соединение с сервером...");
         Player.Program.Frames(60);
-        server = Serve();
+        server = Serve(server.Port);
         Until(() => ScreenLocker.Text == null);
     }
 
     [Fact]
     public void J2_RegisterChecksEachFieldThenGoesToPetSelection()
     {
-        Restart(NewPrefs());
+        Restart(server, null);
         Run("type regUserName x", "tap ServerRegister");
         Assert.Equal("Неверное имя!", Label("regErrorText"));
         Run("type regUserName Vasya", "type regEmail vasya", "tap ServerRegister");
@@ -120,9 +64,9 @@ public class StartJobsTests : IDisposable
     [Fact]
     public void J3_LogInChecksFieldsAndCredentials()
     {
-        Restart(NewPrefs());
-        var email = Register();
-        Restart(NewPrefs());
+        Restart(server, null);
+        var email = Register() + "@mail.ru";
+        Restart(server, null);
         Run("type loginEmail nobody", "tap ServerLogin");
         Assert.Equal("Неверный адрес почты!", Label("loginErrorText"));
         Run("type loginEmail " + email, "type loginPass 12", "tap ServerLogin");
@@ -137,23 +81,23 @@ public class StartJobsTests : IDisposable
     public void J4_SavedUserResumesAndNewVersionClearsSaves()
     {
         var prefs = NewPrefs();
-        Restart(prefs);
+        Restart(server, prefs);
         Assert.Equal("В О Й Т И", Label("startLabel"));
         Register();
         SelectPet();
-        Restart(prefs);
+        Restart(server, prefs);
         Assert.Equal("И Г Р А Т Ь", Label("startLabel"));
         Run("tap TryResume");
         Until(() => Application.loadedLevelName == "House_Room00");
         PlayerPrefs.SetString("ClientVersion", "0.0.1");
-        Restart(prefs);
+        Restart(server, prefs);
         Assert.Equal("В О Й Т И", Label("startLabel"));
     }
 
     [Fact]
     public void J5_FacebookSignInShowsItsError()
     {
-        Restart(NewPrefs());
+        Restart(server, null);
         Run("tap FbLogin");
         Assert.Equal("Ошибка входа через Facebook", Label("loginErrorText"));
         Assert.Null(ScreenLocker.Text);
@@ -162,7 +106,7 @@ public class StartJobsTests : IDisposable
     [Fact]
     public void J6_PetSelectionBrowsesAndSelectedPetEntersHouse()
     {
-        Restart(NewPrefs());
+        Restart(server, null);
         Register();
         var selector = (PetSelector)Object.FindObjectOfType(typeof(PetSelector));
         var first = selector.GetSelectedPet().Genom.ToString();
@@ -181,10 +125,10 @@ public class StartJobsTests : IDisposable
     public void J23_UserAndPetAreSavedRestoredAndCleared()
     {
         var prefs = NewPrefs();
-        Restart(prefs);
-        var email = Register();
+        Restart(server, prefs);
+        var email = Register() + "@mail.ru";
         var genom = SelectPet();
-        Restart(prefs);
+        Restart(server, prefs);
         Assert.True(SavesManager.LoadLastUser());
         Assert.Equal(email, SavesManager.UserSaveData.EMail);
         Assert.Equal(genom, Game.MyPet.Genom.ToString());
