@@ -68,7 +68,10 @@ public class BattleTests : IDisposable
         {
             Point first = new Point(i / 12, i % 12 / 2), second = i % 2 == 0 ? new Point(first.x + 1, first.y) : new Point(first.x, first.y + 1);
             var match3 = new Match3(board.Select(c => c.Select(item => new Match3Item(item.Col, item.Row, item.Type)).ToArray()).ToArray(), false, true);
-            if (second.x > 5 || second.y > 5 || !match3.CanSwap(first, second)) continue;
+            if (second.x > 5 || second.y > 5 || !match3.CanSwap(first, second))
+            {
+                continue;
+            }
             int got = 0;
             match3.CombinationFound += (s, e) => got += (skulls ? 10 * e.ObjectsCount[Match3ItemType.Skull] : 0) + e.ObjectsCount[Match3ItemType.Red] + e.ObjectsCount[Match3ItemType.Green];
             match3.TrySwap(first, second);
@@ -123,7 +126,10 @@ public class BattleTests : IDisposable
         account.AddItem("elixir_health", "ElixirItems");
         account.Pet.Skills = new List<SkillDTO> { new SkillDTO { Id = "skill_cross", Level = 1 }, new SkillDTO { Id = "skill_square", Level = 1 } };
         Game.MyPet.AddItem(ItemsFactory.GetChestItemByID("elixir_health"));
-        foreach (var k in account.Pet.Skills) Game.MyPet.LearnedSkills.Learn(SkillFactory.CreateSkill(k.Id, k.Level));
+        foreach (var k in account.Pet.Skills)
+        {
+            Game.MyPet.LearnedSkills.Learn(SkillFactory.CreateSkill(k.Id, k.Level));
+        }
         int money = Game.MyPet.Balance.Virtual, experience = Game.MyPet.TotalExperience;
         server.TurnTimeout = TimeSpan.FromSeconds(0.5);
         Run("tap UpButtonPressed", "tap UpButtonPressed", "tap UpButtonPressed", "tap UpButtonPressed", "tap MobFight");
@@ -166,7 +172,10 @@ public class BattleTests : IDisposable
         Until(() => result() != null);
         Assert.Equal(won ? "Вы победили! Вы получаете:" : "Вы проиграли. Вы получаете:", result().Text);
         Assert.Equal(new[] { won ? 30 : 0, money + result().Coins, experience + result().Experience }, new[] { result().Coins, Game.MyPet.Balance.Virtual, Game.MyPet.TotalExperience });
-        for (int i = 0; i < 5 && Application.loadedLevelName == "Battle"; i++) Run("tap okButton", "wait 10");
+        for (int i = 0; i < 5 && Application.loadedLevelName == "Battle"; i++)
+        {
+            Run("tap okButton", "wait 10");
+        }
         Assert.Equal("Tower", Application.loadedLevelName);
     }
 
@@ -188,7 +197,10 @@ public class BattleTests : IDisposable
     private static void Raise(BattleEvents code, params object[] p)
     {
         var parameters = new Dictionary<byte, object>();
-        for (int i = 0; i < p.Length; i += 2) parameters[Convert.ToByte(p[i])] = p[i + 1];
+        for (int i = 0; i < p.Length; i += 2)
+        {
+            parameters[Convert.ToByte(p[i])] = p[i + 1];
+        }
         new BattleStrategy(null).HandleEvent(new EventHandlingData(new EventData { Code = (byte)code, Parameters = parameters }));
     }
 

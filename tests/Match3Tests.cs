@@ -52,11 +52,17 @@ public class Match3Tests
     private static bool HasLine(Match3Item[][] g)
     {
         for (int x = 0; x < g.Length; x++)
+        {
             for (int y = 0; y < g[x].Length; y++)
+            {
                 if (g[x][y].Type != Match3ItemType.None &&
                     ((x + 2 < g.Length && g[x + 1][y].Type == g[x][y].Type && g[x + 2][y].Type == g[x][y].Type) ||
                      (y + 2 < g[x].Length && g[x][y + 1].Type == g[x][y].Type && g[x][y + 2].Type == g[x][y].Type)))
+                {
                     return true;
+                }
+            }
+        }
         return false;
     }
 

@@ -47,7 +47,10 @@ public class NetworkingTests : IDisposable
         photon.Disconnect();
         UnityEngine.Object.Destroy(photon.gameObject);
         Host.Frame(0);
-        if (gameServer != null) gameServer.Stop();
+        if (gameServer != null)
+        {
+            gameServer.Stop();
+        }
         PhotonServer.ServerConnected -= connected;
         PhotonServer.ServerDisconnected -= disconnected;
         CommonAuthorisedStrategy.ClientStateChanged -= stateChanged;

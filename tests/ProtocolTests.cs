@@ -97,10 +97,22 @@ public class ProtocolTests
     /// </summary>
     public static IEnumerable<object[]> EnumValues()
     {
-        foreach (RegistrationMode v in Enum.GetValues(typeof(RegistrationMode))) yield return new object[] { v, new RegistrationRequestDTO { RegistrationMode = v } };
-        foreach (LoginMode v in Enum.GetValues(typeof(LoginMode))) yield return new object[] { v, new LoginRequestDTO { LoginMode = v } };
-        foreach (UpdateActionType v in Enum.GetValues(typeof(UpdateActionType))) yield return new object[] { v, new InventoryUpdateActionDTO { ActionType = v } };
-        foreach (InventoryItemSource v in Enum.GetValues(typeof(InventoryItemSource))) yield return new object[] { v, new InventoryUpdateActionDTO { Source = v } };
+        foreach (RegistrationMode v in Enum.GetValues(typeof(RegistrationMode)))
+        {
+            yield return new object[] { v, new RegistrationRequestDTO { RegistrationMode = v } };
+        }
+        foreach (LoginMode v in Enum.GetValues(typeof(LoginMode)))
+        {
+            yield return new object[] { v, new LoginRequestDTO { LoginMode = v } };
+        }
+        foreach (UpdateActionType v in Enum.GetValues(typeof(UpdateActionType)))
+        {
+            yield return new object[] { v, new InventoryUpdateActionDTO { ActionType = v } };
+        }
+        foreach (InventoryItemSource v in Enum.GetValues(typeof(InventoryItemSource)))
+        {
+            yield return new object[] { v, new InventoryUpdateActionDTO { Source = v } };
+        }
         foreach (ProductType v in Enum.GetValues(typeof(ProductType)))
         {
             yield return new object[] { v, new PurchaseDTO { ProductType = v } };
@@ -131,14 +143,20 @@ public class ProtocolTests
         {
             var dictionary = (IDictionary)actual;
             Assert.Equal(((IDictionary)expected).Count, dictionary.Count);
-            foreach (DictionaryEntry entry in (IDictionary)expected) AssertSame(entry.Value, dictionary[entry.Key], path + "[" + entry.Key + "]");
+            foreach (DictionaryEntry entry in (IDictionary)expected)
+            {
+                AssertSame(entry.Value, dictionary[entry.Key], path + "[" + entry.Key + "]");
+            }
         }
         else if (expected is IEnumerable)
         {
             var items = ((IEnumerable)actual).Cast<object>().ToList();
             var expectedItems = ((IEnumerable)expected).Cast<object>().ToList();
             Assert.Equal(expectedItems.Count, items.Count);
-            for (int i = 0; i < items.Count; i++) AssertSame(expectedItems[i], items[i], path + "[" + i + "]");
+            for (int i = 0; i < items.Count; i++)
+            {
+                AssertSame(expectedItems[i], items[i], path + "[" + i + "]");
+            }
         }
         else
         {

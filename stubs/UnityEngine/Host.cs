@@ -78,27 +78,48 @@ namespace UnityEngine
             }
             foreach (var mb in Behaviours())
             {
-                if (mb.started && Running(mb)) Call(mb, "Update");
+                if (mb.started && Running(mb))
+                {
+                    Call(mb, "Update");
+                }
             }
             foreach (var invoke in invokes.ToArray())
             {
-                if (invoke.due > Time.time) continue;
+                if (invoke.due > Time.time)
+                {
+                    continue;
+                }
                 invokes.Remove(invoke);
-                if (Object.Alive(invoke.target)) Call((MonoBehaviour)invoke.target, invoke.method);
+                if (Object.Alive(invoke.target))
+                {
+                    Call((MonoBehaviour)invoke.target, invoke.method);
+                }
             }
             foreach (var co in coroutines.ToArray())
             {
-                if (!Object.Alive(co.owner) || !co.owner.go.activeSelf) co.done = true;
-                if (!co.done && co.frame != frameCount && co.Ready) co.Step();
+                if (!Object.Alive(co.owner) || !co.owner.go.activeSelf)
+                {
+                    co.done = true;
+                }
+                if (!co.done && co.frame != frameCount && co.Ready)
+                {
+                    co.Step();
+                }
             }
             coroutines.RemoveAll(co => co.done);
             foreach (var destroy in destroys.ToArray())
             {
-                if (destroy.due > Time.time) continue;
+                if (destroy.due > Time.time)
+                {
+                    continue;
+                }
                 destroys.Remove(destroy);
                 DestroyNow(destroy.target);
             }
-            if (pendingLevel != null) LoadLevelNow();
+            if (pendingLevel != null)
+            {
+                LoadLevelNow();
+            }
             Input.End();
         }
 
@@ -154,11 +175,17 @@ namespace UnityEngine
         private static string FindResources()
         {
             var env = Environment.GetEnvironmentVariable("IPET_RESOURCES");
-            if (!string.IsNullOrEmpty(env)) return env;
+            if (!string.IsNullOrEmpty(env))
+            {
+                return env;
+            }
             for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             {
                 var path = Path.Combine(dir.FullName, "002_Networking", "Resources");
-                if (Directory.Exists(path)) return path;
+                if (Directory.Exists(path))
+                {
+                    return path;
+                }
             }
             return null;
         }
@@ -170,7 +197,10 @@ namespace UnityEngine
             {
                 foreach (var c in go.components.ToArray())
                 {
-                    if (c is MonoBehaviour mb) list.Add(mb);
+                    if (c is MonoBehaviour mb)
+                    {
+                        list.Add(mb);
+                    }
                 }
             }
             return list;
@@ -182,7 +212,10 @@ namespace UnityEngine
         {
             foreach (var mb in Behaviours())
             {
-                if (!mb.destroyed && mb.awoken && mb.go.activeSelf) Call(mb, message, arg, arg != null);
+                if (!mb.destroyed && mb.awoken && mb.go.activeSelf)
+                {
+                    Call(mb, message, arg, arg != null);
+                }
             }
         }
 
@@ -192,7 +225,10 @@ namespace UnityEngine
         internal static object Call(MonoBehaviour mb, string name, object arg = null, bool hasArg = false)
         {
             var method = FindMethod(mb.GetType(), name, hasArg);
-            if (method == null) return null;
+            if (method == null)
+            {
+                return null;
+            }
             try
             {
                 return method.Invoke(mb, method.GetParameters().Length == 0 ? null : new[] { arg });
@@ -208,13 +244,19 @@ namespace UnityEngine
         {
             var key = (type, name, hasArg);
             MethodInfo found;
-            if (methods.TryGetValue(key, out found)) return found;
+            if (methods.TryGetValue(key, out found))
+            {
+                return found;
+            }
             for (var t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     int count = m.GetParameters().Length;
-                    if (m.Name == name && count <= 1 && !m.IsGenericMethodDefinition && (found == null || count == (hasArg ? 1 : 0))) found = m;
+                    if (m.Name == name && count <= 1 && !m.IsGenericMethodDefinition && (found == null || count == (hasArg ? 1 : 0)))
+                    {
+                        found = m;
+                    }
                 }
             }
             return methods[key] = found;
@@ -223,46 +265,76 @@ namespace UnityEngine
         /// <summary>Awake (first time) and OnEnable for the scripts of an active scene object.</summary>
         internal static void Awaken(GameObject go, bool reenable)
         {
-            if (go.asset || go.destroyed || !go.activeSelf) return;
+            if (go.asset || go.destroyed || !go.activeSelf)
+            {
+                return;
+            }
             if (building)
             {
-                if (!pending.Contains(go)) pending.Add(go);
+                if (!pending.Contains(go))
+                {
+                    pending.Add(go);
+                }
                 return;
             }
             foreach (var c in go.components.ToArray())
             {
-                if (!(c is MonoBehaviour mb) || mb.destroyed || !go.activeSelf) continue;
+                if (!(c is MonoBehaviour mb) || mb.destroyed || !go.activeSelf)
+                {
+                    continue;
+                }
                 bool first = !mb.awoken;
                 mb.awoken = true;
-                if (first) Call(mb, "Awake");
-                if ((first || reenable) && mb.enabledSelf) Call(mb, "OnEnable");
+                if (first)
+                {
+                    Call(mb, "Awake");
+                }
+                if ((first || reenable) && mb.enabledSelf)
+                {
+                    Call(mb, "OnEnable");
+                }
             }
         }
 
         internal static void SetActive(GameObject go, bool value)
         {
-            if (go.activeSelf == value) return;
+            if (go.activeSelf == value)
+            {
+                return;
+            }
             go.activeSelf = value;
             if (value)
             {
                 Awaken(go, true);
                 return;
             }
-            if (go.asset || go.destroyed) return;
+            if (go.asset || go.destroyed)
+            {
+                return;
+            }
             foreach (var c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.awoken && mb.enabledSelf) Call(mb, "OnDisable");
+                if (c is MonoBehaviour mb && mb.awoken && mb.enabledSelf)
+                {
+                    Call(mb, "OnDisable");
+                }
             }
             foreach (var co in coroutines)
             {
-                if (ReferenceEquals(co.owner.go, go)) co.done = true;
+                if (ReferenceEquals(co.owner.go, go))
+                {
+                    co.done = true;
+                }
             }
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
             var co = new Coroutine { owner = owner, name = name, done = routine == null };
-            if (co.done) return co;
+            if (co.done)
+            {
+                return co;
+            }
             co.stack.Push(routine);
             coroutines.Add(co);
             co.Step();
@@ -271,16 +343,28 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj, float t)
         {
-            if (!(obj is null)) destroys.Add(new Pending(obj, null, Time.time + t));
+            if (!(obj is null))
+            {
+                destroys.Add(new Pending(obj, null, Time.time + t));
+            }
         }
 
         private static void DestroyNow(Object obj)
         {
-            if (obj is null || obj.destroyed) return;
+            if (obj is null || obj.destroyed)
+            {
+                return;
+            }
             if (obj is GameObject go)
             {
-                foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToArray()) Unhook(c);
+                foreach (var child in go.transform.children.ToArray())
+                {
+                    DestroyNow(child.gameObject);
+                }
+                foreach (var c in go.components.ToArray())
+                {
+                    Unhook(c);
+                }
                 go.destroyed = true;
                 if (!(go.transform.parentTransform is null))
                 {
@@ -290,7 +374,10 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is Transform) return;
+                if (c is Transform)
+                {
+                    return;
+                }
                 Unhook(c);
                 c.go.components.Remove(c);
             }
@@ -301,7 +388,10 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb && mb.awoken && !c.go.asset)
             {
-                if (mb.enabledSelf && c.go.activeSelf) Call(mb, "OnDisable");
+                if (mb.enabledSelf && c.go.activeSelf)
+                {
+                    Call(mb, "OnDisable");
+                }
                 Call(mb, "OnDestroy");
             }
             c.destroyed = true;
@@ -313,10 +403,16 @@ namespace UnityEngine
             pendingLevel = null;
             foreach (var go in objects.ToArray())
             {
-                if (go.transform.parentTransform is null && !go.persistent) DestroyNow(go);
+                if (go.transform.parentTransform is null && !go.persistent)
+                {
+                    DestroyNow(go);
+                }
             }
             Application.loadedLevelName = name;
-            if (!levels.Contains(name)) levels.Add(name);
+            if (!levels.Contains(name))
+            {
+                levels.Add(name);
+            }
             building = true;
             try
             {
@@ -331,7 +427,10 @@ namespace UnityEngine
             }
             var built = pending.ToArray();
             pending.Clear();
-            foreach (var go in built) Awaken(go, false);
+            foreach (var go in built)
+            {
+                Awaken(go, false);
+            }
             Broadcast("OnLevelWasLoaded", levels.IndexOf(name));
         }
 
@@ -342,7 +441,10 @@ namespace UnityEngine
         internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
         {
             var source = original is Component ? ((Component)original).go : original as GameObject;
-            if (source is null) return original.CloneMembers();
+            if (source is null)
+            {
+                return original.CloneMembers();
+            }
             var map = new Dictionary<Object, Object>();
             var made = new List<GameObject>();
             var clone = CloneTree(source, map, made);
@@ -354,9 +456,15 @@ namespace UnityEngine
             }
             foreach (var pair in map)
             {
-                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+                if (pair.Key is Component c && !(c is Transform))
+                {
+                    CopyFields(c, (Component)pair.Value, map);
+                }
             }
-            foreach (var go in made) Awaken(go, false);
+            foreach (var go in made)
+            {
+                Awaken(go, false);
+            }
             return map[original];
         }
 
@@ -371,7 +479,10 @@ namespace UnityEngine
             clone.transform.localScale = source.transform.localScale;
             foreach (var c in source.components)
             {
-                if (c is Transform) continue;
+                if (c is Transform)
+                {
+                    continue;
+                }
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.go = clone;
                 clone.components.Add(copy);
@@ -388,7 +499,10 @@ namespace UnityEngine
 
         private static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map)
         {
-            if (source is Behaviour b) ((Behaviour)copy).enabledSelf = b.enabledSelf;
+            if (source is Behaviour b)
+            {
+                ((Behaviour)copy).enabledSelf = b.enabledSelf;
+            }
             for (var t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 bool engine = t.Assembly == typeof(Object).Assembly;
@@ -396,7 +510,10 @@ namespace UnityEngine
                 {
                     bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly
                         && !typeof(Delegate).IsAssignableFrom(f.FieldType);
-                    if (engine || serialized) f.SetValue(copy, Remap(f.GetValue(source), map));
+                    if (engine || serialized)
+                    {
+                        f.SetValue(copy, Remap(f.GetValue(source), map));
+                    }
                 }
             }
         }
@@ -404,17 +521,26 @@ namespace UnityEngine
         private static object Remap(object value, Dictionary<Object, Object> map)
         {
             Object mapped;
-            if (value is Object o) return map.TryGetValue(o, out mapped) ? mapped : o;
+            if (value is Object o)
+            {
+                return map.TryGetValue(o, out mapped) ? mapped : o;
+            }
             if (value is Array array && array.Rank == 1)
             {
                 var copy = (Array)array.Clone();
-                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                for (int i = 0; i < copy.Length; i++)
+                {
+                    copy.SetValue(Remap(copy.GetValue(i), map), i);
+                }
                 return copy;
             }
             if (value is IList list && value.GetType().IsGenericType)
             {
                 var copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (var item in list) copy.Add(Remap(item, map));
+                foreach (var item in list)
+                {
+                    copy.Add(Remap(item, map));
+                }
                 return copy;
             }
             return value;

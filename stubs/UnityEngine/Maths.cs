@@ -103,7 +103,10 @@ namespace UnityEngine
         internal static Quaternion AxisAngle(Vector3 axis, float radians)
         {
             float length = (float)Math.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
-            if (length == 0) return identity;
+            if (length == 0)
+            {
+                return identity;
+            }
             float s = (float)Math.Sin(radians / 2) / length;
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(radians / 2));
         }

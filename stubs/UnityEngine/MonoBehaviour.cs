@@ -24,7 +24,10 @@ namespace UnityEngine
         {
             foreach (var co in Host.coroutines)
             {
-                if (ReferenceEquals(co.owner, this) && co.name == methodName) co.done = true;
+                if (ReferenceEquals(co.owner, this) && co.name == methodName)
+                {
+                    co.done = true;
+                }
             }
         }
     }
@@ -82,7 +85,10 @@ namespace UnityEngine
                     stack.Push(nested);
                     continue;
                 }
-                if (current is WaitForSeconds wait) until = Time.time + wait.seconds;
+                if (current is WaitForSeconds wait)
+                {
+                    until = Time.time + wait.seconds;
+                }
                 waitFor = current as Coroutine;
                 return;
             }

@@ -41,7 +41,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target is Component ? ((Component)target).gameObject : target as GameObject;
-            if (!(go is null)) go.transform.root.gameObject.persistent = true;
+            if (!(go is null))
+            {
+                go.transform.root.gameObject.persistent = true;
+            }
         }
 
         public static Object FindObjectOfType(Type type)
@@ -55,10 +58,16 @@ namespace UnityEngine
             var found = new List<Object>();
             foreach (var go in Host.objects)
             {
-                if (go.activeSelf) found.AddRange(go.GetComponents(type));
+                if (go.activeSelf)
+                {
+                    found.AddRange(go.GetComponents(type));
+                }
             }
             var result = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
+            for (int i = 0; i < found.Count; i++)
+            {
+                result.SetValue(found[i], i);
+            }
             return (Object[])result;
         }
     }
@@ -82,12 +91,18 @@ namespace UnityEngine
             asset = Host.assetDepth > 0;
             transform = new Transform { go = this };
             components.Add(transform);
-            if (!asset) Host.objects.Add(this);
+            if (!asset)
+            {
+                Host.objects.Add(this);
+            }
         }
 
         public GameObject(string name, params Type[] components) : this(name)
         {
-            foreach (var type in components) AddComponent(type);
+            foreach (var type in components)
+            {
+                AddComponent(type);
+            }
         }
 
         public Transform transform { get; private set; }
@@ -101,7 +116,10 @@ namespace UnityEngine
         public void SetActiveRecursively(bool state)
         {
             active = state;
-            foreach (var child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
+            foreach (var child in transform.children.ToArray())
+            {
+                child.gameObject.SetActiveRecursively(state);
+            }
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -110,7 +128,10 @@ namespace UnityEngine
         {
             foreach (RequireComponent required in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(required.type) is null) AddComponent(required.type);
+                if (GetComponent(required.type) is null)
+                {
+                    AddComponent(required.type);
+                }
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
             component.go = this;
@@ -123,7 +144,13 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
-            foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
+            foreach (var c in components)
+            {
+                if (type.IsInstanceOfType(c))
+                {
+                    return c;
+                }
+            }
             return null;
         }
 
@@ -154,15 +181,24 @@ namespace UnityEngine
 
         private void Collect(Type type, bool includeInactive, List<Component> found)
         {
-            if (includeInactive || activeSelf) found.AddRange(GetComponents(type));
-            foreach (var child in transform.children) child.gameObject.Collect(type, includeInactive, found);
+            if (includeInactive || activeSelf)
+            {
+                found.AddRange(GetComponents(type));
+            }
+            foreach (var child in transform.children)
+            {
+                child.gameObject.Collect(type, includeInactive, found);
+            }
         }
 
         public void SendMessage(string methodName, object value = null)
         {
             foreach (var c in components.ToArray())
             {
-                if (c is MonoBehaviour mb) Host.Call(mb, methodName, value, value != null);
+                if (c is MonoBehaviour mb)
+                {
+                    Host.Call(mb, methodName, value, value != null);
+                }
             }
         }
 
@@ -171,10 +207,19 @@ namespace UnityEngine
             var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
             foreach (var go in Host.objects)
             {
-                if (!go.activeSelf || go.name != parts[0]) continue;
-                if (parts.Length == 1) return go;
+                if (!go.activeSelf || go.name != parts[0])
+                {
+                    continue;
+                }
+                if (parts.Length == 1)
+                {
+                    return go;
+                }
                 var t = go.transform.Find(parts[1]);
-                if (!(t is null) && t.gameObject.activeSelf) return t.gameObject;
+                if (!(t is null) && t.gameObject.activeSelf)
+                {
+                    return t.gameObject;
+                }
             }
             return null;
         }
@@ -237,9 +282,15 @@ namespace UnityEngine
             get { return enabledSelf; }
             set
             {
-                if (enabledSelf == value) return;
+                if (enabledSelf == value)
+                {
+                    return;
+                }
                 enabledSelf = value;
-                if (this is MonoBehaviour mb && mb.awoken && go.activeSelf && !go.asset) Host.Call(mb, value ? "OnEnable" : "OnDisable");
+                if (this is MonoBehaviour mb && mb.awoken && go.activeSelf && !go.asset)
+                {
+                    Host.Call(mb, value ? "OnEnable" : "OnDisable");
+                }
             }
         }
     }
@@ -276,7 +327,13 @@ namespace UnityEngine
             get { return parentTransform; }
             set
             {
-                for (var t = value; !(t is null); t = t.parentTransform) if (t == this) return;
+                for (var t = value; !(t is null); t = t.parentTransform)
+                {
+                    if (t == this)
+                    {
+                        return;
+                    }
+                }
                 var world = position;
                 if (!(parentTransform is null))
                 {
@@ -303,7 +360,10 @@ namespace UnityEngine
             foreach (var part in name.Split('/'))
             {
                 t = t.children.Find(c => c.name == part);
-                if (t is null) return null;
+                if (t is null)
+                {
+                    return null;
+                }
             }
             return t;
         }

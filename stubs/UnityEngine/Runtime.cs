@@ -42,9 +42,15 @@ namespace UnityEngine
         {
             var key = systemTypeInstance.FullName + ":" + path;
             Object asset;
-            if (cache.TryGetValue(key, out asset)) return asset;
+            if (cache.TryGetValue(key, out asset))
+            {
+                return asset;
+            }
             asset = LoadNew(path, systemTypeInstance);
-            if (!(asset is null)) cache[key] = asset;
+            if (!(asset is null))
+            {
+                cache[key] = asset;
+            }
             return asset;
         }
 
@@ -52,7 +58,10 @@ namespace UnityEngine
         {
             foreach (var pair in new List<KeyValuePair<string, Object>>(cache))
             {
-                if (ReferenceEquals(pair.Value, assetToUnload)) cache.Remove(pair.Key);
+                if (ReferenceEquals(pair.Value, assetToUnload))
+                {
+                    cache.Remove(pair.Key);
+                }
             }
         }
 
@@ -64,15 +73,33 @@ namespace UnityEngine
                 foreach (var extension in new[] { ".json", ".txt", ".bytes", "" })
                 {
                     var file = Host.ResourcesRoot == null ? null : Path.Combine(Host.ResourcesRoot, path + extension);
-                    if (file != null && File.Exists(file)) return new TextAsset { name = name, text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+                    if (file != null && File.Exists(file))
+                    {
+                        return new TextAsset { name = name, text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+                    }
                 }
-                if (type == typeof(TextAsset)) return null;
+                if (type == typeof(TextAsset))
+                {
+                    return null;
+                }
             }
             var asset = Host.LoadAsset == null ? null : Host.Asset(() => Host.LoadAsset(path, type));
-            if (!(asset is null)) return asset;
-            if (type == typeof(Object) || type == typeof(GameObject)) return Host.Asset(() => new GameObject(name));
-            if (type == typeof(Texture)) type = typeof(Texture2D);
-            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            if (!(asset is null))
+            {
+                return asset;
+            }
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                return Host.Asset(() => new GameObject(name));
+            }
+            if (type == typeof(Texture))
+            {
+                type = typeof(Texture2D);
+            }
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
+            {
+                return null;
+            }
             asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return asset;
@@ -201,7 +228,10 @@ namespace UnityEngine
         /// <summary>Each name gets its own layer number, the first time it is asked for.</summary>
         public static int NameToLayer(string layerName)
         {
-            if (!names.Contains(layerName)) names.Add(layerName);
+            if (!names.Contains(layerName))
+            {
+                names.Add(layerName);
+            }
             return names.IndexOf(layerName);
         }
     }
@@ -213,7 +243,10 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             var target = Host.PointerTarget;
-            if (target == null || !target.gameObject.activeSelf) return false;
+            if (target == null || !target.gameObject.activeSelf)
+            {
+                return false;
+            }
             hitInfo.transform = target;
             return true;
         }
