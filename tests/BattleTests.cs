@@ -1,7 +1,6 @@
 extern alias Stand;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ExitGames.Client.Photon;
 using renbeMex.iPet.Client.Networking;

@@ -1,6 +1,5 @@
 extern alias Stand;
 using System;
-using System.IO;
 using System.Linq;
 using JsonFx.Json;
 using Stand::GameServer;

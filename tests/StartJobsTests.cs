@@ -1,11 +1,9 @@
 extern alias Stand;
 using System;
-using System.IO;
 using renbeMex.iPet.Client.Networking;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
-using GameServer = Stand::GameServer;
 using static PlayerSteps;
 
 /// <summary>
