@@ -42,7 +42,7 @@ public abstract class FingerGestures : MonoBehaviour
     public static event Action<Vector2, int> OnTap;
     public static event Action OnFingersUpdated;
 
-    public static IFingerList Touches { get; private set; }
+    public static IFingerList Touches { get; }
 
     public abstract int MaxFingers { get; }
 

@@ -46,7 +46,6 @@ namespace UnityEngine
         public static string ResourcesRoot
         {
             get { return resourcesRoot ?? (resourcesRoot = FindResources()); }
-            set { resourcesRoot = value; }
         }
 
         /// <summary>The PlayerPrefs file: env IPET_PREFS, else ipet-prefs.json in the temp folder.</summary>

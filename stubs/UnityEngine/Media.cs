@@ -52,16 +52,16 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; set; }
+        public int width { get; }
 
-        public int height { get; set; }
+        public int height { get; }
     }
 
     public class Texture2D : Texture { }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5;
+        public float orthographicSize { get; } = 5;
 
         public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position + position, transform.forward); }
     }
@@ -96,7 +96,7 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; }
+        public float length { get; }
     }
 
     public class AudioSource : Behaviour

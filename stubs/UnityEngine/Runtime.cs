@@ -213,12 +213,12 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
     }
 
-    /// <summary>Screen size in pixels; the host may set it.</summary>
+    /// <summary>Screen size in pixels.</summary>
     public static class Screen
     {
-        public static int width { get; set; } = 960;
+        public static int width { get; } = 960;
 
-        public static int height { get; set; } = 640;
+        public static int height { get; } = 640;
     }
 
     public struct LayerMask
