@@ -101,9 +101,10 @@ namespace Player
         public static void Tap(string name)
         {
             var go = GameObject.Find(name);
-            if (go != null && go.GetComponent<AutoSpriteControlBase>() != null)
+            var control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
+            if (control != null)
             {
-                go.GetComponent<AutoSpriteControlBase>().Tap();
+                control.Tap();
                 return;
             }
             if (go != null)
@@ -133,7 +134,11 @@ namespace Player
         public static GameObject Target(string name)
         {
             var go = name == "pet" ? Game.MyPet.PetView.gameObject : GameObject.Find(name);
-            foreach (Transform active in go == null ? Object.FindObjectsOfType(typeof(Transform)) : new Object[0])
+            if (go != null)
+            {
+                return go;
+            }
+            foreach (Transform active in Object.FindObjectsOfType(typeof(Transform)))
             {
                 foreach (Transform t in active.GetComponentsInChildren(typeof(Transform), true))
                 {
@@ -143,7 +148,7 @@ namespace Player
                     }
                 }
             }
-            return go;
+            return null;
         }
 
         /// <summary>Presses the object, holds it the given seconds and lets go.</summary>
