@@ -30,7 +30,6 @@ public class HouseTests : IDisposable
     {
         Restart(server, null);
         var name = NewPet();
-        Run("wait 2");
         var account = server.Accounts.First(a => a.Username == name);
         lock (server.Sync)
         {

@@ -105,6 +105,7 @@ internal static class PlayerSteps
         var name = Register();
         Run("tap SelectPet");
         Until(() => Application.loadedLevelName == "House_Room00");
+        Run("wait 2");
         return name;
     }
 

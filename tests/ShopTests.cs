@@ -27,7 +27,6 @@ public class ShopTests : IDisposable
     {
         Restart(server, null);
         user = NewPet();
-        Run("wait 2");
         if (location != "House_Room00")
         {
             Go("tap BackToMainMenu", "Map");
