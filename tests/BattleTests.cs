@@ -59,8 +59,11 @@ public class BattleTests : IDisposable
         Player.Program.Frames(2);
     }
 
-    /// <summary>The neighbours whose swap, played on a copy by the client's board rules, collects most skulls (or red and green stones).</summary>
-    private Point[] Move(bool skulls)
+    /// <summary>
+    /// The neighbours whose swap, played on a copy by the client's board rules, collects most skulls
+    /// (or, before the skill, brings red or green mana, the skills' costs, highest).
+    /// </summary>
+    private Point[] Move(bool skulls, IDictionary<BattleManaTypes, int> mana)
     {
         Point[] best = null;
         for (int i = 0, top = -1; i < 72; i++)
@@ -71,9 +74,18 @@ public class BattleTests : IDisposable
             {
                 continue;
             }
-            int got = 0;
-            match3.CombinationFound += (s, e) => got += (skulls ? 10 * e.ObjectsCount[Match3ItemType.Skull] : 0) + e.ObjectsCount[Match3ItemType.Red] + e.ObjectsCount[Match3ItemType.Green];
+            int got = 0, red = mana[BattleManaTypes.Red], green = mana[BattleManaTypes.Green];
+            match3.CombinationFound += (s, e) =>
+            {
+                got += 10 * e.ObjectsCount[Match3ItemType.Skull] + e.ObjectsCount[Match3ItemType.Red] + e.ObjectsCount[Match3ItemType.Green];
+                red += e.ObjectsCount[Match3ItemType.Red];
+                green += e.ObjectsCount[Match3ItemType.Green];
+            };
             match3.TrySwap(first, second);
+            if (!skulls)
+            {
+                got = Math.Max(red, green);
+            }
             if (got > top) { top = got; best = new[] { first, second }; }
         }
         return best;
@@ -158,7 +170,7 @@ public class BattleTests : IDisposable
                 continue;
             }
             Point[] move = null;
-            Until(() => (move = Move(skilled())) != null);
+            Until(() => (move = Move(skilled(), info.ClientMana)) != null);
             Run("tap Item_" + move[0].x + "_" + move[0].y, "tap Item_" + move[1].x + "_" + move[1].y);
             Until(() => !battle.IsClientTurn);
             Assert.True(info.ClientMana.Values.Sum() > mana || info.EnemyHealth < enemyHealth);
