@@ -94,8 +94,12 @@ public class BattleTests : IDisposable
     [Fact]
     public void J19_ArenaShowsTopFightersAndTheNextEnemyAndInvitesToBattle()
     {
-        var rival = NewPlayer();
-        var me = NewPlayer();
+        // A server of its own, where the rival is the only other pet.
+        var arena = Serve(0);
+        Restart(arena, null);
+        var rival = NewPet();
+        Restart(arena, null);
+        var me = NewPet();
         Open("Arena");
         Run("tap OveralTabButtonPressed");
         Func<List<string>> rows = () => Object.FindObjectsOfType(typeof(TopTenItemView)).Cast<TopTenItemView>().Select(v => v.nickname.Text).ToList();
@@ -105,10 +109,32 @@ public class BattleTests : IDisposable
         Until(() => lobby.enemy != null);
         Assert.NotEqual(me, lobby.enemy.Name);
         Assert.Equal(lobby.enemy.Name, Label("userName"));
+
+        // With no one to fight the avatar goes; the rival coming back brings it back.
+        Func<bool> avatar = () => Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Any(t => t.name.EndsWith("Kid(Clone)"));
+        Assert.True(avatar());
+        var account = arena.Accounts.First(a => a.Username == rival);
+        var pet = account.Pet;
+        lock (arena.Sync)
+        {
+            account.Pet = null;
+        }
+        Run("tap FindNext");
+        Until(() => Label("userName") == "Нет онлайн игроков" && !avatar());
+        lock (arena.Sync)
+        {
+            account.Pet = pet;
+        }
+        Run("tap FindNext");
+        Until(() => Label("userName") == rival);
+        Run("wait 1");
+        Assert.True(avatar());
         Run("tap FightWithRandomPet");
         Open("Battle");
         var enemy = ((BattleLocation)Game.CurrentLocation).BattleInfo.EnemyPet;
         Assert.Equal(new object[] { lobby.enemy.Name, LocationNames.Arena, true }, new object[] { enemy.Name, Game.LastLocationName, enemy.Gender != Gender.Mob });
+        Unhook();
+        arena.Stop();
     }
 
     [Fact]

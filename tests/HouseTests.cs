@@ -110,12 +110,19 @@ public class HouseTests : IDisposable
         int defence = (int)pet.DefenceWithEffects, attack = (int)pet.AttackWithEffects;
         Run("tap ShowInventory", "drag Кепка RigSlot0", "drag Очки RigSlot1");
         Assert.Equal("rig_cap,rig_glasses", string.Join(",", pet.Rigging.AssignedItems.Select(r => r.Id)));
+        // The drop puts the highlighted slots back to their normal colour.
+        var rigging = (RiggingView)Object.FindObjectOfType(typeof(RiggingView));
+        Assert.All(rigging.RigSlotViews, v => Assert.Equal(new Color(1f, 0.914f, 0.655f), v.renderer.material.color));
         Assert.Equal(defence + 2, (int)pet.DefenceWithEffects);
         Assert.Equal(attack + 2, (int)pet.AttackWithEffects);
         Run("drag Кепка recyclebin");
         Assert.Equal("rig_cap,rig_glasses", string.Join(",", pet.Rigging.AssignedItems.Select(r => r.Id)));
 
-        Run("drag Ботинки Футболка", "wait 30", "drag Кепка Slot#5", "wait 30");
+        Run("drag Ботинки Футболка", "wait 30");
+        // A swap in the bag dresses the preview in neither item.
+        var preview = rigging.petPosition.GetComponentInChildren<PetView>();
+        Assert.DoesNotContain(pet.Bag.Items, preview.IsDressed);
+        Run("drag Кепка Slot#5", "wait 30");
         Assert.Equal(defence, (int)pet.DefenceWithEffects);
         Assert.Equal("rig_shirt,rig_boots,rig_cap", string.Join(",", pet.Bag.Items.Select(r => r.Id)));
 

@@ -73,6 +73,16 @@ public class MapTests : IDisposable
     {
         var session = EnterMap();
         Assert.Equal((byte)StateChangeOperations.EnterToMap, session.Location);
+
+        // To the map from the map keeps the map, which then takes the server's state changes (after
+        // a resync) without loading a scene.
+        var map = Game.CurrentLocation;
+        Printed();
+        Run("tap BackToMainMenu");
+        PhotonServer.Instance.GetStrategy<CommonAuthorisedStrategy>().EnterToMap();
+        Run("wait 20");
+        Assert.Same(map, Game.CurrentLocation);
+        Assert.DoesNotContain("[scene]", Printed());
         var buttons = new[] { "Arena", "Tower", "Training", "Shop", "House", "Lab", "Bank" };
         var scenes = new[] { "Arena", "Tower", "Training", "Shop", "House_Room00", "Lab", "Bank" };
         var operations = new[] { StateChangeOperations.EnterToArenaLobby, StateChangeOperations.EnterToTower, StateChangeOperations.EnterToTrainingCamp,
@@ -183,8 +193,10 @@ public class MapTests : IDisposable
         Run("tap okButton", "wait 10");
         Assert.Empty(MessageBox.GetQueue());
 
-        // Energy while away: ten minutes in the background give 600 / 120 = 5.
+        // Energy while away, after the engine's call at start (not paused): ten minutes in the
+        // background give 600 / 120 = 5.
         Game.MyPet.Energy = 0;
+        Host.Pause(false);
         Host.Pause(true);
         PlayerPrefs.SetString("CradleTimeStamp", DateTime.UtcNow.AddMinutes(-10).ToString());
         Host.Pause(false);

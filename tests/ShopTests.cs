@@ -122,10 +122,13 @@ public class ShopTests : IDisposable
         Enter("House_Room00");
         Game.MyPet.AddRecipe(new Recipe { ResultItemId = "mount_lamp", SourceItemIds = new List<string> { "res_stone", "res_wood" } });
         Game.MyPet.AddRecipe(new Recipe { ResultItemId = "elixir_health", SourceItemIds = new List<string> { "food_apple", "res_crystal" } });
+        // A second recipe for the lamp is added once, however its sources are ordered.
+        Game.MyPet.AddRecipe(new Recipe { ResultItemId = "mount_lamp", SourceItemIds = new List<string> { "res_stone", "res_crystal" } });
+        Game.MyPet.AddRecipe(new Recipe { ResultItemId = "mount_lamp", SourceItemIds = new List<string> { "res_crystal", "res_stone" } });
         Run("tap ShowRecipes");
         var recipes = Find<CraftRecipesController>();
         var items = recipes.recipeList.GetComponentsInChildren<RecipeListItem>();
-        Assert.Equal(new[] { "mount_lamp", "elixir_health" }, items.Select(i => i.recipe.ResultItemId));
+        Assert.Equal(new[] { "mount_lamp", "elixir_health", "mount_lamp" }, items.Select(i => i.recipe.ResultItemId));
         Assert.Equal("Лампа: дерево и камень", recipes.recipesDescription.Text);
         items[1].Tap();
         Assert.Equal("Эликсир здоровья: кристалл и яблоко", recipes.recipesDescription.Text);

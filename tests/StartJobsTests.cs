@@ -1,5 +1,6 @@
 extern alias Stand;
 using System;
+using System.Collections.Generic;
 using renbeMex.iPet.Client.Networking;
 using UnityEngine;
 using Xunit;
@@ -115,8 +116,22 @@ public class StartJobsTests : IDisposable
         Assert.Equal(first, selector.GetSelectedPet().Genom.ToString());
         Run("tap NextPet", "wait 40", "swipe left", "wait 40");
         Assert.Equal(first, selector.GetSelectedPet().Genom.ToString());
-        Assert.Equal(first, SelectPet());
-        Assert.Equal(first, Game.MyPet.Genom.ToString());
+
+        // Every kid genom comes round, nine pets shown and one more a swipe: 3 bodies x 3 textures
+        // x 2 genders in PartsConfig.
+        var seen = new HashSet<string>();
+        for (int i = 0; i < 10; i++)
+        {
+            foreach (PetView view in Object.FindObjectsOfType(typeof(PetView)))
+            {
+                seen.Add(view.Pet.Genom.ToString());
+            }
+            Run("swipe right", "wait 32");
+        }
+        Assert.Equal(18, seen.Count);
+        var shown = selector.GetSelectedPet().Genom.ToString();
+        Assert.Equal(shown, SelectPet());
+        Assert.Equal(shown, Game.MyPet.Genom.ToString());
     }
 
     [Fact]

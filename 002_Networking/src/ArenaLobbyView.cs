@@ -193,6 +193,8 @@ public class ArenaLobbyView : MonoBehaviour {
         if (avatarInstance != null) {
             Destroy(avatarInstance);            
         }
+        // The next opponent's avatar is built again, even when it has the same look.
+        prefabName = null;
 
         // отключаем кнопку драки.
         fightButton.controlIsEnabled = false;

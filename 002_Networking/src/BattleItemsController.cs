@@ -188,9 +188,10 @@ public class BattleItemsController : UIScrollList, IPowerController
             // инициализируем представление
             PowerView view = item.GetComponent<PowerView>();
             this.itemViews.Add(slot.ChestItem.Id, view);
-            // Each rebuilt view starts with its cooldown shown as zero even if the elixir is still
-            // in cooldownedItems.
-            view.UpdateCooldown(0);                        
+            // A rebuilt view shows the cooldown the elixir still has, zero if none.
+            int cooldown;
+            this.cooldownedItems.TryGetValue(slot.ChestItem.Id, out cooldown);
+            view.UpdateCooldown(cooldown);
 
             // добавляем созданный контейнер в список
             this.AddItem(container);

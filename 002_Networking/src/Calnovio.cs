@@ -263,11 +263,10 @@ public class StatTracker : BaseGenericSingleton<StatTracker> {
   }
 
   /// <summary>
-  /// Calls are assumed to alternate: the first stores the sleep time, the next applies the
-  /// recovered energy, and so on.
+  /// Pausing stores the sleep time, resuming applies the recovered energy.
   /// </summary>
-  protected void OnApplicationPause() {
-    if (!wasInCradle) {
+  protected void OnApplicationPause(bool paused) {
+    if (paused) {
       wasInCradle = true;
       SaveSleepTimestamp();
     } else {

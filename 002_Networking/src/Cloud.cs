@@ -22,8 +22,10 @@ public class Cloud : MonoBehaviour
     void Start ()
     {
         wait = true;
-        // The first appearance waits 1 to 20 seconds, while later ones wait at most maxTimeRange.
+        // The first appearance waits 1 to 20 seconds from now, while later ones wait at most
+        // maxTimeRange.
         timeWait = Random.Range(1f,20f); 	
+        pressTime = Time.time;
 
         pixelScale = UIManager.instance.rayCamera.orthographicSize / Screen.height* 2;
         screenWidth = Screen.width * pixelScale;

@@ -20,7 +20,7 @@ public class CraftNotification : MonoBehaviour
 	
 	public void ShowSkillInfo(string text)
 	{
-		InfoLabel.Text = string.Format(text);
+		InfoLabel.Text = text;
 		iTween.MoveTo(Info, iTween.Hash("position", InfoEndPosition.position, "time", 0.5f));
 		StartCoroutine(HideSkillInfo());
 	}

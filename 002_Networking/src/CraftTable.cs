@@ -46,7 +46,7 @@ public class CraftTable : UIButton
             }
             else
             {
-                if (IsInTable(item))
+                if (item != null && IsInTable(item))
                 {
                     param.dragObj.DropHandled = true;
                 }

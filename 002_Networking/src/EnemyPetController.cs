@@ -39,17 +39,16 @@ public class EnemyPetController : MonoBehaviour {
 				enemyPetView = CreateEnemyPetInstance(pet, Vector3.zero, Quaternion.identity);
 			
 			enemyPetView.transform.localScale = new Vector3(petScale, petScale, petScale);
-			// Always uses the "UI" layer here, whatever the layer field holds.
-			enemyPetView.transform.SetLayerRecursively(LayerMask.NameToLayer("UI"));
+			enemyPetView.transform.SetLayerRecursively(LayerMask.NameToLayer(layer));
 		}
 	}
 
-	/// <summary>
-	/// The position and rotation arguments are not passed on to InstantiateMob.
-	/// </summary>
 	public GameObject CreateMobInstance(Genom genom, Vector3 position, Quaternion rotation)
     {
-		return PetLoader.InstantiateMob(genom);
+		GameObject mob = PetLoader.InstantiateMob(genom);
+		mob.transform.position = position;
+		mob.transform.rotation = rotation;
+		return mob;
 	}
 
 	public GameObject CreateMobInstance(Genom genom, Transform pivot)

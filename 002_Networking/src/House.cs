@@ -48,11 +48,11 @@ public class House
     /// </summary>
     void LoadRoomsFromConfig(HouseInfo houseInfo)
     {
-        // The error is logged but the method goes on, so a null config then throws in the loop
-        // below.
+        // Without a config the error is logged and the house stays without rooms.
         if (houseInfo == null)
         {
             Debug.LogError("Could not load house config. No way to proceed.");
+            return;
         }
 
         foreach (RoomInfo ri in houseInfo.Rooms)

@@ -108,9 +108,9 @@ public class HouseCameraController : CameraController
             deltaMoving = lastPosition.x * velocity;
         }
 
-        // Each swipe starts a new coroutine; a previous one still running shares speed and
-        // deltaMoving.
-        StartCoroutine(Swipe());
+        // Each swipe stops a previous one still running and starts again from maxSpeed.
+        StopCoroutine("Swipe");
+        StartCoroutine("Swipe");
     }
 
     IEnumerator Swipe()

@@ -87,16 +87,15 @@ public static class InventoryUtility
                 continue;
             }
 
-            // ItemInSlot's == compares ids, so null checks go through ReferenceEquals.
             ItemInSlot from = FindUnprocessed(sameOld, item.ID);
-            if (!ReferenceEquals(from, null))
+            if (from != null)
             {
                 MoveActions.Add(new MoveAction { ItemID = item.ID, Source = same, OldIndex = from.Index, NewIndex = item.Index });
             }
             else
             {
                 from = FindUnprocessed(otherOld, item.ID);
-                if (ReferenceEquals(from, null))
+                if (from == null)
                 {
                     continue;
                 }

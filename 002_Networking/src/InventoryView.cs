@@ -225,9 +225,12 @@ public class InventoryView : MonoBehaviour
         AssertUtils.NotNull(chest, "chest");
         AssertUtils.NotNull(dropStrategy, "dropStrategy");
 
+        // A later call moves the subscription from the previous chest to this one.
+        if (this.chest != null)
+        {
+            this.chest.ChestChanged -= Chest_ChestChanged;
+        }
         this.chest = chest;
-        // Each call subscribes again, so calling Initialize twice doubles Recalculate on every
-        // chest change.
         this.chest.ChestChanged += Chest_ChestChanged;
         this.dropStrategy = dropStrategy;
 
@@ -246,6 +249,8 @@ public class InventoryView : MonoBehaviour
         {
             tabs[i].transform.name = i.ToString();
             // OnTabSwitch must already hold ButtonPressed, so Initialize has to follow OnEnable.
+            // The delegate is removed first so a later call doesn't add it twice.
+            tabs[i].RemoveInputDelegate(OnTabSwitch);
             tabs[i].AddInputDelegate(OnTabSwitch);
         }
 

@@ -56,12 +56,14 @@ public class ItemInSlot
 
     public static bool operator == (ItemInSlot a, ItemInSlot b)
     {
-        // Two different slots that hold the same item id are == but not Equals.
+        // Two different slots that hold the same item id are == but not Equals; null is == only
+        // to null.
+        if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return ReferenceEquals(a, b);
         return a.ID == b.ID;
     }
 
     public static bool operator != (ItemInSlot a, ItemInSlot b)
     {
-        return a.ID != b.ID;
+        return !(a == b);
     }
 }

@@ -34,14 +34,23 @@ public static class LocationManager
         // Needs a current location; this throws if Game.CurrentLocation is null.
         iPetLogger.Log(iPetLogger.LogTypes.Domain, "Changing location from " + Game.CurrentLocation.Name + " to " + locationName);
         GoogleAnalyticsHelper.Instance.LogPage("Location." + locationName.ToString());
-        // The old location saves and unsubscribes from server events before the new one is built,
+        // The location that is already current stays as it is.
+        if (Game.CurrentLocation.Name == locationName)
+        {
+            return Game.CurrentLocation;
+        }
+
+        // A location the factory can't build leaves the current one as it is.
+        Location newLocation = locationFactory.CreateGameLocation(locationName);
+        if (newLocation == null)
+        {
+            return null;
+        }
+
+        // The old location saves and unsubscribes from server events before the new one loads,
         // so it cannot react to the coming state change.
         Game.CurrentLocation.Save();
         Game.CurrentLocation.Dispose();
-
-        // If the factory returns null, the Load call below throws after the old location has
-        // already been disposed.
-        Location newLocation = locationFactory.CreateGameLocation(locationName);
 
         newLocation.Load(changeServerStatus, param);
 
@@ -92,6 +101,9 @@ public static class LocationManager
         Location newLocation = locationFactory.CreateGameLocation(locationName);
         // Unlike ChangeLocation, nothing is saved or disposed here, because there is no previous
         // location at this point.
-        newLocation.Load(changeServerStatus);
+        if (newLocation != null)
+        {
+            newLocation.Load(changeServerStatus);
+        }
     }
 }

@@ -145,7 +145,11 @@ public class MedalsController : MonoBehaviour
     void MedalEarned(object sender, EventArgs e)
     {
         FillActiveCategory();
-        ShowMedalInfo(selectedMedal);
+        // Nothing is shown again while no medal has been selected.
+        if (selectedMedal != null)
+        {
+            ShowMedalInfo(selectedMedal);
+        }
 
     }
 
@@ -288,9 +292,9 @@ public class MedalsController : MonoBehaviour
             }
         }
 
-        // Integer division plus one, e.g. 5 medals with 12 per screen gives 1 page, and 0 medals
-        // still gives 1 empty page.
-        int slotCount = categoryMedals.Count / itemsOnscreen + 1;
+        // Pages rounded up, e.g. 5 or 12 medals with 12 per screen give 1 page, 13 give 2, and 0
+        // medals still give 1 empty page.
+        int slotCount = (categoryMedals.Count - 1) / itemsOnscreen + 1;
 
         activeCategorySlots.Clear();
         for (int j = 0; j < slotCount; j++)

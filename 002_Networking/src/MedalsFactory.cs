@@ -17,7 +17,7 @@ public class MedalsFactory
             return null;
         }
         TryLoadConfig();
-        if (medalsConfig.ContainsKey(id))
+        if (medalsConfig != null && medalsConfig.ContainsKey(id))
         {
             // Returns a clone, so callers cannot change the cached medal. GetAllMedals hands out
             // the cached instances themselves.
@@ -30,9 +30,13 @@ public class MedalsFactory
     {
         TryLoadConfig();
         List<Medal> medals = new List<Medal>();
-        foreach (var medal in medalsConfig.Values)
+        // A config that failed to load gives an empty list.
+        if (medalsConfig != null)
         {
-            medals.Add(medal);
+            foreach (var medal in medalsConfig.Values)
+            {
+                medals.Add(medal);
+            }
         }
         return medals;
     }

@@ -43,9 +43,7 @@ public class PetSelector : MonoBehaviour
     for (int gender = 0; gender < 2; gender++)
     {
       var partsConfigs = config.GetPartsConfig(Age.Kid, (Gender)gender);
-      // Body loop stops one short of the config length, so the last parts config never gets a
-      // genom.
-      for (int body = 0; body < partsConfigs.Length - 1; body++)
+      for (int body = 0; body < partsConfigs.Length; body++)
         for (int texture = 0; texture < partsConfigs[body].Textures.Length; texture++)
         {
           // Genom string order is gender, body, texture, detail. Detail is always 0 here, e.g.

@@ -45,9 +45,9 @@ public class PictureLoader : MonoBehaviour
     {  
 	    WWW www  = new WWW(url);
         yield return www;
-        // Only the local parameter is replaced, so the caller's texture variable does not receive
-        // the download.
-        texture = www.texture;
+        // The download is decoded into the caller's texture itself.
+        www.LoadImageIntoTexture((Texture2D)texture);
+        www.Dispose();
     }
 
     //Main Coroutine for loading and initialize sprite from url
@@ -59,9 +59,16 @@ public class PictureLoader : MonoBehaviour
             WWW www = new WWW(url);
             yield return www;
 
-            sprite.SetTexture(www.texture);
-            sprite.Setup(sprite.width, sprite.height, new Vector2(0, www.texture.height), new Vector2(www.texture.width, www.texture.height));
-            sprite.InitUVs();
+            // Each read of www.texture makes a new texture, so it is read once; a failed request
+            // leaves the sprite unchanged.
+            if (www.error == null)
+            {
+                Texture2D texture = www.texture;
+                sprite.SetTexture(texture);
+                sprite.Setup(sprite.width, sprite.height, new Vector2(0, texture.height), new Vector2(texture.width, texture.height));
+                sprite.InitUVs();
+            }
+            www.Dispose();
         }
         else
         {
@@ -76,11 +83,13 @@ public class PictureLoader : MonoBehaviour
         // On any network error the given default avatar is shown instead.
         if (www.error == null)
         {
-            sprite.SetTexture(www.texture);
+            // Each read of www.texture makes a new texture, so it is read once.
+            Texture2D texture = www.texture;
+            sprite.SetTexture(texture);
             // A successful download sizes the sprite to the image; the fallback keeps the sprite's
             // current size.
-            sprite.Setup(www.texture.width, www.texture.height, new Vector2(0, www.texture.height),
-                new Vector2(www.texture.width, www.texture.height));
+            sprite.Setup(texture.width, texture.height, new Vector2(0, texture.height),
+                new Vector2(texture.width, texture.height));
         }
         else
         {
@@ -90,5 +99,6 @@ public class PictureLoader : MonoBehaviour
                 new Vector2(defaultAvatar.width, defaultAvatar.height));
         }
         sprite.InitUVs();
+        www.Dispose();
     }
 }

@@ -206,20 +206,21 @@ public partial class PlayerPet : Pet, IDisposable
   {
     foreach (var r in Recipies)
     {
-      // Only the first recipe with matching result and count is compared. A mismatch there returns
-      // false without checking later recipes.
+      // Every recipe with matching result and count is compared until one has the same sources.
       if (r.ResultItemId == recipe.ResultItemId && r.SourceItemIds.Count == recipe.SourceItemIds.Count)
       {
         // Sorting makes the comparison ignore order, but it also reorders both stored lists in
         // place.
         r.SourceItemIds.Sort();
         recipe.SourceItemIds.Sort();
+        bool same = true;
         for (int i = 0; i < r.SourceItemIds.Count; i++)
         {
           if (r.SourceItemIds[i] != recipe.SourceItemIds[i])
-            return false;
+            same = false;
         }
-        return true;
+        if (same)
+          return true;
       }
     }
 

@@ -13,9 +13,12 @@ public class PlayerPetController : MonoBehaviour {
 
 	void Start () {
 		CreatePlayerPetInstance(Game.MyPet);
-		
-		// The subscription depends on the flag at Start. If the flag changes before OnDisable, the
-		// unsubscribe does not match the subscribe.
+	}
+
+	// The subscription depends on the flag at OnEnable. If the flag changes before OnDisable, the
+	// unsubscribe does not match the subscribe.
+	private void OnEnable()
+	{
 		if(playRandomAnimations)
 			Timer.BigTick += Timer_BigTick;	
 	}

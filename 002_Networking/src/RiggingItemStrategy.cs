@@ -78,12 +78,12 @@ public class RiggingItemStrategy : IDroppable
                 if (srcItemView != dstItemView)
                 {
                     lastSlot = null;
-                    // Bag-to-bag swaps skip the type and lock checks that equipment slots need.
+                    // Bag-to-bag swaps skip the type and lock checks that equipment slots need, and
+                    // dress nothing, since neither item is worn.
                     if (!(sourceItem.Slot is RigSlot) && !(destinationItem.Slot is RigSlot))
                     {
                         this.SwapItems(srcItemView, dstItemView, param);
                         riggingView.UndressItem(destinationItem);
-                        riggingView.DressItem(sourceItem);
                     }
                     else if (sourceItem.RigType == destinationItem.RigType && destinationItem.Slot.IsLocked == false)
                     {
@@ -99,6 +99,7 @@ public class RiggingItemStrategy : IDroppable
                 }
                 break;
             case EZDragDropEvent.DRAG_CANCEL:
+                riggingView.recyclebin.SetActiveRecursively(false);
                 // Cancel puts the item back into the slot saved at DRAG_START; if no slot is
                 // saved, nothing is restored and slots stay locked.
                 if (lastSlot != null)
@@ -134,7 +135,7 @@ public class RiggingItemStrategy : IDroppable
 
     /// <summary>
     /// Swaps two views' parents with a 0.5 s tween each, then swaps slot ownership. Both slots are
-    /// cast to BagSlot, so a RigSlot on either side throws.
+    /// cast to BagSlot, which RigSlot derives from.
     /// </summary>
     private void SwapItems(ItemView srcItemView, ItemView dstItemView, EZDragDropParams param)
     {

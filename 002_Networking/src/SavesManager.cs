@@ -81,9 +81,8 @@ public static class SavesManager
                 jsonWriter.Settings.DateTimeSerializer = SerializeDateTime;
                 jsonWriter.Write(PetSaveData);
             }
-            // Writes back under the current player id, which may differ from LastUserId read
-            // above.
-            PlayerPrefs.SetString("Pet_" + Game.PlayerInfo.ID, sb.ToString());
+            // Writes back under the key it was read from.
+            PlayerPrefs.SetString("Pet_" + LastUserId, sb.ToString());
             PlayerPrefs.Save();
         }
     }

@@ -311,8 +311,12 @@ public class ShopController : MonoBehaviour
         Game.MyPet.AddItem(e.Item);
         Game.MyPet.SetBalance(e.Balance);
         SavesManager.SavePet(e.ServerTimestamp);
-        // Rechecked against the new balance, so a repeat purchase again needs enough funds.
-        CheckBuyButton(selectedItem);
+        // Rechecked against the new balance, so a repeat purchase again needs enough funds; with
+        // the selection cleared meanwhile there is nothing to recheck.
+        if (selectedItem != null)
+        {
+            CheckBuyButton(selectedItem);
+        }
         
         string message = string.Empty;
 

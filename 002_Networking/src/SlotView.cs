@@ -28,6 +28,7 @@ public abstract class SlotView : UIButton
 
     public void SetNormalState()
     {
+        renderer.material.SetColor("_Color", normalColor);
         Color = normalColor;
     }
 }

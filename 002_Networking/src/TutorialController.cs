@@ -221,9 +221,11 @@ public class TutorialController : MonoBehaviour
                 Tutorial[0] = new TutorialObject(prefabs[17], titles[17], texts[17]);
                 break;
             case SceneNameMiniGame:
-                Tutorial = new TutorialObject[2];
+                Tutorial = new TutorialObject[4];
                 Tutorial[0] = new TutorialObject(prefabs[21], titles[21], texts[21]);
                 Tutorial[1] = new TutorialObject(prefabs[22], titles[22], texts[22]);
+                Tutorial[2] = new TutorialObject(prefabs[23], titles[23], texts[23]);
+                Tutorial[3] = new TutorialObject(prefabs[24], titles[24], texts[24]);
                 break;
             case SceneNameCraft:
                 Tutorial = new TutorialObject[3];

@@ -86,8 +86,9 @@ public class UIScrollListExtended : UIScrollList
     {
         float autoScrollPos;
         
-        // With an odd visible count the chosen item can sit in the centre slot by itself.
-        if (visibleItemsCount%2 != 0)
+        // With an odd visible count, or a single item, the chosen item can sit in the centre slot
+        // by itself.
+        if (visibleItemsCount%2 != 0 || Count < 2)
         {
             autoScrollPos = GetAutoScrollPos(item);
         }else
@@ -106,7 +107,7 @@ public class UIScrollListExtended : UIScrollList
             
 
             // items[item.Index - 1] requires Index >= 1, which the substitutions above ensure for
-            // a non-empty list.
+            // two or more items.
             autoScrollPos = (GetAutoScrollPos(item) + GetAutoScrollPos(items[item.Index - 1]))/2;
         }
         

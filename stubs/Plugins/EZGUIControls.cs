@@ -182,6 +182,11 @@ public class UIButton : AutoSpriteControlBase
         inputDelegate += del;
     }
 
+    public void RemoveInputDelegate(EZInputDelegate del)
+    {
+        inputDelegate -= del;
+    }
+
     public void SetControlState(CONTROL_STATE state)
     {
     }

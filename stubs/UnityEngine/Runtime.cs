@@ -260,6 +260,11 @@ namespace UnityEngine
         public Texture2D texture { get { return new Texture2D(); } }
 
         public string error { get { return "no network"; } }
+
+        /// <summary>Nothing was downloaded, so the texture stays as it is.</summary>
+        public void LoadImageIntoTexture(Texture2D tex) { }
+
+        public void Dispose() { }
     }
 
     public class TouchScreenKeyboard

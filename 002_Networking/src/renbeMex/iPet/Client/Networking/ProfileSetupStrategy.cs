@@ -75,9 +75,10 @@ namespace renbeMex.iPet.Client.Networking
                 
 				// The state switch and the PetCreated event both depend on the timestamp; without
 				// it, the game is still entered below, but without either of them.
-				if (operationResponse.Parameters.TryGetValue((byte)ParameterCode.RecordTimestamp, out obj))
+				object timestampObj;
+				if (operationResponse.Parameters.TryGetValue((byte)ParameterCode.RecordTimestamp, out timestampObj))
                 {
-                    var timestamp = (DateTimeDTO)obj;
+                    var timestamp = (DateTimeDTO)timestampObj;
 					timestamp = DateTime.SpecifyKind(timestamp, DateTimeKind.Utc);
 
 					// The state is set to Synchronized before PetCreated is raised, so subscribers
@@ -92,8 +93,7 @@ namespace renbeMex.iPet.Client.Networking
 				LocationManager.EnterToGame(LocationNames.House_Room00, false);
 			}
 
-			// obj holds whatever the last TryGetValue wrote. A missing timestamp after a present
-			// pet also leaves it null, so this error is logged even though the pet was created.
+			// obj holds the pet, so this error is logged only when the pet is missing.
 			if (obj == null)
 			{
 				Debug.LogError("Could not get created pet from server!");
