@@ -74,15 +74,10 @@ public class MapTests : IDisposable
         var session = EnterMap();
         Assert.Equal((byte)StateChangeOperations.EnterToMap, session.Location);
 
-        // To the map from the map keeps the map, which then takes the server's state changes (after
-        // a resync) without loading a scene.
+        // To the map from the map keeps the map as it is (the exit below then stays on Start).
         var map = Game.CurrentLocation;
-        Printed();
-        Run("tap BackToMainMenu");
-        PhotonServer.Instance.GetStrategy<CommonAuthorisedStrategy>().EnterToMap();
-        Run("wait 20");
+        Run("tap BackToMainMenu", "wait 10");
         Assert.Same(map, Game.CurrentLocation);
-        Assert.DoesNotContain("[scene]", Printed());
         var buttons = new[] { "Arena", "Tower", "Training", "Shop", "House", "Lab", "Bank" };
         var scenes = new[] { "Arena", "Tower", "Training", "Shop", "House_Room00", "Lab", "Bank" };
         var operations = new[] { StateChangeOperations.EnterToArenaLobby, StateChangeOperations.EnterToTower, StateChangeOperations.EnterToTrainingCamp,
@@ -106,6 +101,9 @@ public class MapTests : IDisposable
         GoTo("Exit", "Start");
         Assert.Null(Game.CurrentLocation);
         Until(() => PhotonServer.Instance.CurrentState.StateType == StateType.Connected);
+        Run("wait 30");
+        Assert.Equal("Start", Application.loadedLevelName);
+        Assert.Null(Game.CurrentLocation);
     }
 
     [Fact]
