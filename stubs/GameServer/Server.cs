@@ -209,6 +209,10 @@ namespace GameServer
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+                // Stopped between two accepts.
+            }
         }
 
         private static void RegisterTypes()
