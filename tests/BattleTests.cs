@@ -133,7 +133,6 @@ public class BattleTests : IDisposable
         Open("Battle");
         var enemy = ((BattleLocation)Game.CurrentLocation).BattleInfo.EnemyPet;
         Assert.Equal(new object[] { lobby.enemy.Name, LocationNames.Arena, true }, new object[] { enemy.Name, Game.LastLocationName, enemy.Gender != Gender.Mob });
-        Unhook();
         arena.Stop();
     }
 

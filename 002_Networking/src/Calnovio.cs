@@ -233,8 +233,6 @@ public class SoundPlayer : BaseGenericSingleton<SoundPlayer>
  */
 
 public class StatTracker : BaseGenericSingleton<StatTracker> {
-  private bool wasInCradle;
-
   protected void OnEnable() {
     Pet.LevelUp += PlayerPet_LevelUp;
   }
@@ -267,10 +265,8 @@ public class StatTracker : BaseGenericSingleton<StatTracker> {
   /// </summary>
   protected void OnApplicationPause(bool paused) {
     if (paused) {
-      wasInCradle = true;
       SaveSleepTimestamp();
     } else {
-      wasInCradle = false;
       TryUpdateStats();
     }
   }
