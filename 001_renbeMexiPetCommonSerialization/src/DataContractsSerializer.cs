@@ -38,8 +38,7 @@ namespace renbeMex.iPet.Common.Serialization
             {
                 // The cast throws InvalidCastException if the payload deserializes to something
                 // other than T.
-                var instance = (T)serializer.Deserialize(stream, null, typeof(T));
-                return instance;
+                return (T)serializer.Deserialize(stream, null, typeof(T));
             }
         }
     }
