@@ -17,83 +17,83 @@ namespace renbeMex.iPet.Common
         /// </summary>
         private static void Write(renbeMex.iPet.Common.DataContracts.AbstractTypeDTO obj, ProtoWriter dest)
         {
-            renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte> tmpByte0 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>;
-            if (tmpByte0 != null)
+            renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte> byteValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>;
+            if (byteValue != null)
             {
                 ProtoWriter.WriteFieldHeader(100, WireType.String, dest);
-                var tok_byte0 = ProtoWriter.StartSubItem(null, dest);
-                Write(tmpByte0, dest);
-                ProtoWriter.EndSubItem(tok_byte0, dest);
+                var token = ProtoWriter.StartSubItem(null, dest);
+                Write(byteValue, dest);
+                ProtoWriter.EndSubItem(token, dest);
             }
             else
             {
-                renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short> tmpByte1 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>;
-                if (tmpByte1 != null)
+                renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short> shortValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>;
+                if (shortValue != null)
                 {
                     ProtoWriter.WriteFieldHeader(101, WireType.String, dest);
-                    var tok_byte1 = ProtoWriter.StartSubItem(null, dest);
-                    Write(tmpByte1, dest);
-                    ProtoWriter.EndSubItem(tok_byte1, dest);
+                    var token = ProtoWriter.StartSubItem(null, dest);
+                    Write(shortValue, dest);
+                    ProtoWriter.EndSubItem(token, dest);
                 }
                 else
                 {
-                    renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int> tmpByte2 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>;
-                    if (tmpByte2 != null)
+                    renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int> intValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>;
+                    if (intValue != null)
                     {
                         ProtoWriter.WriteFieldHeader(102, WireType.String, dest);
-                        var tok_byte2 = ProtoWriter.StartSubItem(null, dest);
-                        Write(tmpByte2, dest);
-                        ProtoWriter.EndSubItem(tok_byte2, dest);
+                        var token = ProtoWriter.StartSubItem(null, dest);
+                        Write(intValue, dest);
+                        ProtoWriter.EndSubItem(token, dest);
                     }
                     else
                     {
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long> tmpByte3 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>;
-                        if (tmpByte3 != null)
+                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long> longValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>;
+                        if (longValue != null)
                         {
                             ProtoWriter.WriteFieldHeader(103, WireType.String, dest);
-                            var tok_byte3 = ProtoWriter.StartSubItem(null, dest);
-                            Write(tmpByte3, dest);
-                            ProtoWriter.EndSubItem(tok_byte3, dest);
+                            var token = ProtoWriter.StartSubItem(null, dest);
+                            Write(longValue, dest);
+                            ProtoWriter.EndSubItem(token, dest);
                         }
                         else
                         {
-                            renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string> tmpByte4 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>;
-                            if (tmpByte4 != null)
+                            renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string> stringValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>;
+                            if (stringValue != null)
                             {
                                 ProtoWriter.WriteFieldHeader(104, WireType.String, dest);
-                                var tok_byte4 = ProtoWriter.StartSubItem(null, dest);
-                                Write(tmpByte4, dest);
-                                ProtoWriter.EndSubItem(tok_byte4, dest);
+                                var token = ProtoWriter.StartSubItem(null, dest);
+                                Write(stringValue, dest);
+                                ProtoWriter.EndSubItem(token, dest);
                             }
                             else
                             {
-                                renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool> tmpByte5 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>;
-                                if (tmpByte5 != null)
+                                renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool> boolValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>;
+                                if (boolValue != null)
                                 {
                                     ProtoWriter.WriteFieldHeader(105, WireType.String, dest);
-                                    var tok_byte5 = ProtoWriter.StartSubItem(null, dest);
-                                    Write(tmpByte5, dest);
-                                    ProtoWriter.EndSubItem(tok_byte5, dest);
+                                    var token = ProtoWriter.StartSubItem(null, dest);
+                                    Write(boolValue, dest);
+                                    ProtoWriter.EndSubItem(token, dest);
                                 }
                                 else
                                 {
-                                    renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime> tmpByte6 = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>;
-                                    if (tmpByte6 != null)
+                                    renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime> dateTimeValue = obj as renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>;
+                                    if (dateTimeValue != null)
                                     {
                                         ProtoWriter.WriteFieldHeader(106, WireType.String, dest);
-                                        var tok_byte6 = ProtoWriter.StartSubItem(null, dest);
-                                        Write(tmpByte6, dest);
-                                        ProtoWriter.EndSubItem(tok_byte6, dest);
+                                        var token = ProtoWriter.StartSubItem(null, dest);
+                                        Write(dateTimeValue, dest);
+                                        ProtoWriter.EndSubItem(token, dest);
                                     }
                                     else
                                     {
-                                        renbeMex.iPet.Common.DataContracts.PointDTO tmpByte7 = obj as renbeMex.iPet.Common.DataContracts.PointDTO;
-                                        if (tmpByte7 != null)
+                                        renbeMex.iPet.Common.DataContracts.PointDTO point = obj as renbeMex.iPet.Common.DataContracts.PointDTO;
+                                        if (point != null)
                                         {
                                             ProtoWriter.WriteFieldHeader(107, WireType.String, dest);
-                                            var tok_byte7 = ProtoWriter.StartSubItem(null, dest);
-                                            Write(tmpByte7, dest);
-                                            ProtoWriter.EndSubItem(tok_byte7, dest);
+                                            var token = ProtoWriter.StartSubItem(null, dest);
+                                            Write(point, dest);
+                                            ProtoWriter.EndSubItem(token, dest);
                                         }
                                         else
                                         {
@@ -135,62 +135,54 @@ namespace renbeMex.iPet.Common
                 switch (fieldNumber)
                 {
                     case 100:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte> tmpTypeByte0 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>)obj;
-                        SubItemToken tok_byte0 = ProtoReader.StartSubItem(source);
+                        SubItemToken byteToken = ProtoReader.StartSubItem(source);
                         // The nested Read may create the instance, so its result replaces obj
                         // rather than being discarded.
-                        object o_byte0 = Read(tmpTypeByte0, source);
-                        ProtoReader.EndSubItem(tok_byte0, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>)o_byte0;
+                        object byteResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>)obj, source);
+                        ProtoReader.EndSubItem(byteToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>)byteResult;
                         break;
                     case 101:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short> tmpTypeByte1 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>)obj;
-                        SubItemToken tok_byte1 = ProtoReader.StartSubItem(source);
-                        object o_byte1 = Read(tmpTypeByte1, source);
-                        ProtoReader.EndSubItem(tok_byte1, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>)o_byte1;
+                        SubItemToken shortToken = ProtoReader.StartSubItem(source);
+                        object shortResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>)obj, source);
+                        ProtoReader.EndSubItem(shortToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>)shortResult;
                         break;
                     case 102:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int> tmpTypeByte2 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>)obj;
-                        SubItemToken tok_byte2 = ProtoReader.StartSubItem(source);
-                        object o_byte2 = Read(tmpTypeByte2, source);
-                        ProtoReader.EndSubItem(tok_byte2, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>)o_byte2;
+                        SubItemToken intToken = ProtoReader.StartSubItem(source);
+                        object intResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>)obj, source);
+                        ProtoReader.EndSubItem(intToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>)intResult;
                         break;
                     case 103:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long> tmpTypeByte3 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>)obj;
-                        SubItemToken tok_byte3 = ProtoReader.StartSubItem(source);
-                        object o_byte3 = Read(tmpTypeByte3, source);
-                        ProtoReader.EndSubItem(tok_byte3, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>)o_byte3;
+                        SubItemToken longToken = ProtoReader.StartSubItem(source);
+                        object longResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>)obj, source);
+                        ProtoReader.EndSubItem(longToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>)longResult;
                         break;
                     case 104:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string> tmpTypeByte4 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>)obj;
-                        SubItemToken tok_byte4 = ProtoReader.StartSubItem(source);
-                        object o_byte4 = Read(tmpTypeByte4, source);
-                        ProtoReader.EndSubItem(tok_byte4, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>)o_byte4;
+                        SubItemToken stringToken = ProtoReader.StartSubItem(source);
+                        object stringResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>)obj, source);
+                        ProtoReader.EndSubItem(stringToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>)stringResult;
                         break;
                     case 105:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool> tmpTypeByte5 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>)obj;
-                        SubItemToken tok_byte5 = ProtoReader.StartSubItem(source);
-                        object o_byte5 = Read(tmpTypeByte5, source);
-                        ProtoReader.EndSubItem(tok_byte5, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>)o_byte5;
+                        SubItemToken boolToken = ProtoReader.StartSubItem(source);
+                        object boolResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>)obj, source);
+                        ProtoReader.EndSubItem(boolToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>)boolResult;
                         break;
                     case 106:
-                        renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime> tmpTypeByte6 = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>)obj;
-                        SubItemToken tok_byte6 = ProtoReader.StartSubItem(source);
-                        object o_byte6 = Read(tmpTypeByte6, source);
-                        ProtoReader.EndSubItem(tok_byte6, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>)o_byte6;
+                        SubItemToken dateTimeToken = ProtoReader.StartSubItem(source);
+                        object dateTimeResult = Read((renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>)obj, source);
+                        ProtoReader.EndSubItem(dateTimeToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>)dateTimeResult;
                         break;
                     case 107:
-                        renbeMex.iPet.Common.DataContracts.PointDTO tmpTypeByte7 = (renbeMex.iPet.Common.DataContracts.PointDTO)obj;
-                        SubItemToken tok_byte7 = ProtoReader.StartSubItem(source);
-                        object o_byte7 = Read(tmpTypeByte7, source);
-                        ProtoReader.EndSubItem(tok_byte7, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.PointDTO)o_byte7;
+                        SubItemToken pointToken = ProtoReader.StartSubItem(source);
+                        object pointResult = Read((renbeMex.iPet.Common.DataContracts.PointDTO)obj, source);
+                        ProtoReader.EndSubItem(pointToken, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.PointDTO)pointResult;
                         break;
 
                     default:
@@ -230,15 +222,15 @@ namespace renbeMex.iPet.Common
                 TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<int>), obj.GetType());
             }
 
-            int tmp1 = obj.Value;
+            int value = obj.Value;
             // A zero value is left out of the output. Read then keeps the new object's default, so
             // 0 still round-trips as 0; for example a value of 5 is written as tag 1 followed by 5
             // as a varint.
-            if(tmp1 != default(int))
+            if(value != default(int))
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-                ProtoWriter.WriteInt32(tmp1, dest);
-            } else {}
+                ProtoWriter.WriteInt32(value, dest);
+            }
         }
 
 
@@ -282,14 +274,14 @@ namespace renbeMex.iPet.Common
                 TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<short>), obj.GetType());
             }
 
-            short tmp1 = obj.Value;
-            if(tmp1 != default(short))
+            short value = obj.Value;
+            if(value != default(short))
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 // Written as a varint, so a negative short such as -1 takes ten bytes, as for any
                 // negative int in this format.
-                ProtoWriter.WriteInt16(tmp1, dest);
-            } else {}
+                ProtoWriter.WriteInt16(value, dest);
+            }
         }
 
 
@@ -328,12 +320,12 @@ namespace renbeMex.iPet.Common
                 TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<long>), obj.GetType());
             }
 
-            long tmp1 = obj.Value;
-            if(tmp1 != default(long))
+            long value = obj.Value;
+            if(value != default(long))
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-                ProtoWriter.WriteInt64(tmp1, dest);
-            } else {}
+                ProtoWriter.WriteInt64(value, dest);
+            }
         }
 
 
@@ -372,15 +364,14 @@ namespace renbeMex.iPet.Common
                 TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>), obj.GetType());
             }
 
-            string tmp1 = obj.Value;
+            string value = obj.Value;
             // Only a null string is left out. An empty string is still written as a zero-length
             // field, so Read can tell "" apart from null.
-            if(tmp1 != null)
+            if(value != null)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-                ProtoWriter.WriteString(tmp1, dest);
+                ProtoWriter.WriteString(value, dest);
             }
-            else {}
         }
 
 
@@ -396,13 +387,12 @@ namespace renbeMex.iPet.Common
                 {
                     case 1:
                         if (obj == null) { ProtoReader.NoteObject(obj = new renbeMex.iPet.Common.DataContracts.GenericTypeDTO<string>(), source); }
-                        string tmp1key1 = source.ReadString();
+                        string value = source.ReadString();
                         // A null result leaves whatever Value the object already held.
-                        if(tmp1key1 != null)
+                        if(value != null)
                         {
-                            obj.Value = tmp1key1;
+                            obj.Value = value;
                         }
-                        else {}
                         break;
 
                     default:
@@ -425,13 +415,13 @@ namespace renbeMex.iPet.Common
                 TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<bool>), obj.GetType());
             }
 
-            bool tmp1 = obj.Value;
+            bool value = obj.Value;
             // A false flag is left out, so an empty message reads back as false.
-            if(tmp1 != default(bool))
+            if(value != default(bool))
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-                ProtoWriter.WriteBoolean(tmp1, dest);
-            } else {}
+                ProtoWriter.WriteBoolean(value, dest);
+            }
         }
 
 
@@ -471,13 +461,13 @@ namespace renbeMex.iPet.Common
         private static void Write(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime> obj, ProtoWriter dest)
         {
 
-            renbeMex.iPet.Common.DataContracts.DateTimeDTO tmpByte0 = obj as renbeMex.iPet.Common.DataContracts.DateTimeDTO;
-            if (tmpByte0 != null)
+            renbeMex.iPet.Common.DataContracts.DateTimeDTO dateTime = obj as renbeMex.iPet.Common.DataContracts.DateTimeDTO;
+            if (dateTime != null)
             {
                 ProtoWriter.WriteFieldHeader(100, WireType.String, dest);
-                var tok_byte0 = ProtoWriter.StartSubItem(null, dest);
-                Write(tmpByte0, dest);
-                ProtoWriter.EndSubItem(tok_byte0, dest);
+                var token = ProtoWriter.StartSubItem(null, dest);
+                Write(dateTime, dest);
+                ProtoWriter.EndSubItem(token, dest);
             }
             else
             {
@@ -486,11 +476,11 @@ namespace renbeMex.iPet.Common
                     TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<DateTime>), obj.GetType());
                 }
             }
-            DateTime tmp1 = obj.Value;
+            DateTime value = obj.Value;
             // Unlike the other writers, Value is always written, even when it equals
             // DateTime.MinValue. It is a nested message, not a varint.
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            BclHelpers.WriteDateTime(tmp1, dest);
+            BclHelpers.WriteDateTime(value, dest);
         }
 
 
@@ -513,11 +503,10 @@ namespace renbeMex.iPet.Common
                     // GenericTypeDTO<DateTime> created by an earlier tag 1, the cast throws, so
                     // tag 100 has to come before tag 1. Write always emits it in that order.
                     case 100:
-                        renbeMex.iPet.Common.DataContracts.DateTimeDTO tmpTypeByte1 = (renbeMex.iPet.Common.DataContracts.DateTimeDTO)obj;
-                        SubItemToken tok_byte1 = ProtoReader.StartSubItem(source);
-                        object o_byte1 = Read(tmpTypeByte1, source);
-                        ProtoReader.EndSubItem(tok_byte1, source);
-                        obj = (renbeMex.iPet.Common.DataContracts.DateTimeDTO)o_byte1;
+                        SubItemToken token = ProtoReader.StartSubItem(source);
+                        object result = Read((renbeMex.iPet.Common.DataContracts.DateTimeDTO)obj, source);
+                        ProtoReader.EndSubItem(token, source);
+                        obj = (renbeMex.iPet.Common.DataContracts.DateTimeDTO)result;
                         break;
 
                     default:
@@ -542,21 +531,21 @@ namespace renbeMex.iPet.Common
 
             // X and Y are each byte coordinates from 0 to 255. A zero coordinate is left out, so
             // the origin (0,0) is written as an empty message and reads back as (0,0).
-            byte tmp1 = obj.X;
-            if(tmp1 != default(byte))
+            byte x = obj.X;
+            if(x != default(byte))
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 // A byte of 128 or above takes two varint bytes; for example 200 is written as
                 // 0xC8 0x01.
-                ProtoWriter.WriteByte(tmp1, dest);
-            } else {}
+                ProtoWriter.WriteByte(x, dest);
+            }
 
-            byte tmp2 = obj.Y;
-            if(tmp2 != default(byte))
+            byte y = obj.Y;
+            if(y != default(byte))
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-                ProtoWriter.WriteByte(tmp2, dest);
-            } else {}
+                ProtoWriter.WriteByte(y, dest);
+            }
         }
 
 
@@ -602,12 +591,12 @@ namespace renbeMex.iPet.Common
                 TypeModel.ThrowUnexpectedSubtype(typeof(renbeMex.iPet.Common.DataContracts.GenericTypeDTO<byte>), obj.GetType());
             }
 
-            byte tmp1 = obj.Value;
-            if(tmp1 != default(byte))
+            byte value = obj.Value;
+            if(value != default(byte))
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-                ProtoWriter.WriteByte(tmp1, dest);
-            } else {}
+                ProtoWriter.WriteByte(value, dest);
+            }
         }
 
 

@@ -14,44 +14,43 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static renbeMex.iPet.Common.DataContracts.LabGameRatingDTO Read(renbeMex.iPet.Common.DataContracts.LabGameRatingDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO();
 							// Registering the new instance with the reader before any nested read
 							// lets reference tracking resolve back-references to this object, so
 							// creation and NoteObject must stay together and come first.
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO tmpValue587 = (global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value;
 						{
-							global::renbeMex.iPet.Common.DataContracts.PetDTO tmpValue588 = ((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value).@Pet;
+							global::renbeMex.iPet.Common.DataContracts.PetDTO pet = value.Pet;
 							// StartSubItem and EndSubItem must wrap exactly the nested read; if
 							// they are unbalanced, the reader's position drifts and every
 							// following field is misread.
-							SubItemToken token = ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
-							global::renbeMex.iPet.Common.DataContracts.PetDTO tmpValue586;
+							SubItemToken token = ProtoReader.StartSubItem(source);
+							global::renbeMex.iPet.Common.DataContracts.PetDTO readPet;
 							// Both branches make the same call. When the target has no pet yet, a
 							// null is passed down and the nested Read builds a fresh instance;
 							// otherwise the existing pet is filled in place.
-							if((((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value) != null && ((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value).@Pet != null))
+							if((value != null && value.Pet != null))
 							{
 								// The pet is read through the GenericEntityDTO<string> reader and
 								// cast back to PetDTO, so an instance of another subtype coming
 								// out of that reader would fail the cast here.
-								tmpValue586 = (global::renbeMex.iPet.Common.DataContracts.PetDTO) Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>) tmpValue588, (ProtoBuf.ProtoReader)source);
+								readPet = (global::renbeMex.iPet.Common.DataContracts.PetDTO) Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>) pet, source);
 							}
 							else
-							{ tmpValue586 = (global::renbeMex.iPet.Common.DataContracts.PetDTO)DataSerializer.Read((global::renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>)tmpValue588, (ProtoBuf.ProtoReader)source); }
-							ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
+							{ readPet = (global::renbeMex.iPet.Common.DataContracts.PetDTO)DataSerializer.Read((global::renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>)pet, source); }
+							ProtoReader.EndSubItem(token, source);
 							// A null result leaves any pet already on the target untouched instead
 							// of clearing it.
-							if((tmpValue586 != null))
+							if((readPet != null))
 							{
-								tmpValue587.@Pet = tmpValue586;
+								value.Pet = readPet;
 							}
 						}
 						}
@@ -59,16 +58,16 @@ namespace renbeMex.iPet.Common {
 					case 2:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value).@Points = (int)source.ReadInt32();
+						value.Points = source.ReadInt32();
 						break;
 					case 3:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value).@Position = (int)source.ReadInt32();
+						value.Position = source.ReadInt32();
 						break;
 					// Unknown field numbers are skipped rather than rejected, so data from a newer
 					// schema still loads; the instance is still created so the result is never
@@ -76,7 +75,7 @@ namespace renbeMex.iPet.Common {
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -86,9 +85,9 @@ namespace renbeMex.iPet.Common {
 			// null from this reader.
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)value;
+			return value;
 		}
 		/// <summary>
 		/// Writes LabGameStatisticsDTO: each day entry goes out as repeated field 1 and each month
@@ -99,29 +98,29 @@ namespace renbeMex.iPet.Common {
 		{
 			// Only the exact type can be written; a derived instance throws, because this model
 			// has no subtype fields with which to record it.
-			if(((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO), ((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).GetType());
+			if(value.GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO), value.GetType());
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).@DayTopPlayers != null)
+			if(value.DayTopPlayers != null)
 			{
-				foreach(global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO recurse in ((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).@DayTopPlayers)
+				foreach(global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO recurse in value.DayTopPlayers)
 				{
 					ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
 					// The item is handed to StartSubItem so the writer can track it by reference;
 					// a null element in the list would reach the nested Write and fail on its
 					// GetType check.
-					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object)recurse, (ProtoBuf.ProtoWriter)dest);
-					Write((renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)recurse, (ProtoBuf.ProtoWriter)dest);
-					ProtoBuf.ProtoWriter.EndSubItem(token, (ProtoBuf.ProtoWriter)dest);
+					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(recurse, dest);
+					Write(recurse, dest);
+					ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 				}
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).@MonthTopPlayers != null)
+			if(value.MonthTopPlayers != null)
 			{
-				foreach(global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO recurse in ((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).@MonthTopPlayers)
+				foreach(global::renbeMex.iPet.Common.DataContracts.LabGameRatingDTO recurse in value.MonthTopPlayers)
 				{
 					ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object)recurse, (ProtoBuf.ProtoWriter)dest);
-					Write((renbeMex.iPet.Common.DataContracts.LabGameRatingDTO)recurse, (ProtoBuf.ProtoWriter)dest);
-					ProtoBuf.ProtoWriter.EndSubItem(token, (ProtoBuf.ProtoWriter)dest);
+					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(recurse, dest);
+					Write(recurse, dest);
+					ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 				}
 			}
 		}
@@ -130,46 +129,44 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO Read(renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO tmpValue245 = (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value;
 						{
-							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> tmpValue243 = ((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).@DayTopPlayers;
-							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> tmpValue244 = tmpValue243;
+							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> list = value.DayTopPlayers;
+							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> oldList = list;
 							// When the property is null, a new List is made. An existing list is
 							// appended to rather than replaced, so items that were already in it
 							// stay ahead of the ones read.
-							if(tmpValue243 == null)
+							if(list == null)
 							{
-								tmpValue243 = (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>) new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>();
+								list = new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>();
 							}
 							// The current field number is saved so that the loop below keeps
 							// consuming consecutive items with that same number. For example,
 							// three field-1 headers in a row yield three items in a single pass.
-							int diffItem75 = source.FieldNumber;
+							int itemField = source.FieldNumber;
 							do {
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> listItem244 = tmpValue243;
-								SubItemToken token = ProtoBuf.ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
+								SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 								// Each item is read with a null target, so it is always a fresh
 								// instance and never merged into an existing one.
-								renbeMex.iPet.Common.DataContracts.LabGameRatingDTO tmpValue360 = Read((renbeMex.iPet.Common.DataContracts.LabGameRatingDTO) null, (ProtoBuf.ProtoReader)source);
-								ProtoBuf.ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
-								listItem244.Add(tmpValue360);
-							} while(source.TryReadFieldHeader(diffItem75));
+								renbeMex.iPet.Common.DataContracts.LabGameRatingDTO item = Read((renbeMex.iPet.Common.DataContracts.LabGameRatingDTO) null, source);
+								ProtoBuf.ProtoReader.EndSubItem(token, source);
+								list.Add(item);
+							} while(source.TryReadFieldHeader(itemField));
 							// If the list already existed, it was filled in place and needs no
 							// assignment; only a newly created list is stored back on the
 							// property.
-							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> tmpValue242 = (object.ReferenceEquals(tmpValue244, tmpValue243) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>)null : tmpValue243);
-							if(tmpValue242 != null)
+							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> newList = (object.ReferenceEquals(oldList, list) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>)null : list);
+							if(newList != null)
 							{
-								tmpValue245.@DayTopPlayers = tmpValue242;
+								value.DayTopPlayers = newList;
 							}
 						}
 						}
@@ -177,29 +174,27 @@ namespace renbeMex.iPet.Common {
 					case 2:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						{
-							global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO tmpValue248 = (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value;
 							{
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> tmpValue246 = ((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value).@MonthTopPlayers;
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> tmpValue247 = tmpValue246;
-								if(tmpValue246 == null)
+								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> list = value.MonthTopPlayers;
+								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> oldList = list;
+								if(list == null)
 								{
-									tmpValue246 = (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>) new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>();
+									list = new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>();
 								}
-								int diffItem76 = source.FieldNumber;
+								int itemField = source.FieldNumber;
 								do {
-									global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> listItem246 = tmpValue246;
-									SubItemToken token = ProtoBuf.ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
-									renbeMex.iPet.Common.DataContracts.LabGameRatingDTO tmpValue361 = Read((renbeMex.iPet.Common.DataContracts.LabGameRatingDTO) null, (ProtoBuf.ProtoReader)source);
-									ProtoBuf.ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
-									listItem246.Add(tmpValue361);
-								} while(source.TryReadFieldHeader(diffItem76));
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> tmpValue245 = (object.ReferenceEquals(tmpValue247, tmpValue246) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>)null : tmpValue246);
-								if(tmpValue245 != null)
+									SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
+									renbeMex.iPet.Common.DataContracts.LabGameRatingDTO item = Read((renbeMex.iPet.Common.DataContracts.LabGameRatingDTO) null, source);
+									ProtoBuf.ProtoReader.EndSubItem(token, source);
+									list.Add(item);
+								} while(source.TryReadFieldHeader(itemField));
+								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO> newList = (object.ReferenceEquals(oldList, list) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.LabGameRatingDTO>)null : list);
+								if(newList != null)
 								{
-									tmpValue248.@MonthTopPlayers = tmpValue245;
+									value.MonthTopPlayers = newList;
 								}
 							}
 						}
@@ -207,7 +202,7 @@ namespace renbeMex.iPet.Common {
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -215,9 +210,9 @@ namespace renbeMex.iPet.Common {
 			}
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.LabGameStatisticsDTO)value;
+			return value;
 		}
 		/// <summary>
 		/// Writes LabGameDayPointsDTO. The date is always written, even when it holds the default
@@ -225,46 +220,46 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static void Write(renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO value, ProtoBuf.ProtoWriter dest)
 		{
-			if(((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value).GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO), ((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value).GetType());
+			if(value.GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO), value.GetType());
 			}
-			global::System.DateTime tmpValue251 = ((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value).@Date;
+			global::System.DateTime date = value.Date;
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
 			// BclHelpers encodes the DateTime as a nested message in protobuf-net's own layout,
 			// which is why the field uses the String wire type rather than Variant.
-			ProtoBuf.BclHelpers.WriteDateTime((global::System.DateTime)tmpValue251, (ProtoBuf.ProtoWriter)dest);
-			global::System.Int16 tmpValue252 = ((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value).@Points;
+			ProtoBuf.BclHelpers.WriteDateTime(date, dest);
+			global::System.Int16 points = value.Points;
 			// A zero value is skipped; readers then keep their existing value or the default zero,
 			// so a zero round-trips as zero only if the target starts at zero.
-			if(tmpValue252 != default(global::System.Int16))
+			if(points != default(global::System.Int16))
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt16((global::System.Int16)tmpValue252, dest);
+				ProtoBuf.ProtoWriter.WriteInt16(points, dest);
 			}
 		}
 		private static renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO Read(renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value).@Date = ProtoBuf.BclHelpers.ReadDateTime((ProtoBuf.ProtoReader) source);
+						value.Date = ProtoBuf.BclHelpers.ReadDateTime(source);
 						break;
 					case 2:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value).@Points = (global::System.Int16)source.ReadInt16();
+						value.Points = source.ReadInt16();
 						break;
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -272,9 +267,9 @@ namespace renbeMex.iPet.Common {
 			}
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.LabGameDayPointsDTO)value;
+			return value;
 		}
 		/// <summary>
 		/// Writes ContextDataDTO: each dictionary entry becomes one field-1 sub-message holding its
@@ -282,17 +277,17 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static void Write(renbeMex.iPet.Common.DataContracts.ContextDataDTO value, ProtoBuf.ProtoWriter dest)
 		{
-			if(((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value).GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.ContextDataDTO), ((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value).GetType());
+			if(value.GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.ContextDataDTO), value.GetType());
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value).@InternalData != null)
+			if(value.InternalData != null)
 			{
-				foreach(global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> map in ((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value).InternalData) {
+				foreach(global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> map in value.InternalData) {
 					ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
 					// A KeyValuePair is a struct and has no identity to track, so null is passed
 					// in place of an object reference.
-					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, (ProtoBuf.ProtoWriter)dest);
-					Write((global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>)map, (ProtoBuf.ProtoWriter)dest);
-					ProtoBuf.ProtoWriter.EndSubItem(token, (ProtoBuf.ProtoWriter)dest);
+					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+					Write(map, dest);
+					ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 				}
 			}
 		}
@@ -301,46 +296,44 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static renbeMex.iPet.Common.DataContracts.ContextDataDTO Read(renbeMex.iPet.Common.DataContracts.ContextDataDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.ContextDataDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						{
-							global::System.Collections.Generic.IDictionary<string, renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> tmpValue251 = ((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value).@InternalData;
+							global::System.Collections.Generic.IDictionary<string, renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> data = value.InternalData;
 							// A newly created dictionary here is never assigned back to the
 							// property. As a result, entries are kept only when InternalData was
 							// already non-null on the target.
-							if(tmpValue251 == null)
+							if(data == null)
 							{
-								tmpValue251 = (global::System.Collections.Generic.IDictionary<string, renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>) new global::System.Collections.Generic.Dictionary<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>();
+								data = new global::System.Collections.Generic.Dictionary<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>();
 							}
-							int diffItem77 = source.FieldNumber;
+							int itemField = source.FieldNumber;
 							do {
-								global::System.Collections.Generic.IDictionary<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> listItem248 = tmpValue251;
 								// Each pair is read starting from a default pair with a null key
 								// and a null value; the nested reader fills in both.
-								var tmpValue755 = default(global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>);
-								global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> tmpValue754 = (global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>)tmpValue755;
-								SubItemToken token = ProtoBuf.ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
-								global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> tmpValue365 = Read((System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>) tmpValue754, (ProtoBuf.ProtoReader)source);
-								ProtoBuf.ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
+								var pair = default(global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO>);
+								SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
+								global::System.Collections.Generic.KeyValuePair<string, global::renbeMex.iPet.Common.DataContracts.AbstractTypeDTO> entry = Read(pair, source);
+								ProtoBuf.ProtoReader.EndSubItem(token, source);
 								// IDictionary.Add throws on a duplicate key, so a stream that
 								// repeats a key fails instead of overwriting the earlier entry. A
 								// null key would also throw.
-								listItem248.Add(tmpValue365);
-							} while(source.TryReadFieldHeader(diffItem77));
+								data.Add(entry);
+							} while(source.TryReadFieldHeader(itemField));
 						}
 						}
 						break;
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.ContextDataDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -348,9 +341,9 @@ namespace renbeMex.iPet.Common {
 			}
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.ContextDataDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.ContextDataDTO)value;
+			return value;
 		}
 		/// <summary>
 		/// Writes BattleRatingDTO: field 1 is the rating, 2 the pet, and 3 the position. Zero ints
@@ -358,28 +351,28 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static void Write(renbeMex.iPet.Common.DataContracts.BattleRatingDTO value, ProtoBuf.ProtoWriter dest)
 		{
-			if(((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO), ((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).GetType());
+			if(value.GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO), value.GetType());
 			}
-			global::System.Int32 tmpValue456 = ((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@ELO;
-			if(tmpValue456 != default(global::System.Int32))
+			global::System.Int32 elo = value.ELO;
+			if(elo != default(global::System.Int32))
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt32((global::System.Int32)tmpValue456, dest);
+				ProtoBuf.ProtoWriter.WriteInt32(elo, dest);
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@Pet != null)
+			if(value.Pet != null)
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-				SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object)((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).Pet, (ProtoBuf.ProtoWriter)dest);
+				SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(value.Pet, dest);
 				// The pet is written through the GenericEntityDTO<string> writer; the reader casts
 				// it back to PetDTO, so both sides must use the same base type.
-				Write((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>)((renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).Pet, (ProtoBuf.ProtoWriter)dest);
-				ProtoBuf.ProtoWriter.EndSubItem(token, (ProtoBuf.ProtoWriter)dest);
+				Write((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>)value.Pet, dest);
+				ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 			}
-			global::System.Int32 tmpValue457 = ((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@Position;
-			if(tmpValue457 != default(global::System.Int32))
+			global::System.Int32 position = value.Position;
+			if(position != default(global::System.Int32))
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt32((global::System.Int32)tmpValue457, dest);
+				ProtoBuf.ProtoWriter.WriteInt32(position, dest);
 			}
 		}
 		/// <summary>
@@ -388,37 +381,36 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static renbeMex.iPet.Common.DataContracts.BattleRatingDTO Read(renbeMex.iPet.Common.DataContracts.BattleRatingDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@ELO = (global::System.Int32)source.ReadInt32();
+						value.ELO = source.ReadInt32();
 						break;
 					case 2: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO tmpValue496 = (global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value;
 						{
-							global::renbeMex.iPet.Common.DataContracts.PetDTO tmpValue497 = ((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@Pet;
-							SubItemToken token = ProtoBuf.ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
-							global::renbeMex.iPet.Common.DataContracts.PetDTO tmpValue495;
-							if((((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value) != null && ((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@Pet != null))
+							global::renbeMex.iPet.Common.DataContracts.PetDTO pet = value.Pet;
+							SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
+							global::renbeMex.iPet.Common.DataContracts.PetDTO readPet;
+							if((value != null && value.Pet != null))
 							{
-								tmpValue495 = (global::renbeMex.iPet.Common.DataContracts.PetDTO) Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>) tmpValue497, (ProtoBuf.ProtoReader)source);
+								readPet = (global::renbeMex.iPet.Common.DataContracts.PetDTO) Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>) pet, source);
 							}
 							else
-							{ tmpValue495 = (global::renbeMex.iPet.Common.DataContracts.PetDTO)DataSerializer.Read((global::renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>)tmpValue497, (ProtoBuf.ProtoReader)source); }
-							ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
-							if((tmpValue495 != null))
+							{ readPet = (global::renbeMex.iPet.Common.DataContracts.PetDTO)DataSerializer.Read((global::renbeMex.iPet.Common.DataContracts.GenericEntityDTO<System.String>)pet, source); }
+							ProtoReader.EndSubItem(token, source);
+							if((readPet != null))
 							{
-								tmpValue496.@Pet = tmpValue495;
+								value.Pet = readPet;
 							}
 						}
 						}
@@ -426,14 +418,14 @@ namespace renbeMex.iPet.Common {
 					case 3:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value).@Position = (global::System.Int32)source.ReadInt32();
+						value.Position = source.ReadInt32();
 						break;
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -441,9 +433,9 @@ namespace renbeMex.iPet.Common {
 			}
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO)value;
+			return value;
 		}
 		/// <summary>
 		/// Writes BattleStatisticsDTO, with day fighters as repeated field 1 and all-time fighters
@@ -451,26 +443,26 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static void Write(renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO value, ProtoBuf.ProtoWriter dest)
 		{
-			if(((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO), ((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).GetType());
+			if(value.GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO), value.GetType());
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).@DayTopFighters != null)
+			if(value.DayTopFighters != null)
 			{
-				foreach(global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO recurse in ((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).@DayTopFighters)
+				foreach(global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO recurse in value.DayTopFighters)
 				{
 					ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
-					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object)recurse, (ProtoBuf.ProtoWriter)dest);
-					Write((renbeMex.iPet.Common.DataContracts.BattleRatingDTO)recurse, (ProtoBuf.ProtoWriter)dest);
-					ProtoBuf.ProtoWriter.EndSubItem(token, (ProtoBuf.ProtoWriter)dest);
+					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(recurse, dest);
+					Write(recurse, dest);
+					ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 				}
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).@TopFighters != null)
+			if(value.TopFighters != null)
 			{
-				foreach(global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO recurse in ((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).@TopFighters)
+				foreach(global::renbeMex.iPet.Common.DataContracts.BattleRatingDTO recurse in value.TopFighters)
 				{
 					ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem((object)recurse, (ProtoBuf.ProtoWriter)dest);
-					Write((renbeMex.iPet.Common.DataContracts.BattleRatingDTO)recurse, (ProtoBuf.ProtoWriter)dest);
-					ProtoBuf.ProtoWriter.EndSubItem(token, (ProtoBuf.ProtoWriter)dest);
+					SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(recurse, dest);
+					Write(recurse, dest);
+					ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 				}
 			}
 		}
@@ -480,37 +472,35 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO Read(renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO tmpValue251 = (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value;
 						{
-							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> tmpValue249 = ((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).@DayTopFighters;
-							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> tmpValue250 = tmpValue249;
-							if(tmpValue249 == null)
+							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> list = value.DayTopFighters;
+							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> oldList = list;
+							if(list == null)
 							{
-								tmpValue249 = (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>) new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>();
+								list = new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>();
 							}
 							// The field number is remembered so that a run of same-numbered items
 							// is read in one pass.
-							int diffItem78 = source.FieldNumber;
+							int itemField = source.FieldNumber;
 							do {
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> listItem250 = tmpValue249;
-								SubItemToken token = ProtoBuf.ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
-								renbeMex.iPet.Common.DataContracts.BattleRatingDTO tmpValue458 = Read((renbeMex.iPet.Common.DataContracts.BattleRatingDTO) null, (ProtoBuf.ProtoReader)source);
-								ProtoBuf.ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
-								listItem250.Add(tmpValue458);
-							} while(source.TryReadFieldHeader(diffItem78));
-							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> tmpValue248 = (object.ReferenceEquals(tmpValue250, tmpValue249) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>)null : tmpValue249);
-							if(tmpValue248 != null)
+								SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
+								renbeMex.iPet.Common.DataContracts.BattleRatingDTO item = Read((renbeMex.iPet.Common.DataContracts.BattleRatingDTO) null, source);
+								ProtoBuf.ProtoReader.EndSubItem(token, source);
+								list.Add(item);
+							} while(source.TryReadFieldHeader(itemField));
+							global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> newList = (object.ReferenceEquals(oldList, list) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>)null : list);
+							if(newList != null)
 							{
-								tmpValue251.@DayTopFighters = tmpValue248;
+								value.DayTopFighters = newList;
 							}
 						}
 						}
@@ -518,29 +508,27 @@ namespace renbeMex.iPet.Common {
 					case 2:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						{
-							global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO tmpValue254 = (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value;
 							{
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> tmpValue252 = ((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value).@TopFighters;
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> tmpValue253 = tmpValue252;
-								if(tmpValue252 == null)
+								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> list = value.TopFighters;
+								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> oldList = list;
+								if(list == null)
 								{
-									tmpValue252 = (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>) new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>();
+									list = new global::System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>();
 								}
-								int diffItem79 = source.FieldNumber;
+								int itemField = source.FieldNumber;
 								do {
-									global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> listItem252 = tmpValue252;
-									SubItemToken token = ProtoBuf.ProtoReader.StartSubItem((ProtoBuf.ProtoReader)source);
-									renbeMex.iPet.Common.DataContracts.BattleRatingDTO tmpValue459 = Read((renbeMex.iPet.Common.DataContracts.BattleRatingDTO) null, (ProtoBuf.ProtoReader)source);
-									ProtoBuf.ProtoReader.EndSubItem(token, (ProtoBuf.ProtoReader)source);
-									listItem252.Add(tmpValue459);
-								} while(source.TryReadFieldHeader(diffItem79));
-								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> tmpValue251 = (object.ReferenceEquals(tmpValue253, tmpValue252) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>)null : tmpValue252);
-								if(tmpValue251 != null)
+									SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
+									renbeMex.iPet.Common.DataContracts.BattleRatingDTO item = Read((renbeMex.iPet.Common.DataContracts.BattleRatingDTO) null, source);
+									ProtoBuf.ProtoReader.EndSubItem(token, source);
+									list.Add(item);
+								} while(source.TryReadFieldHeader(itemField));
+								global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO> newList = (object.ReferenceEquals(oldList, list) ? (global::System.Collections.Generic.IList<renbeMex.iPet.Common.DataContracts.BattleRatingDTO>)null : list);
+								if(newList != null)
 								{
-									tmpValue254.@TopFighters = tmpValue251;
+									value.TopFighters = newList;
 								}
 							}
 						}
@@ -548,7 +536,7 @@ namespace renbeMex.iPet.Common {
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -556,9 +544,9 @@ namespace renbeMex.iPet.Common {
 			}
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.BattleStatisticsDTO)value;
+			return value;
 		}
 		/// <summary>
 		/// Writes CraftingRecipeDTO: the result id goes out as field 1 only when it is non-null,
@@ -566,22 +554,22 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static void Write(renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO value, ProtoBuf.ProtoWriter dest)
 		{
-			if(((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value).GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO), ((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value).GetType());
+			if(value.GetType() != typeof (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)) { TypeModel.ThrowUnexpectedSubtype(typeof (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO), value.GetType());
 			}
-			string tmpValue255 = ((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value).@ResultItemId;
-			if(tmpValue255 != null)
+			string resultItemId = value.ResultItemId;
+			if(resultItemId != null)
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
-				ProtoBuf.ProtoWriter.WriteString((System.String)tmpValue255, dest);
+				ProtoBuf.ProtoWriter.WriteString(resultItemId, dest);
 			}
-			if(((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value).@SourceItemIds != null)
+			if(value.SourceItemIds != null)
 			{
-				foreach(System.String recurse in ((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value).@SourceItemIds)
+				foreach(System.String recurse in value.SourceItemIds)
 				{
 					ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
 					// A null element in SourceItemIds reaches WriteString directly, with no check
 					// before it.
-					ProtoBuf.ProtoWriter.WriteString((System.String)recurse, dest);
+					ProtoBuf.ProtoWriter.WriteString(recurse, dest);
 				}
 			}
 		}
@@ -590,47 +578,45 @@ namespace renbeMex.iPet.Common {
 		/// </summary>
 		private static renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO Read(renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO value, ProtoBuf.ProtoReader source)
 		{
-			int num;
-			while((num = source.ReadFieldHeader()) > 0)
+			int fieldNumber;
+			while((fieldNumber = source.ReadFieldHeader()) > 0)
 			{
-				switch (num) {
+				switch (fieldNumber) {
 					case 1: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO tmpValue255 = (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value;
-						string tmpValue254 = source.ReadString();
+						string resultItemId = source.ReadString();
 						// A null string from the reader leaves any existing ResultItemId in place.
-						if((tmpValue254 != null))
+						if((resultItemId != null))
 						{
-							tmpValue255.@ResultItemId = tmpValue254;
+							value.ResultItemId = resultItemId;
 						}
 						}
 						break;
 					case 2: {
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
-						global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO tmpValue263 = (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value;
 						{
-							global::System.Collections.Generic.IList<System.String> tmpValue261 = ((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value).@SourceItemIds;
-							global::System.Collections.Generic.IList<System.String> tmpValue262 = tmpValue261;
-							if(tmpValue261 == null)
+							global::System.Collections.Generic.IList<System.String> list = value.SourceItemIds;
+							global::System.Collections.Generic.IList<System.String> oldList = list;
+							if(list == null)
 							{
-								tmpValue261 = (global::System.Collections.Generic.IList<System.String>) new global::System.Collections.Generic.List<System.String>();
+								list = new global::System.Collections.Generic.List<System.String>();
 							}
-							int diffItem80 = source.FieldNumber;
+							int itemField = source.FieldNumber;
 							do {
 								// Each repeated occurrence of field 2 adds one string, in stream
 								// order, so duplicates are kept.
-								tmpValue261.Add(source.ReadString());
-							} while(source.TryReadFieldHeader(diffItem80));
-							global::System.Collections.Generic.IList<System.String> tmpValue259 = (object.ReferenceEquals(tmpValue262, tmpValue261) ? (global::System.Collections.Generic.IList<System.String>)null : tmpValue261);
-							if(tmpValue259 != null)
+								list.Add(source.ReadString());
+							} while(source.TryReadFieldHeader(itemField));
+							global::System.Collections.Generic.IList<System.String> newList = (object.ReferenceEquals(oldList, list) ? (global::System.Collections.Generic.IList<System.String>)null : list);
+							if(newList != null)
 							{
-								tmpValue263.@SourceItemIds = tmpValue259;
+								value.SourceItemIds = newList;
 							}
 						}
 						}
@@ -638,7 +624,7 @@ namespace renbeMex.iPet.Common {
 					default:
 						if(value == null) {
 							value = new global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO();
-							ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value, (ProtoBuf.ProtoReader)source);
+							ProtoReader.NoteObject(value, source);
 						}
 						source.SkipField();
 						break;
@@ -646,9 +632,9 @@ namespace renbeMex.iPet.Common {
 			}
 			if(value == null) {
 				value = new global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO();
-				ProtoReader.NoteObject((global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value, (ProtoBuf.ProtoReader)source);
+				ProtoReader.NoteObject(value, source);
 			}
-			return (global::renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)value;
+			return value;
 		}
 	}
 }
