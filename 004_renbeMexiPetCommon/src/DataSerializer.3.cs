@@ -17,7 +17,7 @@ namespace renbeMex.iPet.Common
         {
             // Only the exact type may be written. A derived instance would lose its extra fields,
             // so it throws instead.
-            if ((((object)obj).GetType() != typeof(RegistrationRequestDTO))){ThrowUnexpectedSubtype(typeof(RegistrationRequestDTO), ((object)obj).GetType());}
+            if ((obj.GetType() != typeof(RegistrationRequestDTO))){ThrowUnexpectedSubtype(typeof(RegistrationRequestDTO), obj.GetType());}
             {
                 string tmp = obj.Email;
                 if (tmp != null)
@@ -96,8 +96,8 @@ namespace renbeMex.iPet.Common
                 case 4:
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { RegistrationMode tmp = default(RegistrationMode); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)RegistrationMode.Application: tmp = (RegistrationMode)RegistrationMode.Application; break;
-                        case (int)RegistrationMode.Facebook: tmp = (RegistrationMode)RegistrationMode.Facebook; break;
+                        case (int)RegistrationMode.Application: tmp = RegistrationMode.Application; break;
+                        case (int)RegistrationMode.Facebook: tmp = RegistrationMode.Facebook; break;
                         default: source.ThrowEnumException(typeof(RegistrationMode), fieldNumber); break; } 
                         (obj).RegistrationMode = tmp;
                     }
@@ -124,7 +124,7 @@ namespace renbeMex.iPet.Common
         /// </summary>
         static void Write(LoginRequestDTO obj, global::ProtoBuf.ProtoWriter dest)
         {
-            if ((((object)obj).GetType() != typeof(LoginRequestDTO))){ThrowUnexpectedSubtype(typeof(LoginRequestDTO), ((object)obj).GetType());}
+            if ((obj.GetType() != typeof(LoginRequestDTO))){ThrowUnexpectedSubtype(typeof(LoginRequestDTO), obj.GetType());}
             {
                 string tmp = obj.Email;
                 if (tmp != null)
@@ -179,8 +179,8 @@ namespace renbeMex.iPet.Common
                 case 3:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { LoginMode tmp = default(LoginMode); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)LoginMode.Application: tmp = (LoginMode)LoginMode.Application; break;
-                        case (int)LoginMode.Facebook: tmp = (LoginMode)LoginMode.Facebook; break;
+                        case (int)LoginMode.Application: tmp = LoginMode.Application; break;
+                        case (int)LoginMode.Facebook: tmp = LoginMode.Facebook; break;
                         default: source.ThrowEnumException(typeof(LoginMode), fieldNumber); break; } 
                         (obj).LoginMode = tmp;
                     }
@@ -199,7 +199,7 @@ namespace renbeMex.iPet.Common
         }
         static void Write(InventoryUpdateActionDTO obj, global::ProtoBuf.ProtoWriter dest)
         {
-            if ((((object)obj).GetType() != typeof(InventoryUpdateActionDTO))){ThrowUnexpectedSubtype(typeof(InventoryUpdateActionDTO), ((object)obj).GetType());}
+            if ((obj.GetType() != typeof(InventoryUpdateActionDTO))){ThrowUnexpectedSubtype(typeof(InventoryUpdateActionDTO), obj.GetType());}
             {
                 UpdateActionType val = obj.ActionType;
                 // Only the nonzero members Add, Move and Delete are written. The zero value,
@@ -270,10 +270,10 @@ namespace renbeMex.iPet.Common
                 case 1:
                     if(obj==null) {obj=new InventoryUpdateActionDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { UpdateActionType tmp = default(UpdateActionType); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)UpdateActionType.Add: tmp = (UpdateActionType)UpdateActionType.Add; break;
-                        case (int)UpdateActionType.Move: tmp = (UpdateActionType)UpdateActionType.Move; break;
-                        case (int)UpdateActionType.Delete: tmp = (UpdateActionType)UpdateActionType.Delete; break;
-                        case (int)UpdateActionType.MoveFrom: tmp = (UpdateActionType)UpdateActionType.MoveFrom; break;
+                        case (int)UpdateActionType.Add: tmp = UpdateActionType.Add; break;
+                        case (int)UpdateActionType.Move: tmp = UpdateActionType.Move; break;
+                        case (int)UpdateActionType.Delete: tmp = UpdateActionType.Delete; break;
+                        case (int)UpdateActionType.MoveFrom: tmp = UpdateActionType.MoveFrom; break;
                         default: source.ThrowEnumException(typeof(UpdateActionType), fieldNumber); break; } 
                         (obj).ActionType = tmp;
                     }
@@ -302,10 +302,10 @@ namespace renbeMex.iPet.Common
                 case 4:
                     if(obj==null) {obj=new InventoryUpdateActionDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
                     { InventoryItemSource tmp = default(InventoryItemSource); switch (fieldNumber = source.ReadInt32()) {
-                        case (int)InventoryItemSource.Rigging: tmp = (InventoryItemSource)InventoryItemSource.Rigging; break;
-                        case (int)InventoryItemSource.Chest: tmp = (InventoryItemSource)InventoryItemSource.Chest; break;
-                        case (int)InventoryItemSource.Room: tmp = (InventoryItemSource)InventoryItemSource.Room; break;
-                        case (int)InventoryItemSource.Bag: tmp = (InventoryItemSource)InventoryItemSource.Bag; break;
+                        case (int)InventoryItemSource.Rigging: tmp = InventoryItemSource.Rigging; break;
+                        case (int)InventoryItemSource.Chest: tmp = InventoryItemSource.Chest; break;
+                        case (int)InventoryItemSource.Room: tmp = InventoryItemSource.Room; break;
+                        case (int)InventoryItemSource.Bag: tmp = InventoryItemSource.Bag; break;
                         default: source.ThrowEnumException(typeof(InventoryItemSource), fieldNumber); break; } 
                         (obj).Source = tmp;
                     }
@@ -320,7 +320,7 @@ namespace renbeMex.iPet.Common
         }
         static void Write(FighterStatsDTO obj, global::ProtoBuf.ProtoWriter dest)
         {
-            if ((((object)obj).GetType() != typeof(FighterStatsDTO))){ThrowUnexpectedSubtype(typeof(FighterStatsDTO), ((object)obj).GetType());}
+            if ((obj.GetType() != typeof(FighterStatsDTO))){ThrowUnexpectedSubtype(typeof(FighterStatsDTO), obj.GetType());}
             {
                 // Zero stat values are omitted, because protobuf treats the default as absent. A
                 // stat of 0 therefore reads back as whatever the new object's property starts at.
@@ -394,7 +394,7 @@ namespace renbeMex.iPet.Common
             // same numbers to rebuild the right subtype, so these numbers must never change or be
             // reused. The subtype checks use "is", so a class derived from one of these subtypes
             // matches that branch before the exact-type check below is reached.
-            if(((object)obj) is global::renbeMex.iPet.Common.DataContracts.BattleStateDTO)
+            if(obj is global::renbeMex.iPet.Common.DataContracts.BattleStateDTO)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(100, ProtoBuf.WireType.String, dest);
                 // StartSubItem gets null here, unlike the member sub-items, which pass the
@@ -404,21 +404,21 @@ namespace renbeMex.iPet.Common
                 Write((global::renbeMex.iPet.Common.DataContracts.BattleStateDTO)obj, dest);
                 ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
-            else if(((object)obj) is global::renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO)
+            else if(obj is global::renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(101, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                 Write((global::renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO)obj, dest);
                 ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
-            else if(((object)obj) is global::renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)
+            else if(obj is global::renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(102, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                 Write((global::renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)obj, dest);
                 ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
-            else if(((object)obj) is global::renbeMex.iPet.Common.DataContracts.UseBattleItemDTO)
+            else if(obj is global::renbeMex.iPet.Common.DataContracts.UseBattleItemDTO)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(103, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
@@ -430,7 +430,7 @@ namespace renbeMex.iPet.Common
             // Only the exact base type may reach this point. Any other subclass that is not one of
             // the four listed above throws here instead of being written without its subtype
             // fields.
-            if ((((object)obj).GetType() != typeof(BattleStatsDTO))){ThrowUnexpectedSubtype(typeof(BattleStatsDTO), ((object)obj).GetType());}
+            if ((obj.GetType() != typeof(BattleStatsDTO))){ThrowUnexpectedSubtype(typeof(BattleStatsDTO), obj.GetType());}
             }
             {
                 // ClientStats is field 1 and EnemyStats is field 2, each a length-prefixed

@@ -13,11 +13,11 @@ namespace renbeMex.iPet.Common
     /// </summary>
     private static renbeMex.iPet.Common.DataContracts.BattleStatsDTO Read(renbeMex.iPet.Common.DataContracts.BattleStatsDTO instance, ProtoReader reader)
     {
-      int num;
+      int fieldNumber;
       // A field number of 0 or less ends the loop, so an empty payload still reaches the fallback
       // below and returns an object, never null.
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 1:
           {
@@ -29,7 +29,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStatsDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStatsDTO obj = (renbeMex.iPet.Common.DataContracts.BattleStatsDTO)instance;
+            renbeMex.iPet.Common.DataContracts.BattleStatsDTO obj = instance;
             var tmp = instance.ClientStats;
             // StartSubItem and EndSubItem must wrap the nested read exactly. The token bounds the
             // nested length, so a read that stops early or runs long fails at EndSubItem.
@@ -49,7 +49,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStatsDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStatsDTO obj = (renbeMex.iPet.Common.DataContracts.BattleStatsDTO)instance;
+            renbeMex.iPet.Common.DataContracts.BattleStatsDTO obj = instance;
             var tmp = instance.EnemyStats;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             var tmp2 = Read(tmp, reader);
@@ -62,7 +62,7 @@ namespace renbeMex.iPet.Common
           {
             // The current instance is cast to the BattleStateDTO type and handed to its reader.
             // The object that reader returns replaces instance for the remaining fields.
-            renbeMex.iPet.Common.DataContracts.BattleStateDTO subItem = (renbeMex.iPet.Common.DataContracts.BattleStateDTO)(object)instance;
+            renbeMex.iPet.Common.DataContracts.BattleStateDTO subItem = (renbeMex.iPet.Common.DataContracts.BattleStateDTO)instance;
             SubItemToken token = ProtoReader.StartSubItem(reader);
             
             instance = Read(subItem, reader);
@@ -72,7 +72,7 @@ namespace renbeMex.iPet.Common
           }
           case 101:
           {
-            renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO subItem = (renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO)(object)instance;
+            renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO subItem = (renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO)instance;
             SubItemToken token = ProtoReader.StartSubItem(reader);
             
             instance = Read(subItem, reader);
@@ -82,7 +82,7 @@ namespace renbeMex.iPet.Common
           }
           case 102:
           {
-            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO subItem = (renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)(object)instance;
+            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO subItem = (renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)instance;
             SubItemToken token = ProtoReader.StartSubItem(reader);
             
             instance = Read(subItem, reader);
@@ -92,7 +92,7 @@ namespace renbeMex.iPet.Common
           }
           case 103:
           {
-            renbeMex.iPet.Common.DataContracts.UseBattleItemDTO subItem = (renbeMex.iPet.Common.DataContracts.UseBattleItemDTO)(object)instance;
+            renbeMex.iPet.Common.DataContracts.UseBattleItemDTO subItem = (renbeMex.iPet.Common.DataContracts.UseBattleItemDTO)instance;
             SubItemToken token = ProtoReader.StartSubItem(reader);
             
             instance = Read(subItem, reader);
@@ -184,9 +184,9 @@ namespace renbeMex.iPet.Common
     /// </summary>
     private static renbeMex.iPet.Common.DataContracts.BattleStateDTO Read(renbeMex.iPet.Common.DataContracts.BattleStateDTO instance, ProtoReader reader)
     {
-      int num;
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      int fieldNumber;
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 101:
           {
@@ -195,7 +195,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStateDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStateDTO obj = (renbeMex.iPet.Common.DataContracts.BattleStateDTO)instance;
+            renbeMex.iPet.Common.DataContracts.BattleStateDTO obj = instance;
             var tmp = instance.EnemyPet;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             // The result of the base entity read is cast to PetDTO. If the returned object is not
@@ -213,12 +213,12 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStateDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStateDTO obj = (renbeMex.iPet.Common.DataContracts.BattleStateDTO)instance;
+            renbeMex.iPet.Common.DataContracts.BattleStateDTO obj = instance;
             var tmp = instance.Match3Grid;
             // Tiles from this field are collected first, then appended to any grid already on the
             // instance.
             List<renbeMex.iPet.Common.DataContracts.BattleObjectKind> list = new List<renbeMex.iPet.Common.DataContracts.BattleObjectKind>();
-            int fieldNumber, oldLen;
+            int oldLen;
             // Both encodings are accepted. Non-string wire types are unpacked values, read one per
             // header while the same field number repeats. A string wire type is one packed block,
             // read until its length runs out.
@@ -323,9 +323,9 @@ namespace renbeMex.iPet.Common
     }
     private static renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO Read(renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO instance, ProtoReader reader)
     {
-      int num;
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      int fieldNumber;
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 101:
           {
@@ -334,7 +334,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO obj = (renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)instance;
+            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO obj = instance;
             var tmp = instance.Skill;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             // The base entity result is cast to SkillDTO. If the returned object is not a
@@ -352,7 +352,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO obj = (renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO)instance;
+            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO obj = instance;
             var tmp = instance.ContextData;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             var tmp2 = Read(tmp, reader);
@@ -393,9 +393,9 @@ namespace renbeMex.iPet.Common
     }
     private static renbeMex.iPet.Common.DataContracts.UseBattleItemDTO Read(renbeMex.iPet.Common.DataContracts.UseBattleItemDTO instance, ProtoReader reader)
     {
-      int num;
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      int fieldNumber;
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 101:
           {
@@ -404,7 +404,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.UseBattleItemDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.UseBattleItemDTO obj = (renbeMex.iPet.Common.DataContracts.UseBattleItemDTO)instance;
+            renbeMex.iPet.Common.DataContracts.UseBattleItemDTO obj = instance;
             var tmp = reader.ReadString();
             // A field read as null leaves the existing ItemId untouched.
             if (tmp != null)
@@ -445,9 +445,9 @@ namespace renbeMex.iPet.Common
     }
     private static renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO Read(renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO instance, ProtoReader reader)
     {
-      int num;
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      int fieldNumber;
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 101:
           {
@@ -456,7 +456,7 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO obj = (renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO)instance;
+            renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO obj = instance;
             var tmp = instance.BattleObjectsSwap;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             var tmp2 = Read(tmp, reader);
@@ -517,9 +517,9 @@ namespace renbeMex.iPet.Common
     }
     private static renbeMex.iPet.Common.DataContracts.BattleObjectsSwapDTO Read(renbeMex.iPet.Common.DataContracts.BattleObjectsSwapDTO instance, ProtoReader reader)
     {
-      int num;
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      int fieldNumber;
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 1:
           {
@@ -602,9 +602,9 @@ namespace renbeMex.iPet.Common
     }
     private static renbeMex.iPet.Common.DataContracts.GeoLocationDTO Read(renbeMex.iPet.Common.DataContracts.GeoLocationDTO instance, ProtoReader reader)
     {
-      int num;
-      while ((num = reader.ReadFieldHeader()) > 0)
-        switch (num)
+      int fieldNumber;
+      while ((fieldNumber = reader.ReadFieldHeader()) > 0)
+        switch (fieldNumber)
         {
           case 1:
           {

@@ -83,10 +83,10 @@ namespace renbeMex.iPet.Common
             // Starts at the enum's default. If field 4 carries a value outside 0 and 1, the enum
             // exception is thrown before the assignment happens.
             ProductType type = default(ProductType);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                     {
@@ -230,10 +230,10 @@ namespace renbeMex.iPet.Common
         private static ProductType Read(ProductType instance, ProtoReader source)
         {
             ProductType type = default(ProductType);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         int value = source.ReadInt32();
@@ -284,10 +284,10 @@ namespace renbeMex.iPet.Common
         private static RegistrationMode Read(RegistrationMode instance, ProtoReader source)
         {
             RegistrationMode mode = default(RegistrationMode);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         int value = source.ReadInt32();
@@ -339,10 +339,10 @@ namespace renbeMex.iPet.Common
         private static LoginMode Read(LoginMode instance, ProtoReader source)
         {
             LoginMode mode = default(LoginMode);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         int value = source.ReadInt32();
@@ -402,10 +402,10 @@ namespace renbeMex.iPet.Common
         private static UpdateActionType Read(UpdateActionType instance, ProtoReader source)
         {
             UpdateActionType type = default(UpdateActionType);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         int value = source.ReadInt32();
@@ -473,10 +473,10 @@ namespace renbeMex.iPet.Common
         private static InventoryItemSource Read(InventoryItemSource instance, ProtoReader source)
         {
             InventoryItemSource itemSource = default(InventoryItemSource);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         int value = source.ReadInt32();
@@ -548,10 +548,10 @@ namespace renbeMex.iPet.Common
         private static BattleObjectKind Read(BattleObjectKind instance, ProtoReader source)
         {
             BattleObjectKind kind = default(BattleObjectKind);
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         int value = source.ReadInt32();
@@ -625,10 +625,10 @@ namespace renbeMex.iPet.Common
             string str;
             string key = instance.Key;
             AbstractTypeDTO valueDTO = instance.Value;
-            int num;
-            while ((num = source.ReadFieldHeader()) > 0)
+            int fieldNumber;
+            while ((fieldNumber = source.ReadFieldHeader()) > 0)
             {
-                switch (num)
+                switch (fieldNumber)
                 {
                     case 1:
                         if ((str = source.ReadString()) != null)

@@ -10,12 +10,12 @@ public sealed partial class DataSerializer : TypeModel
 {
 private static renbeMex.iPet.Common.DataContracts.PetDTO Read(renbeMex.iPet.Common.DataContracts.PetDTO value, ProtoBuf.ProtoReader source)
 {
-int num;
+int fieldNumber;
 // The loop ends when ReadFieldHeader returns 0, at the end of this message or of the enclosing
 // sub-item.
-while ((num = source.ReadFieldHeader()) > 0)
+while ((fieldNumber = source.ReadFieldHeader()) > 0)
 {
-switch (num)
+switch (fieldNumber)
 {
 case 2: {
 // The object is created lazily on the first field. NoteObject registers it with the reader before
@@ -31,7 +31,7 @@ var field = source.FieldNumber;
 do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.RigItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.RigItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
 // The list is assigned back only when it was newly created. An existing list is filled in place,
 // so entries read here are appended to whatever the pet already held.
-if((object)oldVal != (object)arr) value.Bag = arr;
+if(oldVal != arr) value.Bag = arr;
     break; }
 case 3: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -42,7 +42,7 @@ if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.D
 // carries the same tag.
 var field = source.FieldNumber;
 do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.ChestItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.ChestItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
-if((object)oldVal != (object)arr) value.Chest = arr;
+if(oldVal != arr) value.Chest = arr;
     break; }
 case 4: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -62,7 +62,7 @@ var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.HouseItemDTO>();
 var field = source.FieldNumber;
 do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.HouseItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.HouseItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
-if((object)oldVal != (object)arr) value.House = arr;
+if(oldVal != arr) value.House = arr;
     break; }
 case 7: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -72,7 +72,7 @@ if(arr == null) arr = new System.Collections.Generic.List<string>();
 var field = source.FieldNumber;
 // Medals are bare strings, each one a separate tag-7 entry with no nested message around it.
 do { ((System.Collections.Generic.ICollection<string>)arr).Add(source.ReadString()); } while (source.TryReadFieldHeader(field));
-if((object)oldVal != (object)arr) value.Medals = arr;
+if(oldVal != arr) value.Medals = arr;
     break; }
 case 8: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -92,7 +92,7 @@ var field = source.FieldNumber;
 // Recipes use their own reader rather than the shared entity reader, so no cast is needed on the
 // result.
 do { var tok = ProtoReader.StartSubItem(source); var item = Read((renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
-if((object)oldVal != (object)arr) value.Recipes = arr;
+if(oldVal != arr) value.Recipes = arr;
     break; }
 case 11: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -101,7 +101,7 @@ var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.RigItemDTO>();
 var field = source.FieldNumber;
 do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.RigItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.RigItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
-if((object)oldVal != (object)arr) value.Rigging = arr;
+if(oldVal != arr) value.Rigging = arr;
     break; }
 case 12: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -110,7 +110,7 @@ var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.SkillDTO>();
 var field = source.FieldNumber;
 do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.SkillDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.SkillDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
-if((object)oldVal != (object)arr) value.Skills = arr;
+if(oldVal != arr) value.Skills = arr;
     break; }
 case 13: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.PetDTO(); ProtoReader.NoteObject(value, source); }
@@ -168,11 +168,11 @@ if(tmpstring != null)// if should be rendered
 }
 private static renbeMex.iPet.Common.DataContracts.UserDTO Read(renbeMex.iPet.Common.DataContracts.UserDTO value, ProtoBuf.ProtoReader source)
 {
-int num;
+int fieldNumber;
 // The same end-of-message rule applies here: a header of 0 stops the loop.
-while ((num = source.ReadFieldHeader()) > 0)
+while ((fieldNumber = source.ReadFieldHeader()) > 0)
 {
-switch (num)
+switch (fieldNumber)
 {
 case 2: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.UserDTO(); ProtoReader.NoteObject(value, source); }
@@ -221,10 +221,10 @@ if(tmpbyte != default(byte))// if should be rendered
 }
 private static renbeMex.iPet.Common.DataContracts.HouseItemDTO Read(renbeMex.iPet.Common.DataContracts.HouseItemDTO value, ProtoBuf.ProtoReader source)
 {
-int num;
-while ((num = source.ReadFieldHeader()) > 0)
+int fieldNumber;
+while ((fieldNumber = source.ReadFieldHeader()) > 0)
 {
-switch (num)
+switch (fieldNumber)
 {
 case 2: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.HouseItemDTO(); ProtoReader.NoteObject(value, source); }
@@ -259,10 +259,10 @@ if(tmpbyte != default(byte))// if should be rendered
 }
 private static renbeMex.iPet.Common.DataContracts.RigItemDTO Read(renbeMex.iPet.Common.DataContracts.RigItemDTO value, ProtoBuf.ProtoReader source)
 {
-int num;
-while ((num = source.ReadFieldHeader()) > 0)
+int fieldNumber;
+while ((fieldNumber = source.ReadFieldHeader()) > 0)
 {
-switch (num)
+switch (fieldNumber)
 {
 case 2: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.RigItemDTO(); ProtoReader.NoteObject(value, source); }
@@ -292,10 +292,10 @@ if(tmpbyte != default(byte))// if should be rendered
 }
 private static renbeMex.iPet.Common.DataContracts.SkillDTO Read(renbeMex.iPet.Common.DataContracts.SkillDTO value, ProtoBuf.ProtoReader source)
 {
-int num;
-while ((num = source.ReadFieldHeader()) > 0)
+int fieldNumber;
+while ((fieldNumber = source.ReadFieldHeader()) > 0)
 {
-switch (num)
+switch (fieldNumber)
 {
 case 2: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.SkillDTO(); ProtoReader.NoteObject(value, source); }
@@ -349,10 +349,10 @@ default:
 }
 private static renbeMex.iPet.Common.DataContracts.ProductDTO Read(renbeMex.iPet.Common.DataContracts.ProductDTO value, ProtoBuf.ProtoReader source)
 {
-int num;
-while ((num = source.ReadFieldHeader()) > 0)
+int fieldNumber;
+while ((fieldNumber = source.ReadFieldHeader()) > 0)
 {
-switch (num)
+switch (fieldNumber)
 {
 case 2: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.ProductDTO(); ProtoReader.NoteObject(value, source); }
@@ -367,7 +367,7 @@ if(tmp != null) value.Content = tmp;
     break; }
 case 3: {
 if(value == null) { value = new renbeMex.iPet.Common.DataContracts.ProductDTO(); ProtoReader.NoteObject(value, source); }
-int tmp = (int)source.ReadInt32();
+int tmp = source.ReadInt32();
 renbeMex.iPet.Common.DataContracts.ProductType tmpiFreeiPetCommonDataContractsProductType;
 switch(tmp)
 {

@@ -25,7 +25,7 @@ namespace renbeMex.iPet.Common
             HouseItemDTO houseItem;
             SkillDTO skill;
             ProductDTO product;
-            if ((user = ((object)value as UserDTO)) != null)
+            if ((user = (value as UserDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(100, WireType.String, writer);
                 // A null token object is passed because the nested subtype body belongs to the
@@ -34,42 +34,42 @@ namespace renbeMex.iPet.Common
                 DataSerializer.Write(user, writer);
                 ProtoWriter.EndSubItem(key, writer);
             }
-            else if ((pet = ((object)value as PetDTO)) != null)
+            else if ((pet = (value as PetDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(101, WireType.String, writer);
                 SubItemToken key = ProtoWriter.StartSubItem(null, writer);
                 DataSerializer.Write(pet, writer);
                 ProtoWriter.EndSubItem(key, writer);
             }
-            else if ((rigItem = ((object)value as RigItemDTO)) != null)
+            else if ((rigItem = (value as RigItemDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(102, WireType.String, writer);
                 SubItemToken key = ProtoWriter.StartSubItem(null, writer);
                 DataSerializer.Write(rigItem, writer);
                 ProtoWriter.EndSubItem(key, writer);
             }
-            else if ((chestItem = ((object)value as ChestItemDTO)) != null)
+            else if ((chestItem = (value as ChestItemDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(103, WireType.String, writer);
                 SubItemToken key = ProtoWriter.StartSubItem(null, writer);
                 DataSerializer.Write(chestItem, writer);
                 ProtoWriter.EndSubItem(key, writer);
             }
-            else if ((houseItem = ((object)value as HouseItemDTO)) != null)
+            else if ((houseItem = (value as HouseItemDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(104, WireType.String, writer);
                 SubItemToken key = ProtoWriter.StartSubItem(null, writer);
                 DataSerializer.Write(houseItem, writer);
                 ProtoWriter.EndSubItem(key, writer);
             }
-            else if ((skill = ((object)value as SkillDTO)) != null)
+            else if ((skill = (value as SkillDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(105, WireType.String, writer);
                 SubItemToken key = ProtoWriter.StartSubItem(null, writer);
                 DataSerializer.Write(skill, writer);
                 ProtoWriter.EndSubItem(key, writer);
             }
-            else if ((product = ((object)value as ProductDTO)) != null)
+            else if ((product = (value as ProductDTO)) != null)
             {
                 ProtoWriter.WriteFieldHeader(106, WireType.String, writer);
                 SubItemToken key = ProtoWriter.StartSubItem(null, writer);
