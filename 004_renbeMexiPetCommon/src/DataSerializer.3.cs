@@ -83,15 +83,15 @@ namespace renbeMex.iPet.Common
                     // reader. This lets reference tracking resolve it if it is referenced later in
                     // the same stream.
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.Email = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.Email = val; }
                     break;
                 case 2:
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.FacebookAccessToken = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.FacebookAccessToken = val; }
                     break;
                 case 3:
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.Password = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.Password = val; }
                     break;
                 case 4:
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
@@ -104,7 +104,7 @@ namespace renbeMex.iPet.Common
                     break;
                 case 5:
                     if(obj==null) {obj=new RegistrationRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.Username = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.Username = val; }
                     break;
                 default:
                     // Unknown field numbers are skipped, so newer senders can add fields without
@@ -170,11 +170,11 @@ namespace renbeMex.iPet.Common
             {
                 case 1:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.Email = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.Email = val; }
                     break;
                 case 2:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.FacebookAccessToken = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.FacebookAccessToken = val; }
                     break;
                 case 3:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
@@ -187,7 +187,7 @@ namespace renbeMex.iPet.Common
                     break;
                 case 4:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var val = source.ReadString(); if(val!=null)tmp.Password = val; }
+                    { var val = source.ReadString(); if(val!=null)obj.Password = val; }
                     break;
                 default:
                     if(obj==null) {obj=new LoginRequestDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
@@ -280,7 +280,7 @@ namespace renbeMex.iPet.Common
                     break;
                 case 2:
                     if(obj==null) {obj=new InventoryUpdateActionDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var oldVal = tmp.Context;
+                    { var oldVal = obj.Context;
                         IList<AbstractTypeDTO> tmpVal = oldVal; if (tmpVal == null) { tmpVal = new List<AbstractTypeDTO>(); }
                         fieldNumber = source.FieldNumber;
                         // Repeated field 2 is read as consecutive entries with the same header,
@@ -290,13 +290,13 @@ namespace renbeMex.iPet.Common
                         do { var token = ProtoBuf.ProtoReader.StartSubItem(source); var val = Read((AbstractTypeDTO)null, source); ProtoBuf.ProtoReader.EndSubItem(token, source); tmpVal.Add(val); } while (source.TryReadFieldHeader(fieldNumber));
                         // The list is assigned back only when a new one was created. This keeps an
                         // existing list instance that the object already owns.
-                        if(!ReferenceEquals(oldVal, tmpVal))tmp.Context = tmpVal;
+                        if(!ReferenceEquals(oldVal, tmpVal))obj.Context = tmpVal;
                     }
                     break;
                 case 3:
                     if(obj==null) {obj=new InventoryUpdateActionDTO();ProtoBuf.ProtoReader.NoteObject(obj, source); }
-                    { var tmp = (obj); var tmpVal = tmp.ItemDTO; var token = ProtoBuf.ProtoReader.StartSubItem(source); var val = Read(tmpVal, source); ProtoBuf.ProtoReader.EndSubItem(token, source);
-                    if(val!=null)tmp.ItemDTO = val;
+                    { var tmpVal = obj.ItemDTO; var token = ProtoBuf.ProtoReader.StartSubItem(source); var val = Read(tmpVal, source); ProtoBuf.ProtoReader.EndSubItem(token, source);
+                    if(val!=null)obj.ItemDTO = val;
                     }
                     break;
                 case 4:

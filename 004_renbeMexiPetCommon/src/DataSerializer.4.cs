@@ -29,7 +29,6 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStatsDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStatsDTO obj = instance;
             var tmp = instance.ClientStats;
             // StartSubItem and EndSubItem must wrap the nested read exactly. The token bounds the
             // nested length, so a read that stops early or runs long fails at EndSubItem.
@@ -39,7 +38,7 @@ namespace renbeMex.iPet.Common
             // A null result leaves the existing ClientStats untouched, so a missing value never
             // clears a populated one.
             if (tmp2 != null)
-              obj.ClientStats = tmp2;
+              instance.ClientStats = tmp2;
             continue;
           }
           case 2:
@@ -49,13 +48,12 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStatsDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStatsDTO obj = instance;
             var tmp = instance.EnemyStats;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             var tmp2 = Read(tmp, reader);
             ProtoReader.EndSubItem(subItemToken, reader);
             if (tmp2 != null)
-              obj.EnemyStats = tmp2;
+              instance.EnemyStats = tmp2;
             continue;
           }
           case 100:
@@ -195,7 +193,6 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStateDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStateDTO obj = instance;
             var tmp = instance.EnemyPet;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             // The result of the base entity read is cast to PetDTO. If the returned object is not
@@ -203,7 +200,7 @@ namespace renbeMex.iPet.Common
             var tmp2 = (renbeMex.iPet.Common.DataContracts.PetDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)tmp, reader);
             ProtoReader.EndSubItem(subItemToken, reader);
             if (tmp2 != null)
-              obj.EnemyPet = tmp2;
+              instance.EnemyPet = tmp2;
             continue;
           }
           case 102:
@@ -213,7 +210,6 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.BattleStateDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.BattleStateDTO obj = instance;
             var tmp = instance.Match3Grid;
             // Tiles from this field are collected first, then appended to any grid already on the
             // instance.
@@ -254,7 +250,7 @@ namespace renbeMex.iPet.Common
             // Array.Resize never leaves oldArr null here, so Match3Grid is always set after field
             // 102. An empty packed block yields an empty array.
             if (oldArr != null)
-              obj.Match3Grid = tmp2;
+              instance.Match3Grid = tmp2;
             continue;
           }
           default:
@@ -334,7 +330,6 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO obj = instance;
             var tmp = instance.Skill;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             // The base entity result is cast to SkillDTO. If the returned object is not a
@@ -342,7 +337,7 @@ namespace renbeMex.iPet.Common
             var tmp2 = (renbeMex.iPet.Common.DataContracts.SkillDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)tmp, reader);
             ProtoReader.EndSubItem(subItemToken, reader);
             if (tmp2 != null)
-              obj.Skill = tmp2;
+              instance.Skill = tmp2;
             continue;
           }
           case 102:
@@ -352,13 +347,12 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.UseBattleSkillDTO obj = instance;
             var tmp = instance.ContextData;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             var tmp2 = Read(tmp, reader);
             ProtoReader.EndSubItem(subItemToken, reader);
             if (tmp2 != null)
-              obj.ContextData = tmp2;
+              instance.ContextData = tmp2;
             continue;
           }
           default:
@@ -404,11 +398,10 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.UseBattleItemDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.UseBattleItemDTO obj = instance;
             var tmp = reader.ReadString();
             // A field read as null leaves the existing ItemId untouched.
             if (tmp != null)
-              obj.ItemId = tmp;
+              instance.ItemId = tmp;
             continue;
           }
           default:
@@ -456,13 +449,12 @@ namespace renbeMex.iPet.Common
               instance = new renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO();
               ProtoReader.NoteObject(instance, reader);
             }
-            renbeMex.iPet.Common.DataContracts.CollectBattleObjectsDTO obj = instance;
             var tmp = instance.BattleObjectsSwap;
             SubItemToken subItemToken = ProtoReader.StartSubItem(reader);
             var tmp2 = Read(tmp, reader);
             ProtoReader.EndSubItem(subItemToken, reader);
             if (tmp2 != null)
-              obj.BattleObjectsSwap = tmp2;
+              instance.BattleObjectsSwap = tmp2;
             continue;
           }
           default:

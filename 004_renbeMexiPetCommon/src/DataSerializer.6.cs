@@ -663,10 +663,10 @@ namespace renbeMex.iPet.Common
         }
 
         /// <summary>
-        /// Index positions in knownTypes decide the key. Positions 0 to 7 share key 0x15
-        /// (GenericEntityDTO&lt;string&gt;), 8 to 16 share 0x16 (AbstractTypeDTO), and 17 to 20
-        /// share 0x1b (BattleStatsDTO). Types at those positions are therefore dispatched to the
-        /// writer of that shared key. For example, index 12 maps to key 0x16.
+        /// Index positions in knownTypes decide the key. Positions 0 to 7 share key 21
+        /// (GenericEntityDTO&lt;string&gt;), 8 to 16 share 22 (AbstractTypeDTO), and 17 to 20
+        /// share 27 (BattleStatsDTO). Types at those positions are therefore dispatched to the
+        /// writer of that shared key. For example, index 12 maps to key 22.
         /// </summary>
         protected override int GetKeyImpl(Type type)
         {
@@ -686,13 +686,13 @@ namespace renbeMex.iPet.Common
                 case 14:
                 case 15:
                 case 16:
-                    return 0x16;
+                    return 22;
 
                 case 17:
                 case 18:
                 case 19:
                 case 20:
-                    return 0x1b;
+                    return 27;
 
                 case 0:
                 case 1:
@@ -702,7 +702,7 @@ namespace renbeMex.iPet.Common
                 case 5:
                 case 6:
                 case 7:
-                    return 0x15;
+                    return 21;
             }
             // Any other position is used directly as its key. That works only while those
             // positions equal the matching case labels in Serialize.
@@ -711,7 +711,7 @@ namespace renbeMex.iPet.Common
 
         /// <summary>
         /// The key picks both the cast and the writer. A value whose runtime type does not match
-        /// the key's cast throws InvalidCastException. A key outside 0 to 0x2c matches no case and
+        /// the key's cast throws InvalidCastException. A key outside 0 to 44 matches no case and
         /// writes nothing.
         /// </summary>
         protected override void Serialize(int key, object value, ProtoWriter dest)
@@ -782,19 +782,19 @@ namespace renbeMex.iPet.Common
                     Write((GenericTypeDTO<byte>) value, dest);
                     return;
 
-                case 0x10:
+                case 16:
                     Write((DateTimeDTO) value, dest);
                     return;
 
-                case 0x11:
+                case 17:
                     Write((BattleStateDTO) value, dest);
                     return;
 
-                case 0x12:
+                case 18:
                     Write((UseBattleSkillDTO) value, dest);
                     return;
 
-                case 0x13:
+                case 19:
                     Write((UseBattleItemDTO) value, dest);
                     return;
 
@@ -802,45 +802,45 @@ namespace renbeMex.iPet.Common
                     Write((CollectBattleObjectsDTO) value, dest);
                     return;
 
-                // Key 0x15 also serves positions 0 to 7, because GetKeyImpl folds them into
+                // Key 21 also serves positions 0 to 7, because GetKeyImpl folds them into
                 // GenericEntityDTO<string>.
-                case 0x15:
+                case 21:
                     Write((GenericEntityDTO<string>) value, dest);
                     return;
 
-                // Key 0x16 also serves the types at positions 8 to 16, because GetKeyImpl maps
+                // Key 22 also serves the types at positions 8 to 16, because GetKeyImpl maps
                 // them here. The AbstractTypeDTO writer must handle each of those subtypes.
-                case 0x16:
+                case 22:
                     Write((AbstractTypeDTO) value, dest);
                     return;
 
-                case 0x17:
+                case 23:
                     Write((RegistrationRequestDTO) value, dest);
                     return;
 
-                case 0x18:
+                case 24:
                     Write((LoginRequestDTO) value, dest);
                     return;
 
-                case 0x19:
+                case 25:
                     Write((InventoryUpdateActionDTO) value, dest);
                     return;
 
-                case 0x1a:
+                case 26:
                     Write((FighterStatsDTO) value, dest);
                     return;
 
-                // Key 0x1b also serves positions 17 to 20, because GetKeyImpl folds them into
+                // Key 27 also serves positions 17 to 20, because GetKeyImpl folds them into
                 // BattleStatsDTO.
-                case 0x1b:
+                case 27:
                     Write((BattleStatsDTO) value, dest);
                     return;
 
-                case 0x1c:
+                case 28:
                     Write((BattleObjectsSwapDTO) value, dest);
                     return;
 
-                case 0x1d:
+                case 29:
                     Write((GeoLocationDTO) value, dest);
                     return;
 
@@ -848,41 +848,41 @@ namespace renbeMex.iPet.Common
                     Write((LabGameRatingDTO) value, dest);
                     return;
 
-                case 0x1f:
+                case 31:
                     Write((LabGameStatisticsDTO) value, dest);
                     return;
 
-                case 0x20:
+                case 32:
                     Write((LabGameDayPointsDTO) value, dest);
                     return;
 
-                case 0x21:
+                case 33:
                     Write((ContextDataDTO) value, dest);
                     return;
 
-                case 0x22:
+                case 34:
                     Write((BattleRatingDTO) value, dest);
                     return;
 
-                case 0x23:
+                case 35:
                     Write((BattleStatisticsDTO) value, dest);
                     return;
 
-                case 0x24:
+                case 36:
                     Write((CraftingRecipeDTO) value, dest);
                     return;
 
-                case 0x25:
+                case 37:
                     Write((PurchaseDTO) value, dest);
                     return;
 
-                // The bare enum keys 0x26 to 0x2b unbox the value directly. The boxed value must
+                // The bare enum keys 38 to 43 unbox the value directly. The boxed value must
                 // be of that exact enum type, not an int.
-                case 0x26:
+                case 38:
                     Write((ProductType) value, dest);
                     return;
 
-                case 0x27:
+                case 39:
                     Write((RegistrationMode) value, dest);
                     return;
 
@@ -890,21 +890,21 @@ namespace renbeMex.iPet.Common
                     Write((LoginMode) value, dest);
                     return;
 
-                case 0x29:
+                case 41:
                     Write((UpdateActionType) value, dest);
                     return;
 
-                case 0x2a:
+                case 42:
                     Write((InventoryItemSource) value, dest);
                     return;
 
-                case 0x2b:
+                case 43:
                     Write((BattleObjectKind) value, dest);
                     return;
 
                 // The pair arrives boxed and is unboxed here. A null value, or a pair with
                 // different type arguments, throws on the cast.
-                case 0x2c:
+                case 44:
                     Write((KeyValuePair<string, AbstractTypeDTO>) value, dest);
                     return;
             }

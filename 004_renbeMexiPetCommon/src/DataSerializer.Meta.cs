@@ -28,7 +28,7 @@ var field = source.FieldNumber;
 // Repeated entries of the same tag are read in one run. Each entry is a nested message read
 // through the shared GenericEntityDTO<string> reader and cast to the list's item type. If the
 // stream holds a different subtype under this tag, the cast throws.
-do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.RigItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.RigItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
+do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.RigItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); arr.Add(item); } while (source.TryReadFieldHeader(field));
 // The list is assigned back only when it was newly created. An existing list is filled in place,
 // so entries read here are appended to whatever the pet already held.
 if(oldVal != arr) value.Bag = arr;
@@ -41,7 +41,7 @@ if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.D
 // The tag number is captured so that TryReadFieldHeader continues only while the next entry
 // carries the same tag.
 var field = source.FieldNumber;
-do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.ChestItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.ChestItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
+do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.ChestItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); arr.Add(item); } while (source.TryReadFieldHeader(field));
 if(oldVal != arr) value.Chest = arr;
     break; }
 case 4: {
@@ -61,7 +61,7 @@ var arr = value.House;
 var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.HouseItemDTO>();
 var field = source.FieldNumber;
-do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.HouseItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.HouseItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
+do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.HouseItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); arr.Add(item); } while (source.TryReadFieldHeader(field));
 if(oldVal != arr) value.House = arr;
     break; }
 case 7: {
@@ -71,7 +71,7 @@ var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<string>();
 var field = source.FieldNumber;
 // Medals are bare strings, each one a separate tag-7 entry with no nested message around it.
-do { ((System.Collections.Generic.ICollection<string>)arr).Add(source.ReadString()); } while (source.TryReadFieldHeader(field));
+do { arr.Add(source.ReadString()); } while (source.TryReadFieldHeader(field));
 if(oldVal != arr) value.Medals = arr;
     break; }
 case 8: {
@@ -91,7 +91,7 @@ if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.D
 var field = source.FieldNumber;
 // Recipes use their own reader rather than the shared entity reader, so no cast is needed on the
 // result.
-do { var tok = ProtoReader.StartSubItem(source); var item = Read((renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
+do { var tok = ProtoReader.StartSubItem(source); var item = Read((renbeMex.iPet.Common.DataContracts.CraftingRecipeDTO)null, source); ProtoReader.EndSubItem(tok, source); arr.Add(item); } while (source.TryReadFieldHeader(field));
 if(oldVal != arr) value.Recipes = arr;
     break; }
 case 11: {
@@ -100,7 +100,7 @@ var arr = value.Rigging;
 var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.RigItemDTO>();
 var field = source.FieldNumber;
-do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.RigItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.RigItemDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
+do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.RigItemDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); arr.Add(item); } while (source.TryReadFieldHeader(field));
 if(oldVal != arr) value.Rigging = arr;
     break; }
 case 12: {
@@ -109,7 +109,7 @@ var arr = value.Skills;
 var oldVal = arr;
 if(arr == null) arr = new System.Collections.Generic.List<renbeMex.iPet.Common.DataContracts.SkillDTO>();
 var field = source.FieldNumber;
-do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.SkillDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); ((System.Collections.Generic.ICollection<renbeMex.iPet.Common.DataContracts.SkillDTO>)arr).Add(item); } while (source.TryReadFieldHeader(field));
+do { var tok = ProtoReader.StartSubItem(source); var item = (renbeMex.iPet.Common.DataContracts.SkillDTO)Read((renbeMex.iPet.Common.DataContracts.GenericEntityDTO<string>)null, source); ProtoReader.EndSubItem(tok, source); arr.Add(item); } while (source.TryReadFieldHeader(field));
 if(oldVal != arr) value.Skills = arr;
     break; }
 case 13: {

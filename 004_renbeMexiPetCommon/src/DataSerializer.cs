@@ -103,11 +103,10 @@ namespace renbeMex.iPet.Common
                     case 1:
                         if (value == null) { TypeModel.ThrowCannotCreateInstance(typeof(GenericEntityDTO<string>)); value = null; }
                         {
-                            GenericEntityDTO<string> entity = value;
                             string text = reader.ReadString();
                             if (text != null)
                             {
-                                entity.Id = text;
+                                value.Id = text;
                             }
                         }
                         continue;
@@ -295,7 +294,6 @@ namespace renbeMex.iPet.Common
                             value = created;
                         }
                         {
-                            RecipeItemDTO item = value;
                             // The existing recipe is passed in so the nested data merges into it.
                             // It is replaced only when Read returns non-null, so an absent recipe
                             // keeps the current one.
@@ -305,7 +303,7 @@ namespace renbeMex.iPet.Common
                             ProtoReader.EndSubItem(token, reader);
                             if (craftingRecipeDTO != null)
                             {
-                                item.Recipe = craftingRecipeDTO;
+                                value.Recipe = craftingRecipeDTO;
                             }
                         }
                         continue;
