@@ -16,7 +16,7 @@ public class SyncManager : BaseGenericSingleton<SyncManager>
     {
         SynchronizationStrategy.PetDownloadedFromServer += this.SynchronizationStrategy_PetDownloadedFromServer;
         SynchronizationStrategy.PetUploadedToServer += this.SynchronizationStrategy_PetUploadedToServer;
-        PetUpdateStrategy.TimestampUpdated += this.SynchronizationStrategy_TimestampUpdated;
+        PetUpdateStrategy.TimestampUpdated += this.PetUpdateStrategy_TimestampUpdated;
         PetUpdateStrategy.ChestItemMounted += this.PetUpdateStrategy_ChestItemMounted;
         PetUpdateStrategy.ChestItemUnmounted += this.PetUpdateStrategy_ChestItemUnmounted;
         PetUpdateStrategy.ChestItemUsed += this.PetUpdateStrategy_ChestItemUsed;
@@ -30,7 +30,7 @@ public class SyncManager : BaseGenericSingleton<SyncManager>
     {
         SynchronizationStrategy.PetDownloadedFromServer -= this.SynchronizationStrategy_PetDownloadedFromServer;
         SynchronizationStrategy.PetUploadedToServer -= this.SynchronizationStrategy_PetUploadedToServer;
-        PetUpdateStrategy.TimestampUpdated -= this.SynchronizationStrategy_TimestampUpdated;
+        PetUpdateStrategy.TimestampUpdated -= this.PetUpdateStrategy_TimestampUpdated;
         PetUpdateStrategy.ChestItemMounted -= this.PetUpdateStrategy_ChestItemMounted;
         PetUpdateStrategy.ChestItemUnmounted -= this.PetUpdateStrategy_ChestItemUnmounted;
         PetUpdateStrategy.ChestItemUsed -= this.PetUpdateStrategy_ChestItemUsed;
@@ -77,7 +77,7 @@ public class SyncManager : BaseGenericSingleton<SyncManager>
     /// Each accepted pet change is saved with the server timestamp so that the next login can
     /// compare it with the server.
     /// </summary>
-    private void SynchronizationStrategy_TimestampUpdated(object sender, TimestampEventArgs e)
+    private void PetUpdateStrategy_TimestampUpdated(object sender, TimestampEventArgs e)
     {
         SavesManager.SavePet(e.ServerTimestamp);
     }
