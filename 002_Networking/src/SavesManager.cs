@@ -256,9 +256,9 @@ public static class SavesManager
             Game.MyPet.Recipies = new List<Recipe>();
             if (saveData.Recipies != null)
             {
-                foreach (Recipe recipyId in saveData.Recipies)
+                foreach (Recipe recipe in saveData.Recipies)
                 {
-                    Game.MyPet.Recipies.Add(recipyId);
+                    Game.MyPet.Recipies.Add(recipe);
                 }
             }
 
