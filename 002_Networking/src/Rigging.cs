@@ -60,7 +60,7 @@ public class Rigging
         get
         {
             // Gives one entry for every slot, empty ones with ID String.Empty.
-            List<ItemInSlot> itemsInBag = new List<ItemInSlot>();
+            List<ItemInSlot> itemsInSlots = new List<ItemInSlot>();
 
             for (int i = 0; i < this.rigSlots.Count; i++)
             {
@@ -69,10 +69,10 @@ public class Rigging
                 itemInSlot.Index = this.rigSlots[i].Index;
                 itemInSlot.Proccesed = false;
                 itemInSlot.ID = this.rigSlots[i].RigItem != null ? this.rigSlots[i].RigItem.Id : String.Empty;
-                itemsInBag.Add(itemInSlot);
+                itemsInSlots.Add(itemInSlot);
             }
 
-            return itemsInBag;
+            return itemsInSlots;
         }
     }
 
