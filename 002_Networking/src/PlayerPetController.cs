@@ -65,8 +65,7 @@ public class PlayerPetController : MonoBehaviour {
 	
 	public PetView CreatePlayerPetInstance(PlayerPet pet, Vector3 position, Quaternion rotation)
     {
-		PetView instance = PetLoader.InstantiatePlayerPetView(pet, position, rotation);
-		return instance;
+		return PetLoader.InstantiatePlayerPetView(pet, position, rotation);
 	}
 
 	

@@ -47,8 +47,7 @@ public class RoomSlotView : MonoBehaviour
 
     private void OnEZDragDrop(EZDragDropParams param)
     {
-        var evt = param.evt; 
-        if (evt == EZDragDropEvent.DRAG_DROP)
+        if (param.evt == EZDragDropEvent.DRAG_DROP)
         {
             var itemView = param.dragObj.transform.GetComponent<ItemView>();
             if (itemView != null && itemView.Item is ChestItem)

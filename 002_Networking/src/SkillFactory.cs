@@ -67,8 +67,7 @@ public static class SkillFactory
         {
             skillsConfig = ConfigReader.LoadSkillsConfig();
         }
-        string result = skillsConfig[id].Name;
-        return result;
+        return skillsConfig[id].Name;
     }
 
 }
