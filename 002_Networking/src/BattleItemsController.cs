@@ -112,7 +112,7 @@ public class BattleItemsController : UIScrollList, IPowerController
                 {
                     if (pair.Key == e.Id)
                     {
-                        ElixirView view = ((PowerView)pair.Value).GetComponent<ElixirView>();
+                        ElixirView view = pair.Value.GetComponent<ElixirView>();
                         view.SetCount(view.Count - 1);
                         break;
                     }

@@ -26,8 +26,7 @@ public static class BonusFactory
         var effect = GetBonusEffect(config, out energy);
         if (effect != null)
         {
-            Bonus bonus = new Bonus(config.Id, config.Name, config.Description, effect, energy);
-            return bonus;
+            return new Bonus(config.Id, config.Name, config.Description, effect, energy);
         }
         else
         {
@@ -43,15 +42,13 @@ public static class BonusFactory
     /// <returns>Список бонусов.</returns>
     public static List<Bonus> GetAvailableBonuses(Pet pet)
     {
-        List<Bonus> result;
-        result = new List<Bonus>()
+        return new List<Bonus>()
         {
             CreateBonus("0"),
             CreateBonus("1"),
             CreateBonus("2"),
             CreateBonus("3")
         };
-        return result;
     }
 
     private static IEffect GetBonusEffect(BonusesConfig.BonusConfig config, out int energy)

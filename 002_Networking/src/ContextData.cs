@@ -32,7 +32,7 @@ public class ContextData : IEnumerable<string>
 			throw new ArgumentNullException("value");
 		}
 
-		dict[key] = (object)value;
+		dict[key] = value;
 	}
 
 

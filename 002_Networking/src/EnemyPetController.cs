@@ -27,7 +27,7 @@ public class EnemyPetController : MonoBehaviour {
 		
 		// Gender 2 is treated as a mob. Mobs are not stored in enemyPetView, get no scale or
 		// layer, and so PlayRandomAnimation has no effect on them.
-		if(pet.Genom.Gender == 2){ //virtual
+		if(pet.Genom.Gender == (int)Gender.Mob){ //virtual
 			if(defaultMobPosition != null)
 				CreateMobInstance(pet.Genom, defaultMobPosition);
 			else
@@ -58,8 +58,7 @@ public class EnemyPetController : MonoBehaviour {
 	
 	public PetView CreateEnemyPetInstance(EnemyPet pet, Vector3 position, Quaternion rotation)
     {
-		PetView instance = PetLoader.InstantiateEnemyPetView(pet, position, rotation);
-		return instance;
+		return PetLoader.InstantiateEnemyPetView(pet, position, rotation);
 	}
 
 	public PetView CreateEnemyPetInstance(EnemyPet pet, Transform pivot)
