@@ -47,9 +47,7 @@ public class PetLoader
 	}
 	
 	public static GameObject InstantiateMob(Genom genom){
-		GameObject obj = AssembleMob(genom);
-		
-		return obj;
+		return AssembleMob(genom);
 	}	
 
 	#region Assembling
@@ -57,14 +55,14 @@ public class PetLoader
 		PetPartsConfig cfg = Game.PetPartsConfig;
         GameObject g = Object.Instantiate(Resources.Load(cfg.GetMainMeshPath(pet), typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
 		
-		PetView temp = g.GetComponent<PetView>();
-		pet.PetView = temp;
+		PetView petView = g.GetComponent<PetView>();
+		pet.PetView = petView;
 				
         // The dummy never takes collisions.
-        Object.Destroy(temp.collider);
+        Object.Destroy(petView.collider);
 		
         Texture2D tex = Resources.Load(cfg.GetTexturePath(pet)) as Texture2D;
-		temp.ApplyTexture(tex);
+		petView.ApplyTexture(tex);
 		
 		// This sets the object's parent to itself.
 		g.transform.parent = g.transform;
@@ -84,8 +82,8 @@ public class PetLoader
 		GameObject g = null;
         g = Object.Instantiate(Resources.Load(cfg.GetMainMeshPath(pet), typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
 		
-		PetView temp = g.GetComponent<PetView>();
-		pet.PetView = temp;
+		PetView petView = g.GetComponent<PetView>();
+		pet.PetView = petView;
 		
 		Texture2D tex = Resources.Load(cfg.GetTexturePath(pet)) as Texture2D;
 		pet.PetView.ApplyTexture(tex);
