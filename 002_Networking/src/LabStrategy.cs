@@ -162,8 +162,7 @@ public class LabStrategy : AuthorisedStrategy
 				var money = ((short)obj);
 				// Only the second Money component is filled from the response; the first is always
 				// zero here.
-				var moneyDTO = new Money( 0, money );
-				args.Money = moneyDTO;
+				args.Money = new Money( 0, money );
 			}
 
 			if (operationResponse.Parameters.TryGetValue((byte)ParameterCode.GameResults, out obj))
