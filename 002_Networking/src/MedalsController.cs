@@ -294,10 +294,10 @@ public class MedalsController : MonoBehaviour
 
         // Pages rounded up, e.g. 5 or 12 medals with 12 per screen give 1 page, 13 give 2, and 0
         // medals still give 1 empty page.
-        int slotCount = (categoryMedals.Count - 1) / itemsOnscreen + 1;
+        int pageCount = (categoryMedals.Count - 1) / itemsOnscreen + 1;
 
         activeCategorySlots.Clear();
-        for (int j = 0; j < slotCount; j++)
+        for (int j = 0; j < pageCount; j++)
         {
             GameObject obj = Instantiate(listItemPrefab, new Vector3(0, 0, -1), Quaternion.identity) as GameObject;
             MedalItemView[] slots = obj.GetComponentsInChildren<MedalItemView>();
