@@ -300,7 +300,7 @@ public static class TypesConverter
 
         // For gender 2 the nickname holds a mob id, which is swapped for the configured display
         // name; with no match the raw nickname stays.
-        if (genom.Gender == 2)
+        if (genom.Gender == (int)Gender.Mob)
         {
             MobsConfig mobsConfig = ConfigReader.LoadMobsConfig();
             foreach (var mob in mobsConfig.Mobs)
