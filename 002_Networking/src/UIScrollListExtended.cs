@@ -64,20 +64,20 @@ public class UIScrollListExtended : UIScrollList
         {
             if (direction == DIRECTION.NORMAL)
             {
-                autoScrollPos = Mathf.Clamp01((float)((IUIObject)item).transform.localPosition.x / amtOfPlay);
+                autoScrollPos = Mathf.Clamp01(item.transform.localPosition.x / amtOfPlay);
             }
             else
             {
-                autoScrollPos = Mathf.Clamp01((float)-((IUIObject)item).transform.localPosition.x / amtOfPlay);
+                autoScrollPos = Mathf.Clamp01(-item.transform.localPosition.x / amtOfPlay);
             }
         }
         else if (direction == DIRECTION.NORMAL)
         {
-            autoScrollPos = Mathf.Clamp01((float)-((IUIObject)item).transform.localPosition.y / amtOfPlay);
+            autoScrollPos = Mathf.Clamp01(-item.transform.localPosition.y / amtOfPlay);
         }
         else
         {
-            autoScrollPos = Mathf.Clamp01((float)((IUIObject)item).transform.localPosition.y / amtOfPlay);
+            autoScrollPos = Mathf.Clamp01(item.transform.localPosition.y / amtOfPlay);
         }
 	    return autoScrollPos;
 	}
