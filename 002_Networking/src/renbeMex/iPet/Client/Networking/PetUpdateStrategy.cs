@@ -115,8 +115,6 @@ namespace renbeMex.iPet.Client.Networking
 		/// <param name="roomIndex">Target room ID</param>
 		public void MountChestItem(string itemId, int roomIndex, int slotIndex)
 		{
-			var operationType = (int)OperationCode.MountChestItem;
-
 			var dictionary = new Dictionary<byte, object>();
 			dictionary.Add((byte)ParameterCode.ItemID, itemId);
 			// Room and slot indexes are cast to byte, so values outside 0 to 255 wrap before
@@ -124,7 +122,7 @@ namespace renbeMex.iPet.Client.Networking
 			dictionary.Add((byte)ParameterCode.RoomIndex, (byte)roomIndex);
 			dictionary.Add((byte)ParameterCode.SlotIndex, (byte)slotIndex);
 
-			SendCustomOperation((byte)operationType, dictionary);
+			SendCustomOperation((byte)OperationCode.MountChestItem, dictionary);
 		}
 
 		/// <summary>
@@ -134,14 +132,12 @@ namespace renbeMex.iPet.Client.Networking
 		/// <param name="roomIndex">Target room ID</param>
 		public void UnmountChestItem(string itemId, int roomIndex, int slotIndex)
 		{
-			var operationType = (int)OperationCode.UnmountChestItem;
-
 			var dictionary = new Dictionary<byte, object>();
 			dictionary.Add((byte)ParameterCode.ItemID, itemId);
 			dictionary.Add((byte)ParameterCode.RoomIndex, (byte)roomIndex);
 			dictionary.Add((byte)ParameterCode.SlotIndex, (byte)slotIndex);
 
-			SendCustomOperation((byte)operationType, dictionary);
+			SendCustomOperation((byte)OperationCode.UnmountChestItem, dictionary);
 		}
 
 		/// <summary>
@@ -150,8 +146,7 @@ namespace renbeMex.iPet.Client.Networking
 		/// <param name="itemId">Chest item ID</param>
 		public void UseChestItem(string itemId)
 		{
-			var type = (int)OperationCode.UseChestItem;
-			SendCustomOperation((byte)type, (byte)ParameterCode.ItemID, itemId);
+			SendCustomOperation((byte)OperationCode.UseChestItem, (byte)ParameterCode.ItemID, itemId);
 		}
 
 		/// <summary>
@@ -160,9 +155,7 @@ namespace renbeMex.iPet.Client.Networking
 		/// <param name="medalId">Medal item ID.</param>
 		public void BuyMedal(string medalId)
 		{
-			var type = (int)OperationCode.BuyMedal;
-
-			SendCustomOperation((byte)type, (byte)ParameterCode.MedalID, medalId);
+			SendCustomOperation((byte)OperationCode.BuyMedal, (byte)ParameterCode.MedalID, medalId);
 		}
 
 		#region Events
