@@ -76,8 +76,8 @@ public class UIStartController : UIBaseController
 
     protected void OnEnable()
     {
-        FacebookUtility.LoginFailed += FbDataAccess_OnUserLoginFailed;
-        FacebookUtility.TokenReceived += FbDataAccess_OnLoginTokenReceived;
+        FacebookUtility.LoginFailed += FacebookUtility_LoginFailed;
+        FacebookUtility.TokenReceived += FacebookUtility_TokenReceived;
 
         AuthenticationStrategy.ReadyForPetCreation += AuthenticationStrategy_ReadyForPetCreation;
         AuthenticationStrategy.LoginFaild += AuthenticationStrategy_LoginFailed;
@@ -92,8 +92,8 @@ public class UIStartController : UIBaseController
 
     protected void OnDisable()
     {
-        FacebookUtility.LoginFailed -= FbDataAccess_OnUserLoginFailed;
-        FacebookUtility.TokenReceived -= FbDataAccess_OnLoginTokenReceived;
+        FacebookUtility.LoginFailed -= FacebookUtility_LoginFailed;
+        FacebookUtility.TokenReceived -= FacebookUtility_TokenReceived;
 
         AuthenticationStrategy.ReadyForPetCreation -= AuthenticationStrategy_ReadyForPetCreation;
         AuthenticationStrategy.LoginFaild -= AuthenticationStrategy_LoginFailed;
@@ -285,7 +285,7 @@ public class UIStartController : UIBaseController
     /// <summary>
     /// Sent at once if connected; otherwise kept until PhotonServer_ServerConnected sends it.
     /// </summary>
-    void FbDataAccess_OnLoginTokenReceived(object sender, FBTokenEventArgs e)
+    void FacebookUtility_TokenReceived(object sender, FBTokenEventArgs e)
     {
         iPetLogger.LogWarning(iPetLogger.LogTypes.Social, "Token recieved");
         fbToken = e.Token;
@@ -331,7 +331,7 @@ public class UIStartController : UIBaseController
         }
     }
 
-    void FbDataAccess_OnUserLoginFailed(object sender, EventArgs e)
+    void FacebookUtility_LoginFailed(object sender, EventArgs e)
     {
         ScreenLocker.Unlock();
         loginErrorText.Text = "Ошибка входа через Facebook";
