@@ -195,10 +195,10 @@ public class BattleStrategy : AuthorisedStrategy
 
     public void AcceptBattle()
     {
-        // Accepting and declining share the AcceptBattle operation; the boolean under SendUbser
+        // Accepting and declining share the AcceptBattle operation; the boolean under IsBattleConfirmed
         // tells them apart, true here.
         Dictionary<byte, object> parameters = new Dictionary<byte, object> {
-            { ParameterCodes.SendUbser, true }};
+            { ParameterCodes.IsBattleConfirmed, true }};
 
         SendCustomOperation(CustomOperationCodes.AcceptBattle, parameters);
     }
@@ -207,15 +207,15 @@ public class BattleStrategy : AuthorisedStrategy
     {
         // Same operation as AcceptBattle with the flag set to false, so the server must read the
         // flag, not the operation code, to tell a decline.
-        SendCustomOperation(CustomOperationCodes.AcceptBattle, ParameterCodes.SendUbser, false);
+        SendCustomOperation(CustomOperationCodes.AcceptBattle, ParameterCodes.IsBattleConfirmed, false);
     }
 
     public void FightWithMob(int towerLevel)
     {
-        // The tower level is sent as a byte under the PlayerState code; the unchecked cast wraps
+        // The tower level is sent as a byte under the TowerLevel code; the unchecked cast wraps
         // levels above 255 (256 becomes 0).
         Dictionary<byte, object> parameters = new Dictionary<byte, object> {
-            { ParameterCodes.PlayerState, (byte) towerLevel }};
+            { ParameterCodes.TowerLevel, (byte) towerLevel }};
 
         SendCustomOperation(CustomOperationCodes.FightWithMob, parameters);
     }

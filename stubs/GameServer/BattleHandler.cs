@@ -34,12 +34,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// PlayerState carries the tower level; the level's mob (MobsConfig) is the enemy, a pet
+        /// TowerLevel carries the tower level; the level's mob (MobsConfig) is the enemy, a pet
         /// of gender 2 whose nickname and id are the mob's ID. No reply: the battle starts.
         /// </summary>
         public static void FightWithMob(Session s, Dictionary<byte, object> p)
         {
-            int level = Math.Max(1, Convert.ToInt32(p[ParameterCodes.PlayerState]));
+            int level = Math.Max(1, Convert.ToInt32(p[ParameterCodes.TowerLevel]));
             var mobs = Configs.Get(s.Server.Configs.Mobs, "Mobs") as JArray ?? new JArray();
             var mob = mobs.FirstOrDefault(m => Configs.Int(m, "TowerLevel") == level) ?? (level <= mobs.Count ? mobs[level - 1] : null);
             string id = mob == null ? "Mob" + level : (string)Configs.Get(mob, "ID");

@@ -17,8 +17,8 @@ namespace renbeMex.iPet.Client.Networking
         public const byte IsClientTurn = (byte)BattleDataCodes.IsClientTurn;
         public const byte BattleGrid = (byte)BattleDataCodes.BattleGrid;
         public const byte BattleMessageData = (byte)BattleDataCodes.TextMessage;
-        public const byte SendUbser = (byte)BattleDataCodes.IsBattleConfirmed;
-        public const byte PlayerState = (byte)TowerDataCodes.TowerLevel;
+        public const byte IsBattleConfirmed = (byte)BattleDataCodes.IsBattleConfirmed;
+        public const byte TowerLevel = (byte)TowerDataCodes.TowerLevel;
         public const byte SwapData = 113;
         public const byte ContextData = 114;
         public const byte Rating = 115;
