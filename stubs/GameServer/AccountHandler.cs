@@ -49,8 +49,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Checks the credentials; an account without a pet goes to pet creation (AuthorisedView),
-        /// one with a pet to synchronization with the pet's timestamp (FacebookAUTHWithUserInfo).
+        /// Checks the credentials; an account without a pet goes to pet creation (ReadyForPetCreation),
+        /// one with a pet to synchronization with the pet's timestamp (ReadyToSync).
         /// </summary>
         public static void Login(Session s, Dictionary<byte, object> p)
         {
@@ -71,11 +71,11 @@ namespace GameServer
             s.Account = account;
             if (account.Pet == null)
             {
-                s.Reply(op, (short)ReturnCode.AuthorisedView, Server.P(ParameterCode.User, account.User));
+                s.Reply(op, (short)ReturnCode.ReadyForPetCreation, Server.P(ParameterCode.User, account.User));
             }
             else
             {
-                s.Reply(op, (short)ReturnCode.FacebookAUTHWithUserInfo, Server.P(
+                s.Reply(op, (short)ReturnCode.ReadyToSync, Server.P(
                     ParameterCode.User, account.User,
                     ParameterCode.ServerDateTime, new DateTimeDTO(account.Timestamp)));
             }

@@ -154,7 +154,7 @@ namespace renbeMex.iPet.Client.Networking
         {
             switch (operationResponse.ReturnCode)
             {
-                case (short)ReturnCode.AuthorisedView:
+                case (short)ReturnCode.ReadyForPetCreation:
                     object userObj;
                     if (operationResponse.Parameters.TryGetValue((byte)ParameterCode.User, out userObj))
                     {
@@ -190,7 +190,7 @@ namespace renbeMex.iPet.Client.Networking
                         SendRegistrationRequest(requestDTO);
                     }
                     break;
-                case (short)ReturnCode.FacebookAUTHWithUserInfo:
+                case (short)ReturnCode.ReadyToSync:
                     object userSyncedObj;
                     if (operationResponse.Parameters.TryGetValue((byte)ParameterCode.User, out userSyncedObj))
                     {
